@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class DynamicObjControl : MonoBehaviour {
+
+	Transform trans;
+
+	public bool isTemp = false;
+	float tempCount = 0;
+
+	void Awake() {
+		trans = transform;
+	}
+
+	void OnEnable() {
+		// Gravity is switched on at every enable, whatever state it was left in.
+		if (rigidbody) {
+			rigidbody.useGravity = true;
+		}
+	}
+
+	// Update is called once per frame
+	void Update () {
+		if (isTemp == true) {
+			// This adds the fixed step every frame; with a 0.02 step, the 0.25 limit passes on the
+			// 13th frame.
+			tempCount += Time.fixedDeltaTime;
+			if (tempCount > .25f) {
+				isTemp = false;
+				ObjectPooling.Despawn(gameObject);
+			}
+		}
+		// Recycled once more than 10 units behind the runner or beyond 5 units up or down.
+		if (trans.position.z < TombikController.currentPos.z - 10 || trans.position.y > 5f || trans.position.y < -5f) {
+			ObjectPooling.Despawn(gameObject);
+		}
+	}
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class WaterControl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		val+=Time.deltaTime;
+		// Destroyed outright after 5 seconds instead of being returned to the pool.
+		if(val>5)
+		{
+			DestroyObject(gameObject);
+		}
+	}
+
+	private float val=0;
+}
