@@ -751,6 +751,11 @@ public class AsynchronousClient
 {
 	private const int port = 5017;
 
+	/// <summary>
+	/// The ad-config server's address for both socket clients; AD_SERVER_ADDRESS overrides it.
+	/// </summary>
+	public static string serverAddress = Environment.GetEnvironmentVariable("AD_SERVER_ADDRESS") ?? "192.168.1.177";
+
 	private static ManualResetEvent connectDone = new ManualResetEvent(false);
 
 	private static ManualResetEvent sendDone = new ManualResetEvent(false);
@@ -772,7 +777,7 @@ public class AsynchronousClient
 	{
 		try
 		{
-			IPAddress address = IPAddress.Parse("192.168.1.177");
+			IPAddress address = IPAddress.Parse(AsynchronousClient.serverAddress);
 			int num = 5017;
 			IPEndPoint remoteEP = new IPEndPoint(address, num);
 			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -1154,7 +1159,7 @@ public class SynchronousSocketClient
 	{
 		try
 		{
-			IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("192.168.1.177"), 5017);
+			IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(AsynchronousClient.serverAddress), 5017);
 			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			socket.Connect(remoteEP);
 			Debug.Log("before sending...");
@@ -1219,7 +1224,7 @@ public class SynchronousSocketClient
 		byte[] array = new byte[1024];
 		try
 		{
-			IPAddress address = IPAddress.Parse("192.168.1.177");
+			IPAddress address = IPAddress.Parse(AsynchronousClient.serverAddress);
 			int num = 5017;
 			IPEndPoint remoteEP = new IPEndPoint(address, num);
 			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);

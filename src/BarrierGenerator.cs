@@ -103,7 +103,7 @@ public class BarrierGenerator : MonoBehaviour {
 
         // In these states the lead grows by 1 per frame up to 150, so rows start appearing close
         // and then move out; before the tutorial is done it is reset to 40 every frame.
-        if (GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE || GameLogic.CURRENT_GAME_STATE == GameLogic.FAILED_STATE || GameLogic.CURRENT_GAME_STATE == GameLogic.NEXT_MAP_STATE) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_USEHEALTH_MENU) {
             if (!GameData.isHelpFinished) {
                 marginVal = 40;
             }
@@ -112,7 +112,7 @@ public class BarrierGenerator : MonoBehaviour {
                 marginVal += 1;
             }
 
-            if (GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE && GameData.isHelpFinished) {
+            if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && GameData.isHelpFinished) {
                 wideAreaTimeout += Time.deltaTime  ;
                 bonusTimeCount += Time.deltaTime;
 
@@ -127,9 +127,9 @@ public class BarrierGenerator : MonoBehaviour {
                 transform.position = new Vector3(0, transform.position.y, cam.position.z + marginVal);
                 generateBarrier();
             }
-        } else if (GameLogic.CURRENT_GAME_STATE == GameLogic.MAP_1_STATE) {
+        } else if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU) {
             marginVal = 15;
-        } else if (GameLogic.CURRENT_GAME_STATE == GameLogic.MAP_2_STATE) {
+        } else if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU) {
             marginVal = 40;
         }
 	}
@@ -155,7 +155,7 @@ public class BarrierGenerator : MonoBehaviour {
         float X_val = interval + exInterval + exIntervalHeadStart;
         // The lastPosZ reset below catches z moving backward (camera moved back, e.g. on a new
         // run) so the distance check does not stay negative.
-        if (transform.position.z - lastPosZ > X_val && GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE) {
+        if (transform.position.z - lastPosZ > X_val && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN) {
             if (wideAreaCount > 0) {
                 // The extra gap equals how far forwardCoef is above its base, never negative; e.g.
                 // forwardCoef 14 vs base 10 gives 4 extra units before the next row.

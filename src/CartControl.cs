@@ -50,7 +50,7 @@ public class CartControl : MonoBehaviour {
 
         // Moves toward the player at moveVal only while within 70 units ahead in play; otherwise z
         // speed is zeroed and x/y are left to physics.
-        if (GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE && (trans.position.z - TombikController.currentPos.z) < 70) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && (trans.position.z - TombikController.currentPos.z) < 70) {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, -moveVal);
         } else {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, 0);

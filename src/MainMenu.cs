@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Facebook;
-using proto.data;
 using Newtonsoft.Json;
 
 public class MainMenu : BaseMenuControl {
@@ -196,20 +195,20 @@ public class MainMenu : BaseMenuControl {
 		// Menu buttons are handled only when no window is open.
 		if (!isShowSettings && !isShowMails && !isShowMissions && !isShowJalvizo) {
 			if (meEvent.getIsClicked()) {
-				GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.PreStoryMenu;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_ME_MENU;
 				GameData.trackEvent ("menu", "runners", string.Empty, 1);
 			} else if (playEvent.getIsClicked()) {
 				// Play acts only while the state is StoryMenu. The early return skips the rest of
 				// this frame's work, because the scene is being left.
-				if (GameLogic.CURRENT_GAME_STATE == GameLogic.GameStates.StoryMenu) {
+				if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU) {
 					clearStuffs();
-					GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.PreloadLevel;
+					GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_READY_TO_RUN;
 					CameraControl.playMusicFromZero = true;
 					GameObject.Find("Main Camera").GetComponent<CameraControl>().playSoundEffect(9);
 					return;
 				}
 			} else if (shopEvent.getIsClicked()) {
-				GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.ShopMenu;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_SHOP_MENU;
 				GameData.trackEvent ("menu", "shop", string.Empty, 1);
 			} else if (settingsEvent.getIsClicked()) {
 				isNotifEnabled = GameData.IsNotifEnabled();
@@ -225,10 +224,10 @@ public class MainMenu : BaseMenuControl {
 						// later taps go straight to the local highscore menu.
 						GameData.isSocialEnabled = false;
 						GameData.SaveGameData();
-						GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.HighscoreMenu;
+						GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_FRIENDS_MENU;
 					}
 				} else {
-					GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.HighscoreMenu;
+					GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_FRIENDS_MENU;
 				}
 				GameData.trackEvent ("menu", "top", string.Empty, 1);
 			} else if (mailEvent.getIsClicked()) {
@@ -492,7 +491,7 @@ public class MainMenu : BaseMenuControl {
 		// A negative result means no gift is waiting. 0 and above is passed on as the gift number.
 		if (tmp > -1) {
 			SuprizeMenu.MobileGiftNumber = tmp;
-			GameLogic.CURRENT_GAME_STATE = GameLogic.GameStates.ShowSuprize;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_SUPRIZE_MENU;
 		}
 	}
 

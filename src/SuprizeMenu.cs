@@ -89,7 +89,7 @@ public class SuprizeMenu : BaseMenuControl
 	{
 		if (playSound) {
 			playSound = false;
-			GameObject.Find ("Main Camera").GetComponent<CameraControl> ().playSoundEffect ((int)audioType.SUCCESS_SOUND);
+			GameObject.Find ("Main Camera").GetComponent<CameraControl> ().playSoundEffect (CameraControl.SOUND_EFFECT_SUPRISE);
 		}
 
 		baseUpdate();

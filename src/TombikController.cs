@@ -113,7 +113,7 @@ public class TombikController : MonoBehaviour {
 	
 	void Update () {
 		
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StateResetGame){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU){
 			resetCharacter();
 		}
 		bonusCollectTimeout+=Time.deltaTime;
@@ -126,10 +126,10 @@ public class TombikController : MonoBehaviour {
 		}
 		
 		
-		if(trans.position.y<-2f && GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay){
+		if(trans.position.y<-2f && GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
 			CameraControl.isWater = true;
 			CameraControl.waterX = trans.position.x;
-			GameLogic.CURRENT_GAME_STATE = GameLogic.StateGameOver;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_GAMEOVER;
 			
 			resetFeatures();
 		}
@@ -141,7 +141,7 @@ public class TombikController : MonoBehaviour {
 		shadow.SetActive(!isInAir);
 		
 		controlTombik();
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePause){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_PAUSE_MENU){
 			anim.enabled = false;
 		}else{
 			anim.enabled=true;	
@@ -163,7 +163,7 @@ public class TombikController : MonoBehaviour {
 		}
 		checkGameState();
                
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
 			// During a head start the colliders are off below a height of 2, so the runner can
 			// climb from the ground through obstacles. They come back on once it is airborne.
 			if(isHeadStart){
@@ -217,7 +217,7 @@ public class TombikController : MonoBehaviour {
 					isLookToBack=false;
 					if(osurukParticleSys){
 						osurukParticleSys.Emit(5);
-						followTombikScript.playSoundEffect(Sound.OSURUK);
+						followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_FART);
 					}
 				}
 			}
@@ -268,7 +268,7 @@ public class TombikController : MonoBehaviour {
 	
 		
 		float newX=0f;
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
 			// The lerp starts from x clamped to [-2, 2], the three lanes at -2, 0 and 2, so an
 			// overshoot cannot carry the runner off the track.
 			float tempX = Mathf.Max(-2f,Mathf.Min(2f,trans.position.x));
@@ -295,7 +295,7 @@ public class TombikController : MonoBehaviour {
 		}
 		
 		
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
 			if(!isHeadStart){
 				trans.position=new Vector3(newX,trans.position.y,trans.position.z + (forwardCoef * Time.deltaTime));			
 			}else{
@@ -311,8 +311,8 @@ public class TombikController : MonoBehaviour {
 				trans.Translate(0f, (Mathf.Min((targetHeight-trans.position.y)*2,3)) * Time.deltaTime,0); 
 				trans.position=new Vector3(newX,trans.position.y,trans.position.z + ((forwardCoef*eagleSpeed) * Time.deltaTime));
 			}
-		}else if(GameLogic.CURRENT_GAME_STATE==3 || GameLogic.CURRENT_GAME_STATE==GameLogic.StateResetGame 
-			|| GameLogic.CURRENT_GAME_STATE==GameLogic.StateSocialMenu|| GameLogic.CURRENT_GAME_STATE==GameLogic.StateSocialMenuInGame)
+		}else if(GameLogic.CURRENT_GAME_STATE==3 || GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU 
+			|| GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_FRIENDS_MENU|| GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			forwardCoef=0.11f;
 		}
@@ -329,30 +329,30 @@ public class TombikController : MonoBehaviour {
 		anim.SetBool(airAnimDef, airAnim);
 		anim.SetBool(isHorizontalSpeedDef, isHorizontalSpeed);
 		anim.SetFloat(horizontalSpeedDef, horizontalSpeed);
-		if(isHeadStart && EagleController.EAGLE_CURRENT_STATE==EagleController.FLY){
+		if(isHeadStart && EagleController.EAGLE_CURRENT_STATE==EagleController.EAGLE_STATE_CATCH){
 			anim.SetFloat(verticalSpeedDef, -1f);
 		}else{
 			anim.SetFloat(verticalSpeedDef, verticalSpeed);	
 		}
 		anim.SetFloat("runSpeed",forwardCoef);
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StateResetGame || 
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU || 
 			GameLogic.CURRENT_GAME_STATE==5 || 
-			GameLogic.CURRENT_GAME_STATE==GameLogic.StateSocialMenu || 
-			GameLogic.CURRENT_GAME_STATE==GameLogic.StateSocialMenuInGame){
+			GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_FRIENDS_MENU || 
+			GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_GAMEOVER_MENU){
 			anim.SetBool("collectApple",true);
 			anim.SetBool("seeThePeople",false);
 		}
-		else if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePreview){
+		else if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_READY_TO_RUN){
 			anim.SetBool("collectApple",false);
 			anim.SetBool("seeThePeople",true);
 			// The preview lasts 1.5 seconds, then play starts automatically.
 			readyToGameTimeOut+=Time.deltaTime;
 			if(readyToGameTimeOut>=1.5f){
 				readyToGameTimeOut=0;
-				GameLogic.CURRENT_GAME_STATE = GameLogic.StatePlay;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_RUN;
 			}
 		}
-		else if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay)
+		else if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN)
 		{
 			anim.SetBool("collectApple",false);
 			anim.SetBool("seeThePeople",false);
@@ -456,7 +456,7 @@ public class TombikController : MonoBehaviour {
 					if(!GameData.isHelpFinished && HelpControl.HelpState==0){
 						HelpControl.HelpState=1;
 					}
-					followTombikScript.playSoundEffect(Sound.KEY_LEFT);
+					followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TOLEFT);
 				}
 			}
 			
@@ -473,7 +473,7 @@ public class TombikController : MonoBehaviour {
 					if(!GameData.isHelpFinished && HelpControl.HelpState==1){
 						HelpControl.HelpState=2;
 					}
-					followTombikScript.playSoundEffect(Sound.KEY_RIGHT);
+					followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TORIGHT);
 				}
 			}
 			
@@ -488,13 +488,13 @@ public class TombikController : MonoBehaviour {
 						jumpCoef = 11f;
 					}	
 					canJump=true;
-					if(EagleController.EAGLE_CURRENT_STATE==EagleController.READY){
+					if(EagleController.EAGLE_CURRENT_STATE==EagleController.EAGLE_STATE_FINISH){
 						rigidbody.velocity = new Vector3(rigidbody.velocity.x,jumpCoef,rigidbody.velocity.z);	
 					}
 					if(isZipzip){
-						followTombikScript.playSoundEffect(Sound.JUMP_ZIPZIP);
+						followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_ZIPZIP_JUMP);
 					}else{
-						followTombikScript.playSoundEffect(Sound.JUMP);	
+						followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_JUMP);	
 					}
 					jumpStartDistance = GameLogic.currentDistance;
 				}
@@ -572,15 +572,15 @@ public class TombikController : MonoBehaviour {
 									jumpCoef = 11f;
 								}	
 								canJump=true;
-								if(EagleController.EAGLE_CURRENT_STATE==EagleController.READY){
+								if(EagleController.EAGLE_CURRENT_STATE==EagleController.EAGLE_STATE_FINISH){
 									rigidbody.velocity = new Vector3(rigidbody.velocity.x,jumpCoef,rigidbody.velocity.z);	
 								}
 								mouseMoveCount++;
 								if(mouseMoveCount<2){
 									if(isZipzip){
-										followTombikScript.playSoundEffect(Sound.JUMP_ZIPZIP);
+										followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_ZIPZIP_JUMP);
 									}else{
-										followTombikScript.playSoundEffect(Sound.JUMP);	
+										followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_JUMP);	
 									}
 								}
 								jumpStartDistance = GameLogic.currentDistance;
@@ -620,7 +620,7 @@ public class TombikController : MonoBehaviour {
 							}
 							mouseMoveCount++;
 							if(mouseMoveCount<2){
-								followTombikScript.playSoundEffect(Sound.KEY_LEFT);
+								followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TOLEFT);
 							}
 						}else{
 							morukController.commands.Enqueue(Commands.RIGHT);
@@ -635,7 +635,7 @@ public class TombikController : MonoBehaviour {
 							}
 							mouseMoveCount++;
 							if(mouseMoveCount<2){
-								followTombikScript.playSoundEffect(Sound.KEY_RIGHT);
+								followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TORIGHT);
 							}
 						}
 					}
@@ -698,14 +698,14 @@ public class TombikController : MonoBehaviour {
 									mouseMoveCount++;
 									if(mouseMoveCount<2){
 										canJump=true;
-										if(EagleController.EAGLE_CURRENT_STATE==EagleController.READY){
+										if(EagleController.EAGLE_CURRENT_STATE==EagleController.EAGLE_STATE_FINISH){
 											rigidbody.velocity = new Vector3(rigidbody.velocity.x,jumpCoef,rigidbody.velocity.z);	
 										}
 											mouseMoveCount++;
 											if(isZipzip){
-												followTombikScript.playSoundEffect(Sound.JUMP_ZIPZIP);
+												followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_ZIPZIP_JUMP);
 											}else{
-												followTombikScript.playSoundEffect(Sound.JUMP);	
+												followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_JUMP);	
 											}
 											jumpStartDistance = GameLogic.currentDistance;
 									}
@@ -748,7 +748,7 @@ public class TombikController : MonoBehaviour {
 								}
 								mouseMoveCount++;
 								if(mouseMoveCount<2){
-									followTombikScript.playSoundEffect(Sound.KEY_LEFT);
+									followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TOLEFT);
 								}
 							}
 						}else{
@@ -766,7 +766,7 @@ public class TombikController : MonoBehaviour {
 								}
 								mouseMoveCount++;
 								if(mouseMoveCount<2){
-									followTombikScript.playSoundEffect(Sound.KEY_RIGHT);
+									followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TORIGHT);
 								}
 							}
 						}
@@ -785,7 +785,7 @@ public class TombikController : MonoBehaviour {
 		crouchTimeout=0.7f;
 		cCollider.direction=2;
 		anim.SetBool(isCrouchDef, isCrouch);
-		followTombikScript.playSoundEffect(Sound.CROUCH);
+		followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_CROUCH);
 	}
 	
 	void OnTriggerEnter(Collider other){
@@ -796,7 +796,7 @@ public class TombikController : MonoBehaviour {
 				// but skip the sound, mission and achievement updates, which avoids double counts.
 				if(bonusCollectTimeout>0.1f){
 				bonusCollectTimeout=0;
-				followTombikScript.playSoundEffect(Sound.COLLECT_BONUSOBJECT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_BONUS);
 				MissionControl.CheckMission(MissionTypes.ZIPZIP_COLLECT,1);
 				if(GameData.isSocialEnabled && GameData.socialType==1){ //Google Play
 					PlayGameServices.incrementAchievement("YOUR_JETPACK_ACHIEVEMENT_ID",1);
@@ -807,7 +807,7 @@ public class TombikController : MonoBehaviour {
 			ObjectPooling.Despawn(other.gameObject);
 			if(bonusCollectTimeout>0.1f){
 				bonusCollectTimeout=0;
-				followTombikScript.playSoundEffect(Sound.COLLECT_BONUSOBJECT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_BONUS);
 				MissionControl.CheckMission(MissionTypes.X2_COLLECT,1);	
 			}
 		}else if(other.tag.Equals("magnetic")){
@@ -815,7 +815,7 @@ public class TombikController : MonoBehaviour {
 			ObjectPooling.Despawn(other.gameObject);	
 			if(bonusCollectTimeout>0.1f){
 				bonusCollectTimeout=0;
-				followTombikScript.playSoundEffect(Sound.COLLECT_BONUSOBJECT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_BONUS);
 				MissionControl.CheckMission(MissionTypes.MAGNET_COLLECT,1);
 				if(GameData.isSocialEnabled && GameData.socialType==1){ //Google Play
 					PlayGameServices.incrementAchievement("YOUR_MAGNET_ACHIEVEMENT_ID",1);
@@ -845,7 +845,7 @@ public class TombikController : MonoBehaviour {
 				if(isX2){
 					GameLogic.currentCredit++;
 				}
-				followTombikScript.playSoundEffect(Sound.COLLECT_CREDIT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_COLLECTCOIN);
 				coinStartDistance = GameLogic.currentDistance;
 				MissionControl.CheckMission(MissionTypes.COIN_COLLECT,GameLogic.currentCredit);
 			}
@@ -857,7 +857,7 @@ public class TombikController : MonoBehaviour {
 				GameData.HeadStartCount++;
 				GameData.SaveGameData();
 				newBounsTimeout=0.1f;
-				followTombikScript.playSoundEffect(Sound.COLLECT_BONUSOBJECT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_BONUS);
 				MissionControl.CheckMission(MissionTypes.HEADSTART_COLLECT,1);
 				if(GameData.isSocialEnabled && GameData.socialType==1){ //Google Play
 					PlayGameServices.incrementAchievement("YOUR_PLANE_ACHIEVEMENT_ID",1);
@@ -869,7 +869,7 @@ public class TombikController : MonoBehaviour {
 				GameData.LifeCount++;
 				GameData.SaveGameData();
 				newBounsTimeout=0.1f;
-				followTombikScript.playSoundEffect(Sound.COLLECT_BONUSOBJECT);
+				followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_BONUS);
 			}
 			ObjectPooling.Despawn(other.gameObject);
 		}
@@ -916,7 +916,7 @@ public class TombikController : MonoBehaviour {
 	
 	void checkGameState(){
 		switch(GameLogic.CURRENT_GAME_STATE){
-			case GameLogic.StateGameOver:{
+			case GameLogic.GAME_STATE_GAMEOVER:{
 				// isGameOver makes the death animation start once per game over, not on every
 				// frame.
 				if(!isGameOver){
@@ -925,11 +925,11 @@ public class TombikController : MonoBehaviour {
 					anim.SetBool("isDeath", true);
 				}
 			}break;
-			case GameLogic.StatePlay:{
+			case GameLogic.GAME_STATE_RUN:{
 				anim.SetBool("exitAnyState", true);
 				isGameOver=false;
 			}break;
-			case GameLogic.StateResetGame:{
+			case GameLogic.GAME_STATE_MAIN_MENU:{
 				anim.SetBool("exitAnyState", true);	
 				isGameOver=false;
 			}break;
@@ -1014,7 +1014,7 @@ public class TombikController : MonoBehaviour {
 					horizontalPosition=oldHorizontalPosition;
 					morukController.closeTrace=true;
 					isLookToBack=true;
-					followTombikScript.playSoundEffect(Sound.CLOSE_TRACE);
+					followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_MORUK);
 				}else{
 					isHit=true;
 				}
@@ -1025,9 +1025,9 @@ public class TombikController : MonoBehaviour {
 		// A crash only changes the state during play. The runner is always pushed back 0.5 so it
 		// is clear of the obstacle.
 		if(isInDamage && isHit){
-			followTombikScript.playSoundEffect(Sound.COLLISON);
-			if(GameLogic.CURRENT_GAME_STATE==GameLogic.StatePlay){
-				GameLogic.CURRENT_GAME_STATE=GameLogic.StateGameOver;
+			followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_CRASH);
+			if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
+				GameLogic.CURRENT_GAME_STATE=GameLogic.GAME_STATE_GAMEOVER;
 				resetFeatures();
 			}
 			trans.Translate(new Vector3(0,0,-0.5f));
@@ -1099,7 +1099,7 @@ public class TombikController : MonoBehaviour {
 		isInside=false;
 		isGateInside=false;
 		isBarrierInside=false;
-		if(GameLogic.CURRENT_GAME_STATE==GameLogic.StateResetGame){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU){
 			trans.position=startPoint.position;
 		}
 	}
@@ -1110,6 +1110,6 @@ public class TombikController : MonoBehaviour {
 	private void finishHeadStart(){
 		headStartTimeCount=0;
 		isHeadStart=false;
-		EagleController.EAGLE_CURRENT_STATE = EagleController.READY;
+		EagleController.EAGLE_CURRENT_STATE = EagleController.EAGLE_STATE_FINISH;
 	}
 }

@@ -17,7 +17,7 @@ public class Varil2Control : MonoBehaviour {
     void FixedUpdate()
     {
         // Rolls toward the player at 15 only while within 70 units ahead in play.
-        if (GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE && (trans.position.z - TombikController.currentPos.z) < 70) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && (trans.position.z - TombikController.currentPos.z) < 70) {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, -15);
         } else {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, 0);

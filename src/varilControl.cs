@@ -32,7 +32,7 @@ public class varilControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-        if (GameLogic.CURRENT_GAME_STATE == GameLogic.START_STATE && (trans.position.z - TombikController.currentPos.z) < 70) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && (trans.position.z - TombikController.currentPos.z) < 70) {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, -15);
         } else {
             rigidbody.velocity = new Vector3(rigidbody.velocity.x, rigidbody.velocity.y, 0);

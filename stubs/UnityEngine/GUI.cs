@@ -1,0 +1,125 @@
+// Stand-in for Unity's old immediate GUI: one OnGUI pass a frame; windows and scroll views offset
+// what they hold; Button and Toggle answer a tap inside their rect (origin top left); what is
+// drawn is recorded for the start's screen print.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+	public class GUIStyleState
+	{
+		public Color textColor;
+		public Texture2D background;
+	}
+
+	public class GUIStyle
+	{
+		public string name = string.Empty;
+		public int fontSize;
+		public TextAnchor alignment;
+		public GUIStyleState normal = new GUIStyleState();
+		public GUIStyle() { }
+		public GUIStyle(string name) { this.name = name; }
+	}
+
+	public class GUISkin : Object
+	{
+		public GUIStyle button = new GUIStyle("button");
+		public GUIStyle[] customStyles = new GUIStyle[] { new GUIStyle("customStyles0") };
+	}
+
+	/// <summary>One thing the GUI drew this frame, in screen pixels (origin top left).</summary>
+	public class GUIDrawn
+	{
+		public string Kind, Text, Style;
+		public Rect Rect;
+	}
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		public static Color color = Color.white;
+		private static Vector2 offset;
+		private static readonly Stack<Vector2> offsets = new Stack<Vector2>();
+		private static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
+		private static bool inWindow, tapTaken;
+
+		/// <summary>What the last OnGUI pass drew, in order.</summary>
+		public static List<GUIDrawn> Drawn = new List<GUIDrawn>();
+		private static List<GUIDrawn> drawing = new List<GUIDrawn>();
+
+		internal static void BeginFrame()
+		{
+			offset = Vector2.zero;
+			offsets.Clear();
+			lastWindows = windows;
+			windows = new List<Rect>();
+			tapTaken = false;
+			drawing = new List<GUIDrawn>();
+		}
+
+		internal static void EndFrame() { Drawn = drawing; }
+
+		private static Rect Absolute(Rect r) { return new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height); }
+
+		private static void Record(string kind, Rect r, string text, GUIStyle style)
+		{
+			drawing.Add(new GUIDrawn { Kind = kind, Rect = Absolute(r), Text = text, Style = style != null ? style.name : string.Empty });
+		}
+
+		// A tap this frame inside the rect, unless a window drawn over it last frame holds the point.
+		private static bool Tapped(Rect r)
+		{
+			if (tapTaken || !Input.GetMouseButtonDown(0)) return false;
+			Vector2 p = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			if (!Absolute(r).Contains(p)) return false;
+			if (!inWindow && lastWindows.Any(w => w.Contains(p))) return false;
+			tapTaken = true;
+			return true;
+		}
+
+		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, text, style); }
+		public static void Label(Rect position, string text) { Label(position, text, null); }
+		public static void DrawTexture(Rect position, Texture image) { Record("texture", position, image != null ? image.name : string.Empty, null); }
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			Record("button", position, text, style);
+			return Tapped(position);
+		}
+		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
+		{
+			Record("toggle", position, text, style);
+			return Tapped(position) ? !value : value;
+		}
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
+		{
+			windows.Add(clientRect);
+			Vector2 saved = offset;
+			bool savedIn = inWindow;
+			offset = new Vector2(clientRect.x, clientRect.y);
+			inWindow = true;
+			func(id);
+			offset = saved;
+			inWindow = savedIn;
+			return clientRect;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			offsets.Push(offset);
+			offset = new Vector2(offset.x + position.x - scrollPosition.x, offset.y + position.y - scrollPosition.y);
+			return scrollPosition;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontal, GUIStyle vertical)
+		{
+			return BeginScrollView(position, scrollPosition, viewRect);
+		}
+
+		public static void EndScrollView() { offset = offsets.Count > 0 ? offsets.Pop() : Vector2.zero; }
+	}
+}

@@ -1,0 +1,143 @@
+// Stand-in for Unity's rendering, sound and animation parts: they keep what they are given and
+// nothing is drawn. Textures are blank placeholders.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width = 1, height = 1;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; name = string.Empty; }
+
+		// A blank placeholder: a 1 x 1 transparent PNG.
+		public byte[] EncodeToPNG()
+		{
+			return System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+		}
+	}
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+		public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		public void SetVector(string propertyName, Vector4 vector) { vectors[propertyName] = vector; }
+		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material material = new Material();
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class Camera : Behaviour { }
+
+	public class GUIElement : Behaviour { }
+
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset;
+
+		/// <summary>The screen rect in pixels (origin bottom left): the transform's position (0..1 of the screen) scaled to pixels, plus pixelInset.</summary>
+		public Rect GetScreenRect()
+		{
+			Vector3 p = transform.position;
+			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
+		}
+
+		public bool HitTest(Vector3 screenPosition) { return GetScreenRect().Contains(screenPosition); }
+	}
+
+	public class GUIText : GUIElement
+	{
+		public string text = string.Empty;
+		public int fontSize;
+	}
+
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		/// <summary>The names of what played since the host last cleared it (the screen print reads it).</summary>
+		public static readonly List<string> Played = new List<string>();
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f, time;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; Played.Add(clip != null ? clip.name : gameObject.name); }
+		public void Stop() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { Played.Add(clip != null ? clip.name : gameObject.name); }
+	}
+
+	public class AudioHighPassFilter : Behaviour { }
+
+	public class ParticleSystem : Component
+	{
+		public bool enableEmission = true;
+		public int emitted;
+		public void Emit(int count) { emitted += count; }
+	}
+
+	public class Animation : Behaviour
+	{
+		/// <summary>How long the clip plays, in seconds.</summary>
+		public float clipLength = 1f;
+		private float startedAt = -1f;
+		public bool isPlaying { get { return startedAt >= 0f && Time.time - startedAt < clipLength; } }
+		public void Play() { startedAt = Time.time; }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		public int nameHash;
+	}
+
+	public class Animator : Behaviour
+	{
+		public float speed = 1f;
+		public readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+		public readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+		public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
+		/// <summary>The state the controller is in, as the hash of its full path name.</summary>
+		public int stateHash;
+
+		public static int StringToHash(string name)
+		{
+			int h = 0;
+			foreach (char c in name) h = h * 31 + c;
+			return h;
+		}
+
+		public void SetFloat(int id, float value) { floats[id] = value; }
+		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
+		public void SetBool(int id, bool value) { bools[id] = value; }
+		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+		public bool GetBool(string name) { bool v; return bools.TryGetValue(StringToHash(name), out v) && v; }
+		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = stateHash }; }
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = stateHash }; }
+	}
+
+	public class WWW
+	{
+		public string url;
+		public bool isDone { get; private set; }
+		public Texture2D texture { get; private set; }
+		public WWW(string url)
+		{
+			this.url = url;
+			texture = new Texture2D(1, 1);
+			texture.name = url;
+			isDone = true;
+		}
+	}
+}
