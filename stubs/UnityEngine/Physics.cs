@@ -1,28 +1,62 @@
-// Stand-in for Unity's physics: colliders, rigidbodies, rays and contacts.
+// Stand-in for Unity's physics: each collider is an axis-aligned box (rotation ignored); rigidbodies
+// take gravity and their velocity in fixed steps and land on solid colliders under them; overlaps
+// that begin send OnTriggerEnter or OnCollisionEnter; rays hit the nearest enabled collider.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
+		private static int count;
+		internal readonly int id = ++count;
 		public bool enabled = true;
 		public bool isTrigger;
+
+		static Collider() { Host.FixedStep += Physics.Step; }
+
+		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
+		internal virtual Vector3 LocalHalf { get { return Vector3.zero; } }
+
+		/// <summary>The world box: min x, y, z then max x, y, z.</summary>
+		internal float[] Box()
+		{
+			Vector3 s = transform.lossyScale, c = transform.position + Vector3.Scale(s, LocalCenter);
+			Vector3 h = Vector3.Scale(new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)), LocalHalf);
+			return new float[] { c.x - h.x, c.y - h.y, c.z - h.z, c.x + h.x, c.y + h.y, c.z + h.z };
+		}
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center = Vector3.zero, size = Vector3.one;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalHalf { get { return size * 0.5f; } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalHalf { get { return new Vector3(radius, radius, radius); } }
 	}
 
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
 		public float radius = 0.5f, height = 2f;
+		/// <summary>The axis the capsule lies along: 0 x, 1 y, 2 z.</summary>
 		public int direction = 1;
+		internal override Vector3 LocalCenter { get { return center; } }
+		internal override Vector3 LocalHalf
+		{
+			get
+			{
+				float l = Mathf.Max(radius, height * 0.5f);
+				return new Vector3(direction == 0 ? l : radius, direction == 1 ? l : radius, direction == 2 ? l : radius);
+			}
+		}
 	}
 
 	public class Rigidbody : Component
@@ -62,10 +96,137 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		private const float Gravity = -9.81f, Touch = 0.001f;
+		private static HashSet<long> touching = new HashSet<long>();
+
+		private static List<Collider> Colliders()
+		{
+			return Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+		}
+
+		private static Rigidbody BodyOf(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+			{
+				Rigidbody r = t.gameObject.GetComponent<Rigidbody>();
+				if (r != null) return r;
+			}
+			return null;
+		}
+
+		private static float[] Axes(Vector3 v) { return new float[] { v.x, v.y, v.z }; }
+
 		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
-			return false;
+			float best = float.MaxValue;
+			float[] o = Axes(ray.origin), d = Axes(ray.direction);
+			foreach (Collider c in Colliders())
+			{
+				float[] box = c.Box();
+				float near = 0f, far = float.MaxValue;
+				bool inside = true, miss = false;
+				for (int a = 0; a < 3 && !miss; a++)
+				{
+					inside &= o[a] > box[a] && o[a] < box[a + 3];
+					if (Mathf.Abs(d[a]) < 1E-06f)
+					{
+						miss = o[a] < box[a] || o[a] > box[a + 3];
+						continue;
+					}
+					float t1 = (box[a] - o[a]) / d[a], t2 = (box[a + 3] - o[a]) / d[a];
+					near = Mathf.Max(near, Mathf.Min(t1, t2));
+					far = Mathf.Min(far, Mathf.Max(t1, t2));
+					miss = near > far;
+				}
+				// A ray that starts inside a collider does not hit it, as in Unity.
+				if (miss || inside || near >= best) continue;
+				best = near;
+				hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+			}
+			return hit.collider != null;
+		}
+
+		internal static void Step()
+		{
+			List<Collider> all = Colliders();
+			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, BodyOf);
+			List<Rigidbody> bodies = Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToList();
+			List<Collider> solids = all.Where(c => !c.isTrigger).ToList();
+			foreach (Rigidbody b in bodies) if (!b.isKinematic) Move(b, solids, bodyOf);
+
+			Dictionary<Collider, float[]> boxes = all.ToDictionary(c => c, c => c.Box());
+			HashSet<long> now = new HashSet<long>();
+			for (int i = 0; i < bodies.Count; i++)
+			{
+				foreach (Collider a in all.Where(c => bodyOf[c] == bodies[i]).ToList())
+				{
+					foreach (Collider b in all)
+					{
+						Rigidbody other = bodyOf[b];
+						if (other == bodies[i] || (other != null && bodies.IndexOf(other) < i) || !Overlap(boxes[a], boxes[b])) continue;
+						long key = a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
+						now.Add(key);
+						if (!touching.Contains(key)) Enter(a, bodies[i], b, other);
+					}
+				}
+			}
+			touching = now;
+		}
+
+		// Gravity and velocity for one step; a body that comes down onto the top of a solid collider
+		// under it stops there.
+		private static void Move(Rigidbody body, List<Collider> solids, Dictionary<Collider, Rigidbody> bodyOf)
+		{
+			if (body.useGravity) body.velocity += new Vector3(0f, Gravity * Time.fixedDeltaTime, 0f);
+			Vector3 step = body.velocity * Time.fixedDeltaTime;
+			float[] was = null;
+			foreach (Collider c in solids.Where(c => bodyOf[c] == body))
+			{
+				float[] b = c.Box();
+				if (was == null) was = b;
+				else for (int a = 0; a < 3; a++) { was[a] = Mathf.Min(was[a], b[a]); was[a + 3] = Mathf.Max(was[a + 3], b[a + 3]); }
+			}
+			body.transform.position += step;
+			if (was == null || step.y > 0f) return;
+			float bottom = was[1] + step.y, floor = float.MinValue;
+			foreach (Collider c in solids)
+			{
+				if (bodyOf[c] == body) continue;
+				float[] b = c.Box();
+				bool under = b[0] < was[3] + step.x && b[3] > was[0] + step.x && b[2] < was[5] + step.z && b[5] > was[2] + step.z;
+				if (under && b[4] <= was[1] + Touch && b[4] >= bottom - Touch) floor = Mathf.Max(floor, b[4]);
+			}
+			if (floor == float.MinValue) return;
+			body.transform.position += new Vector3(0f, floor - bottom, 0f);
+			body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
+		}
+
+		// Boxes that overlap or touch.
+		private static bool Overlap(float[] a, float[] b)
+		{
+			for (int i = 0; i < 3; i++) if (a[i] > b[i + 3] + Touch || b[i] > a[i + 3] + Touch) return false;
+			return true;
+		}
+
+		private static void Enter(Collider a, Rigidbody bodyA, Collider b, Rigidbody bodyB)
+		{
+			if (!Live(a) || !Live(b)) return;
+			Tell(a, bodyA, b);
+			if (Live(a) && Live(b)) Tell(b, bodyB, a);
+		}
+
+		private static bool Live(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy; }
+
+		// The collider's object and its body's object hear of it, with the other side as argument.
+		private static void Tell(Collider self, Rigidbody body, Collider other)
+		{
+			bool trigger = self.isTrigger || other.isTrigger;
+			object arg = other;
+			if (!trigger) arg = new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } } };
+			string message = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
+			self.gameObject.SendMessage(message, arg);
+			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
 		}
 	}
 }

@@ -109,6 +109,9 @@ namespace UnityEngine
 		public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		/// <summary>The state the controller is in, as the hash of its full path name.</summary>
 		public int stateHash;
+		/// <summary>The start's side: a bool parameter that, set true, leads into a state (e.g. "isDeath" into "Base Layer.death").</summary>
+		public Dictionary<int, int> transitions = new Dictionary<int, int>();
+		private int nextHash;
 
 		public static int StringToHash(string name)
 		{
@@ -119,12 +122,25 @@ namespace UnityEngine
 
 		public void SetFloat(int id, float value) { floats[id] = value; }
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-		public void SetBool(int id, bool value) { bools[id] = value; }
+		/// <summary>Set true, a parameter with a transition makes its state the next one; set false, the animator is in it.</summary>
+		public void SetBool(int id, bool value)
+		{
+			bools[id] = value;
+			int state;
+			if (!transitions.TryGetValue(id, out state)) return;
+			if (value) nextHash = state;
+			else if (nextHash == state)
+			{
+				stateHash = state;
+				nextHash = 0;
+			}
+		}
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(StringToHash(name), out v) && v; }
 		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = stateHash }; }
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = stateHash }; }
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = nextHash }; }
+		public void AddTransition(string parameter, string state) { transitions[StringToHash(parameter)] = StringToHash(state); }
 	}
 
 	public class WWW
