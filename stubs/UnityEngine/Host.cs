@@ -35,6 +35,7 @@ namespace UnityEngine
 		/// <summary>Ends scene building: Awake and OnEnable go to everything active, as when Unity loads a scene.</summary>
 		public static void Begin()
 		{
+			if (!loading) return;
 			loading = false;
 			foreach (GameObject go in Roots().ToList()) if (go.activeInHierarchy) Activated(go);
 		}

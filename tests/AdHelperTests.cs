@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class AdHelperTests
+{
+	private static AdvertiserItem Ad(string name, int weight)
+	{
+		return new AdvertiserItem(name, "id", weight, true, false, false);
+	}
+
+	[Fact]
+	public void WeightedPickOnlyTakesAdvertisersWithWeight()
+	{
+		List<AdvertiserItem> ads = new List<AdvertiserItem> { Ad("a", 0), Ad("b", 100), Ad("c", 0) };
+		for (int i = 0; i < 20; i++) Assert.Equal("b", AdHelper.getWeightedRandomAd(ads).getName());
+		Assert.Equal(3, ads.Count);
+	}
+
+	[Fact]
+	public void ExcludeFormDropsTheNamedAdvertiserFromTheList()
+	{
+		List<AdvertiserItem> ads = new List<AdvertiserItem> { Ad("ADMob", 100), Ad("other", 1) };
+		for (int i = 0; i < 20; i++) Assert.Equal("other", AdHelper.getWeightedRandomAdWithExclude(ads, "ADMob").getName());
+		Assert.Single(ads);
+	}
+}
