@@ -1,6 +1,6 @@
 // Stand-in for Unity's old immediate GUI: one OnGUI pass a frame; windows and scroll views offset
-// what they hold; Button and Toggle answer a tap inside their rect (origin top left); what is
-// drawn is recorded for the start's screen print.
+// what they hold, scroll views clamp their scroll and clip; Button and Toggle answer a tap (down and
+// up) inside their rect (origin top left); what is drawn is recorded for the start's screen print.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -35,6 +35,8 @@ namespace UnityEngine
 	{
 		public string Kind, Text, Style;
 		public Rect Rect;
+		/// <summary>A toggle's value as drawn.</summary>
+		public bool On;
 	}
 
 	public static class GUI
@@ -44,6 +46,9 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		private static Vector2 offset;
 		private static readonly Stack<Vector2> offsets = new Stack<Vector2>();
+		private static readonly Stack<Rect> clips = new Stack<Rect>();
+		private static Rect clip;
+		private static Vector2? pressedAt;
 		private static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
 		private static bool inWindow, tapTaken;
 
@@ -55,6 +60,9 @@ namespace UnityEngine
 		{
 			offset = Vector2.zero;
 			offsets.Clear();
+			clips.Clear();
+			clip = new Rect(0f, 0f, Screen.width, Screen.height);
+			if (Input.GetMouseButtonDown(0)) pressedAt = MousePoint();
 			lastWindows = windows;
 			windows = new List<Rect>();
 			tapTaken = false;
@@ -65,17 +73,25 @@ namespace UnityEngine
 
 		private static Rect Absolute(Rect r) { return new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height); }
 
-		private static void Record(string kind, Rect r, string text, GUIStyle style)
+		private static Vector2 MousePoint() { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); }
+
+		private static void Record(string kind, Rect r, string text, GUIStyle style, bool on = false)
 		{
-			drawing.Add(new GUIDrawn { Kind = kind, Rect = Absolute(r), Text = text, Style = style != null ? style.name : string.Empty });
+			Rect a = Absolute(r);
+			if (a.xMax < clip.x || a.x > clip.xMax || a.yMax < clip.y || a.y > clip.yMax) return;
+			drawing.Add(new GUIDrawn { Kind = kind, Rect = a, Text = text, Style = style != null ? style.name : string.Empty, On = on });
 		}
 
-		// A tap this frame inside the rect, unless a window drawn over it last frame holds the point.
+		private static bool Holds(Rect r, Vector2 p) { return r.Contains(p) && clip.Contains(p); }
+
+		// Released this frame inside the rect where it was pressed, unless a window drawn over it
+		// last frame holds the point.
 		private static bool Tapped(Rect r)
 		{
-			if (tapTaken || !Input.GetMouseButtonDown(0)) return false;
-			Vector2 p = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			if (!Absolute(r).Contains(p)) return false;
+			if (tapTaken || !Input.GetMouseButtonUp(0) || !pressedAt.HasValue) return false;
+			Vector2 p = MousePoint();
+			Rect a = Absolute(r);
+			if (!Holds(a, p) || !Holds(a, pressedAt.Value)) return false;
 			if (!inWindow && lastWindows.Any(w => w.Contains(p))) return false;
 			tapTaken = true;
 			return true;
@@ -91,7 +107,7 @@ namespace UnityEngine
 		}
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
 		{
-			Record("toggle", position, text, style);
+			Record("toggle", position, text, style, value);
 			return Tapped(position) ? !value : value;
 		}
 
@@ -111,7 +127,12 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			offsets.Push(offset);
-			offset = new Vector2(offset.x + position.x - scrollPosition.x, offset.y + position.y - scrollPosition.y);
+			clips.Push(clip);
+			Rect a = Absolute(position);
+			clip = new Rect(Mathf.Max(a.x, clip.x), Mathf.Max(a.y, clip.y), Mathf.Min(a.xMax, clip.xMax) - Mathf.Max(a.x, clip.x), Mathf.Min(a.yMax, clip.yMax) - Mathf.Max(a.y, clip.y));
+			scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0f, Mathf.Max(0f, viewRect.width - position.width));
+			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0f, Mathf.Max(0f, viewRect.height - position.height));
+			offset = new Vector2(a.x - scrollPosition.x, a.y - scrollPosition.y);
 			return scrollPosition;
 		}
 
@@ -120,6 +141,10 @@ namespace UnityEngine
 			return BeginScrollView(position, scrollPosition, viewRect);
 		}
 
-		public static void EndScrollView() { offset = offsets.Count > 0 ? offsets.Pop() : Vector2.zero; }
+		public static void EndScrollView()
+		{
+			offset = offsets.Count > 0 ? offsets.Pop() : Vector2.zero;
+			if (clips.Count > 0) clip = clips.Pop();
+		}
 	}
 }

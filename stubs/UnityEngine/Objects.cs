@@ -29,6 +29,10 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Host.Destroy(obj); }
 		public static void DestroyObject(Object obj) { Host.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		}
 	}
 
 	public class GameObject : Object
