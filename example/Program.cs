@@ -137,7 +137,29 @@ public static class Program
 			else if (d.Kind == "toggle") Console.WriteLine("toggle " + d.Style + " " + At(Touchpoint(d)) + (d.On ? " on" : " off"));
 		}
 		foreach (GUITexture g in Buttons()) Console.WriteLine("button " + g.name + " " + At(g.GetScreenRect().center));
+		PrintRun();
 		foreach (string s in AudioSource.Played) Console.WriteLine("sound " + s);
 		AudioSource.Played.Clear();
+	}
+
+	private static string Name(GameObject g)
+	{
+		return g.name.Replace("(Clone)", string.Empty).Replace("Prefab", string.Empty);
+	}
+
+	/// <summary>What the run shows: pictures (GUITextures that are no buttons), where the runner, the chaser and the eagle are, the ground pieces and what lies on the track ahead (name, x, distance).</summary>
+	private static void PrintRun()
+	{
+		foreach (GUITexture g in UnityEngine.Object.FindObjectsOfType<GUITexture>())
+			if (g.enabled && g.GetComponent<ButtonClickEvent>() == null && OnScreen(g.GetScreenRect().center)) Console.WriteLine("picture " + g.name);
+		GameObject runner = GameObject.FindGameObjectWithTag("Player"), eagle = GameObject.FindGameObjectWithTag("eagle");
+		if (runner == null) return;
+		Vector3 p = runner.transform.position;
+		Console.WriteLine("runner " + p + " chaser " + GameObject.FindGameObjectWithTag("moruk").transform.position + (eagle != null ? " eagle " + eagle.transform.position : string.Empty));
+		GameObject[] roots = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)
+			.Where(g => g.GetComponentsInChildren<Collider>().Any(c => c.enabled) && g.tag != "Player" && g.tag != "moruk").OrderBy(g => g.transform.position.z).ToArray();
+		Console.WriteLine("ground" + string.Concat(roots.Where(g => g.tag == "landPrefab").Select(g => " " + g.GetComponentInChildren<Collider>().name)));
+		Console.WriteLine("ahead" + string.Concat(roots.Where(g => g.tag != "landPrefab" && g.transform.position.z > p.z - 1f && g.transform.position.z < p.z + 60f)
+			.Select(g => " " + Name(g) + " " + Mathf.RoundToInt(g.transform.position.x) + " " + Mathf.RoundToInt(g.transform.position.z - p.z))));
 	}
 }

@@ -19,7 +19,7 @@ public static class Scene
 		BuildServices();
 		BuildTemplates();
 		GameObject camera = BuildCamera();
-		Obj("characterStartPoint", null, 0f, 0f, 0f);
+		Obj("characterStartPoint", null, 0f, 0f, 2f);
 		BuildChaser();
 		BuildPickups();
 		BuildTrack(camera);
@@ -170,6 +170,7 @@ public static class Scene
 		{
 			GameObject s = Obj("storm" + i, runnerStorm.transform, i - 1f, 0.5f, 0f);
 			Trigger(s, 0.8f);
+			s.AddComponent<Rigidbody>().isKinematic = true;
 			Add<StromFollow>(s);
 			storm.storms[i] = s;
 		}
@@ -209,7 +210,7 @@ public static class Scene
 		capsule.center = new Vector3(0f, 1.1f, 0f);
 		capsule.radius = 0.4f;
 		capsule.height = 2f;
-		r.AddComponent<Animator>();
+		r.AddComponent<Animator>().AddTransition("isDeath", "Base Layer.death");
 		TombikController t = Add<TombikController>(r);
 		t.shadow = Obj("shadow", r.transform, 0f, 0.01f, 0f);
 		Add<ShadowPanelControl>(t.shadow).target = r.transform;
@@ -232,7 +233,7 @@ public static class Scene
 		capsule.center = new Vector3(0f, 1.1f, 0f);
 		capsule.radius = 0.4f;
 		capsule.height = 2f;
-		m.AddComponent<Animator>();
+		m.AddComponent<Animator>().AddTransition("catch", "Base Layer.catch");
 		Add<MorukController>(m).shadow = Obj("shadow", m.transform, 0f, 0.01f, 0f);
 		Model("body", m.transform, 0f, 1f, 0f);
 	}
@@ -268,7 +269,8 @@ public static class Scene
 
 	// ---- track: ground pieces and barriers ----
 
-	/// <summary>A ground piece 99.5 long, centred on its pivot: one strip per lane named as BarrierGenerator reads it (tagged land), water where a lane is missing.</summary>
+	/// <summary>A ground piece 99.5 long, centred on its pivot: a strip per lane, named as BarrierGenerator reads it (tagged land). A missing lane is water after a
+	/// landing of 15 at the piece's start, with a bed at y -3 under the water.</summary>
 	private static GameObject Ground(string name, string strip, bool left, bool middle, bool right)
 	{
 		GameObject g = Tagged(Template(name), "landPrefab");
@@ -276,10 +278,11 @@ public static class Scene
 		bool[] lanes = { left, middle, right };
 		for (int i = 0; i < 3; i++)
 		{
-			if (!lanes[i]) continue;
 			GameObject s = Tagged(Obj(strip, g.transform, 2f * (i - 1), 0f, 0f), "land");
-			Box(s, new Vector3(0f, -0.5f, 0f), new Vector3(2f, 1f, 99.5f));
+			if (lanes[i]) Box(s, new Vector3(0f, -0.5f, 0f), new Vector3(2f, 1f, 99.5f));
+			else Box(s, new Vector3(0f, -0.5f, -42.25f), new Vector3(2f, 1f, 15f));
 		}
+		if (!left || !middle || !right) Box(Tagged(Obj(strip, g.transform, 0f, -3f, 0f), "land"), new Vector3(0f, -0.5f, 0f), new Vector3(6f, 1f, 99.5f));
 		return g;
 	}
 
@@ -310,16 +313,16 @@ public static class Scene
 		gg.placesPrefab = new GameObject[]
 		{
 			Ground("place1Prefab", "place1", true, true, true),
-			Ground("bridgePrefab", "bridge", true, true, true),
+			Ground("bridgePrefab", "bridge", false, true, false),
 			Ground("place3Prefab", "place3", true, true, true),
 			Ground("place4Prefab", "place4", true, true, true),
 			Ground("place5Prefab", "place5", true, true, true),
 		};
-		gg.place1v2Prefab = Ground("place1v2Prefab", "place1v2", true, true, true);
+		gg.place1v2Prefab = Ground("place1v2Prefab", "place1v2", true, false, true);
 		gg.place1LeftPrefab = Ground("place1LeftPrefab", "place1Left", true, true, false);
 		gg.place1RightPrefab = Ground("place1RightPrefab", "place1Right", false, true, true);
-		gg.place2LeftPrefab = Ground("bridgeLeftPrefab", "bridgeLeft", true, true, false);
-		gg.place2RightPrefab = Ground("bridgeRightPrefab", "bridgeRight", false, true, true);
+		gg.place2LeftPrefab = Ground("bridgeLeftPrefab", "bridgeLeft", true, false, false);
+		gg.place2RightPrefab = Ground("bridgeRightPrefab", "bridgeRight", false, false, true);
 
 		GameObject rock = Barrier("barrierRockPrefab", "barrierRock", new Vector3(1.6f, 1f, 1f), "barrier");
 		GameObject high = Barrier("highBarrierPrefab", "korkuluk", new Vector3(1.6f, 3f, 0.5f), "barrier");
@@ -537,7 +540,7 @@ public static class Scene
 		m.stormText = Text("stormText", t, 0.08f, 0.8f);
 		m.eaglePrefab = eagle;
 
-		GameObject bars = Obj("powerUpBars", t, 0.3f, 0.1f, 0f);
+		GameObject bars = Obj("powerUpBars", t, 0.3f, 0.6f, 0f);
 		ProcessControl pc = Add<ProcessControl>(bars);
 		Transform[] procs = new Transform[5];
 		GameObject[] groups = new GameObject[5];

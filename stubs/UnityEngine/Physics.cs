@@ -63,6 +63,9 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic;
+		// Where its bottom was at the end of the last step: a body whose shape changed (a capsule laid
+		// down, then raised) stays on what it stood on.
+		internal float bottom = float.MinValue;
 	}
 
 	public struct ContactPoint
@@ -151,15 +154,16 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders();
 			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, BodyOf);
-			List<Rigidbody> bodies = Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToList();
-			List<Collider> solids = all.Where(c => !c.isTrigger).ToList();
-			foreach (Rigidbody b in bodies) if (!b.isKinematic) Move(b, solids, bodyOf);
-
 			Dictionary<Collider, float[]> boxes = all.ToDictionary(c => c, c => c.Box());
+			List<Rigidbody> bodies = Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToList();
+			List<Collider>[] own = bodies.Select(b => all.Where(c => bodyOf[c] == b).ToList()).ToArray();
+			List<Collider> solids = all.Where(c => !c.isTrigger).ToList();
+			for (int i = 0; i < bodies.Count; i++) if (!bodies[i].isKinematic) Move(bodies[i], own[i], solids, bodyOf, boxes);
+
 			HashSet<long> now = new HashSet<long>();
 			for (int i = 0; i < bodies.Count; i++)
 			{
-				foreach (Collider a in all.Where(c => bodyOf[c] == bodies[i]).ToList())
+				foreach (Collider a in own[i])
 				{
 					foreach (Collider b in all)
 					{
@@ -176,28 +180,36 @@ namespace UnityEngine
 
 		// Gravity and velocity for one step; a body that comes down onto the top of a solid collider
 		// under it stops there.
-		private static void Move(Rigidbody body, List<Collider> solids, Dictionary<Collider, Rigidbody> bodyOf)
+		private static void Move(Rigidbody body, List<Collider> own, List<Collider> solids, Dictionary<Collider, Rigidbody> bodyOf, Dictionary<Collider, float[]> boxes)
 		{
 			if (body.useGravity) body.velocity += new Vector3(0f, Gravity * Time.fixedDeltaTime, 0f);
 			Vector3 step = body.velocity * Time.fixedDeltaTime;
 			float[] was = null;
-			foreach (Collider c in solids.Where(c => bodyOf[c] == body))
+			foreach (Collider c in own.Where(c => !c.isTrigger))
 			{
-				float[] b = c.Box();
-				if (was == null) was = b;
+				float[] b = boxes[c];
+				if (was == null) was = (float[])b.Clone();
 				else for (int a = 0; a < 3; a++) { was[a] = Mathf.Min(was[a], b[a]); was[a + 3] = Mathf.Max(was[a + 3], b[a + 3]); }
 			}
 			body.transform.position += step;
-			if (was == null || step.y > 0f) return;
-			float bottom = was[1] + step.y, floor = float.MinValue;
+			if (was != null) Land(body, step, was, solids, bodyOf, boxes);
+			foreach (Collider c in own) boxes[c] = c.Box();
+		}
+
+		private static void Land(Rigidbody body, Vector3 step, float[] was, List<Collider> solids, Dictionary<Collider, Rigidbody> bodyOf, Dictionary<Collider, float[]> boxes)
+		{
+			float bottom = was[1] + step.y, floor = float.MinValue, stood = Mathf.Max(was[1], body.bottom);
+			body.bottom = bottom;
+			if (step.y > 0f) return;
 			foreach (Collider c in solids)
 			{
 				if (bodyOf[c] == body) continue;
-				float[] b = c.Box();
+				float[] b = boxes[c];
 				bool under = b[0] < was[3] + step.x && b[3] > was[0] + step.x && b[2] < was[5] + step.z && b[5] > was[2] + step.z;
-				if (under && b[4] <= was[1] + Touch && b[4] >= bottom - Touch) floor = Mathf.Max(floor, b[4]);
+				if (under && b[4] <= stood + Touch && b[4] >= bottom - Touch) floor = Mathf.Max(floor, b[4]);
 			}
 			if (floor == float.MinValue) return;
+			body.bottom = floor;
 			body.transform.position += new Vector3(0f, floor - bottom, 0f);
 			body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
 		}
@@ -225,6 +237,7 @@ namespace UnityEngine
 			object arg = other;
 			if (!trigger) arg = new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } } };
 			string message = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
+			if (System.Environment.GetEnvironmentVariable("PHYS") != null) System.Console.WriteLine("DBG " + message + " " + self.gameObject.name + "/" + (body != null ? body.gameObject.name : "-") + " <- " + other.gameObject.name + " at " + self.transform.position + " f" + Time.frameCount);
 			self.gameObject.SendMessage(message, arg);
 			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
 		}
