@@ -147,15 +147,16 @@ public static class Program
 		return g.name.Replace("(Clone)", string.Empty).Replace("Prefab", string.Empty);
 	}
 
-	/// <summary>What the run shows: pictures (GUITextures that are no buttons), where the runner, the chaser and the eagle are, the ground pieces and what lies on the track ahead (name, x, distance).</summary>
+	/// <summary>What the run shows: pictures (GUITextures that are no buttons), where the runner, the chaser, the eagle and a splash of water are, the ground pieces and what lies on the track ahead (name, x, distance).</summary>
 	private static void PrintRun()
 	{
 		foreach (GUITexture g in UnityEngine.Object.FindObjectsOfType<GUITexture>())
 			if (g.enabled && g.GetComponent<ButtonClickEvent>() == null && OnScreen(g.GetScreenRect().center)) Console.WriteLine("picture " + g.name);
-		GameObject runner = GameObject.FindGameObjectWithTag("Player"), eagle = GameObject.FindGameObjectWithTag("eagle");
+		GameObject runner = GameObject.FindGameObjectWithTag("Player"), eagle = GameObject.FindGameObjectWithTag("eagle"), water = GameObject.Find("water(Clone)");
 		if (runner == null) return;
 		Vector3 p = runner.transform.position;
-		Console.WriteLine("runner " + p + " chaser " + GameObject.FindGameObjectWithTag("moruk").transform.position + (eagle != null ? " eagle " + eagle.transform.position : string.Empty));
+		Console.WriteLine("runner " + p + " chaser " + GameObject.FindGameObjectWithTag("moruk").transform.position
+			+ (eagle != null ? " eagle " + eagle.transform.position : string.Empty) + (water != null ? " water " + water.transform.position : string.Empty));
 		GameObject[] roots = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)
 			.Where(g => g.GetComponentsInChildren<Collider>().Any(c => c.enabled) && g.tag != "Player" && g.tag != "moruk").OrderBy(g => g.transform.position.z).ToArray();
 		Console.WriteLine("ground" + string.Concat(roots.Where(g => g.tag == "landPrefab").Select(g => " " + g.GetComponentInChildren<Collider>().name)));

@@ -39,4 +39,95 @@ public class RunJobTests
 		Assert.True(Number(s.Screen(7), @"distanceText: (\d+)") > 20f);
 		Assert.True(Number(s.Screen(7), @"chaser \([-\d.]+, [-\d.]+, ([-\d.]+)") < Number(s.Screen(7), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)"));
 	}
+
+	[Fact]
+	public void WaterEndsARunANearMissSendsBackALaneAndACrashEndsTheRun()
+	{
+		Start s = Start.Run(Play + "wait 640\nscreen\nwait 70\ntap useBtn\nwait 520\nswipe up\nwait 82\nswipe right\nwait 81\nswipe right\nwait 40\nscreen\n"
+			+ "wait 80\nscreen\nwait 190\nscreen\n", Played(",\"LifeCount\":1"), "--seed 1");
+		Assert.StartsWith("state 2", s.Screen(0));
+		Assert.Contains(" water (", s.Screen(0));
+		Assert.Contains("sound jump", s.Screen(1));
+		Assert.Contains("sound moruk", s.Screen(1));
+		Assert.Contains("runner (0.0,", s.Screen(1));
+		Assert.StartsWith("state 0", s.Screen(1));
+		Assert.StartsWith("state 2", s.Screen(2));
+		Assert.Contains("sound crash", s.Screen(2));
+		Assert.True(Number(s.Screen(2), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)") - Number(s.Screen(2), @"chaser \([-\d.]+, [-\d.]+, ([-\d.]+)") < 1.2f);
+		Assert.StartsWith("state 3", s.Screen(3));
+	}
+
+	[Fact]
+	public void ALifeContinuesTheRunAndWithoutOneTheGameOverMenuFollows()
+	{
+		Start s = Start.Run(Play + "wait 680\nscreen\ntap useBtn\nwait 20\nscreen\nwait 900\nscreen\nwait 130\nscreen\n", Played(",\"LifeCount\":1"));
+		Assert.StartsWith("state 12", s.Screen(0));
+		Assert.Contains("text healthText: 1", s.Screen(0));
+		Assert.Contains("button useBtn", s.Screen(0));
+		Assert.StartsWith("state 0", s.Screen(1));
+		Assert.True(Number(s.Screen(0), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)") - Number(s.Screen(1), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)") > 25f);
+		Assert.StartsWith("state 2", s.Screen(2));
+		Assert.StartsWith("state 3", s.Screen(3));
+		Assert.Equal(0, (int)s.Prefs["LifeCount"]);
+	}
+
+	[Fact]
+	public void GameOverCountsUpAddsTheBonusAndCoinsSavesTheBestAndSharesIt()
+	{
+		Start s = Start.Run(Play + "wait 650\nscreen\nwait 170\nscreen\ntap shareBtn\nwait 10\ntap playBtn\nwait 900\nscreen\ntap mainBtn\nwait 30\nscreen\n",
+			Played(",\"ScoreMultiplier\":1.2,\"BestScore\":10,\"EarnedCredit\":100"), "--seed 3");
+		Assert.StartsWith("state 3", s.Screen(0));
+		Assert.True(Number(s.Screen(0), @"text scoreText: (\d+)") < 61f);
+		Assert.Contains("text scoreText: 61", s.Screen(1));
+		Assert.Contains("text multiText: 12", s.Screen(1));
+		Assert.Contains("text totalScoreText: 73", s.Screen(1));
+		Assert.Contains("text earnedText: 5", s.Screen(1));
+		Assert.Contains("button shareBtn", s.Screen(1));
+		Assert.Contains("android: sharePicture(" + s.Data, s.Output);
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(s.Data, "TombikScreenShot.png")));
+		Assert.StartsWith("state 3", s.Screen(2));
+		Assert.StartsWith("state 4", s.Screen(3));
+		Assert.Equal(117, (int)s.Prefs["BestScore"]);
+		Assert.Equal(110, (int)s.Prefs["EarnedCredit"]);
+		// The built-in pattern "1,2": the first game over shows the interstitial, the second not; the banner shows on each.
+		string[] overs = s.Output.Split("Ad mod:");
+		Assert.Contains("android: showAd()", overs[1]);
+		Assert.Contains("android: showBannerAd(0)", overs[1]);
+		Assert.DoesNotContain("android: showAd()", overs[2]);
+		Assert.Contains("android: showBannerAd(1)", overs[2]);
+	}
+
+	[Fact]
+	public void MissionsProgressCompleteWithABannerAndAllThreeRaiseTheBonus()
+	{
+		string missions = ",\"missionLastType\":3,\"mission0_type\":1,\"mission0_val\":2,\"mission1_type\":2,\"mission1_finished\":1,\"mission2_type\":3,\"mission2_finished\":1";
+		Start s = Start.Run(Play + "wait 640\nscreen\ntap backBtn\nwait 30\nscreen\ntap mainBtn\nwait 60\ntap missionBtn\nwait 20\nscreen\n", Played(missions));
+		Assert.StartsWith("state 13", s.Screen(0));
+		Assert.Contains("guitext missionDescription: PLAY 3 TIMES (3/3)", s.Screen(0));
+		Assert.Contains("text title1: ALL MISSIONS", s.Screen(0));
+		Assert.Contains("text valueText: %10", s.Screen(0));
+		Assert.StartsWith("state 3", s.Screen(1));
+		Assert.Contains("label: REACH 250M WITHOUT JUMP ", s.Screen(2));
+		Assert.Equal(1.1, (double)s.Prefs["ScoreMultiplier"], 3);
+		Assert.Equal(1, (int)s.Prefs["PLAYCOUNT_LEVEL"]);
+	}
+
+	[Fact]
+	public void PauseStopsTheRunResumesAfterACountdownAndLeadsToTheMainMenu()
+	{
+		Start s = Start.Run(Play + "wait 200\ntap pauseBtn\nwait 30\nscreen\nwait 60\nscreen\ntap resumeBtn\nwait 10\nscreen\nwait 250\nscreen\n"
+			+ "wait 60\nkey Escape\nwait 50\ntap SettingsBtn\nwait 10\nscreen\ntap closeBtnStyle\nwait 5\ntap mainBtn\nwait 30\nscreen\n", Played());
+		Assert.StartsWith("state 7", s.Screen(0));
+		Assert.Contains("text pausedText: Paused", s.Screen(0));
+		string runner = Regex.Match(s.Screen(0), "runner .*").Value;
+		Assert.Contains(runner, s.Screen(1));
+		Assert.StartsWith("state 9", s.Screen(2));
+		Assert.Contains("text countDownText: 3", s.Screen(2));
+		Assert.StartsWith("state 0", s.Screen(3));
+		Assert.DoesNotContain(runner, s.Screen(3));
+		Assert.StartsWith("state 7", s.Screen(4));
+		Assert.Contains("toggle checkBoxStyle", s.Screen(4));
+		Assert.StartsWith("state 4", s.Screen(5));
+		Assert.Contains("runner (0.0, 0.0, 2.0)", s.Screen(5));
+	}
 }

@@ -14,6 +14,7 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		static Collider() { Host.FixedStep += Physics.Step; }
+		public Collider() { Physics.colliders.Add(this); }
 
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalHalf { get { return Vector3.zero; } }
@@ -61,6 +62,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		public Rigidbody() { Physics.bodies.Add(this); }
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic;
 		// Where its bottom was at the end of the last step: a body whose shape changed (a capsule laid
@@ -99,13 +101,22 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		private const float Gravity = -9.81f, Touch = 0.001f;
+		// Touch: boxes this close are in contact. Skin: how far a body may have sunk into what it lands on
+		// (ground that was away for a frame).
+		private const float Gravity = -9.81f, Touch = 0.001f, Skin = 0.05f;
 		private static HashSet<long> touching = new HashSet<long>();
 
-		private static List<Collider> Colliders()
+		// Every collider and rigidbody made, those of templates and destroyed objects too.
+		internal static readonly List<Collider> colliders = new List<Collider>();
+		internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+
+		private static List<T> Live<T>(List<T> made) where T : Component
 		{
-			return Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			made.RemoveAll(c => c.destroyed);
+			return made.Where(c => c.gameObject != null && c.gameObject.activeInHierarchy && Host.InScene(c.gameObject)).ToList();
 		}
+
+		private static List<Collider> Colliders() { return Live(colliders).Where(c => c.enabled).ToList(); }
 
 		private static Rigidbody BodyOf(Collider c)
 		{
@@ -155,7 +166,7 @@ namespace UnityEngine
 			List<Collider> all = Colliders();
 			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, BodyOf);
 			Dictionary<Collider, float[]> boxes = all.ToDictionary(c => c, c => c.Box());
-			List<Rigidbody> bodies = Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null).ToList();
+			List<Rigidbody> bodies = Live(Physics.bodies);
 			List<Collider>[] own = bodies.Select(b => all.Where(c => bodyOf[c] == b).ToList()).ToArray();
 			List<Collider> solids = all.Where(c => !c.isTrigger).ToList();
 			for (int i = 0; i < bodies.Count; i++) if (!bodies[i].isKinematic) Move(bodies[i], own[i], solids, bodyOf, boxes);
@@ -206,7 +217,7 @@ namespace UnityEngine
 				if (bodyOf[c] == body) continue;
 				float[] b = boxes[c];
 				bool under = b[0] < was[3] + step.x && b[3] > was[0] + step.x && b[2] < was[5] + step.z && b[5] > was[2] + step.z;
-				if (under && b[4] <= stood + Touch && b[4] >= bottom - Touch) floor = Mathf.Max(floor, b[4]);
+				if (under && b[4] <= stood + Skin && b[4] >= bottom - Touch) floor = Mathf.Max(floor, b[4]);
 			}
 			if (floor == float.MinValue) return;
 			body.bottom = floor;
