@@ -1,6 +1,7 @@
 // The start: builds the scene, loads saved data from --data DIR (default ./data), seeds Random with
 // --seed N, then runs frames and reads commands from standard input, one a line, until its end:
-// wait N, tap NAME, touch X Y, swipe left|right|up|down, key NAME, gift N, screen.
+// wait N, tap NAME, touch X Y, swipe left|right|up|down (100 px over 10 frames), key NAME, gift N,
+// screen.
 // At the end of input PlayerPrefs are saved, as Unity does on quit.
 using System;
 using System.Globalization;
@@ -51,7 +52,7 @@ public static class Program
 				Vector2 d = w[1] == "left" ? new Vector2(-100f, 0f) : w[1] == "right" ? new Vector2(100f, 0f) : w[1] == "up" ? new Vector2(0f, 100f) : new Vector2(0f, -100f);
 				Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f);
 				Step(c, TouchPhase.Began);
-				Step(c + d, TouchPhase.Moved);
+				for (int i = 1; i <= 10; i++) Step(c + d * (i / 10f), TouchPhase.Moved);
 				Step(c + d, TouchPhase.Ended);
 				return true;
 			case "key":

@@ -137,7 +137,7 @@ public static class Scene
 	private static GameObject Model(string name, Transform parent, float x, float y, float z)
 	{
 		GameObject go = Obj(name, parent, x, y, z);
-		go.AddComponent<MeshRenderer>().material = trackMaterial;
+		go.AddComponent<MeshRenderer>().sharedMaterial = trackMaterial;
 		return go;
 	}
 

@@ -78,7 +78,7 @@ namespace UnityEngine
 		private static void Record(string kind, Rect r, string text, GUIStyle style, bool on = false)
 		{
 			Rect a = Absolute(r);
-			if (a.xMax < clip.x || a.x > clip.xMax || a.yMax < clip.y || a.y > clip.yMax) return;
+			if (!clip.Contains(a.center)) return;
 			drawing.Add(new GUIDrawn { Kind = kind, Rect = a, Text = text, Style = style != null ? style.name : string.Empty, On = on });
 		}
 

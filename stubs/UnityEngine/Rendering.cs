@@ -22,6 +22,16 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
+		public Material() { }
+		public Material(Material source)
+		{
+			name = source.name;
+			mainTexture = source.mainTexture;
+			color = source.color;
+			vectors = new Dictionary<string, Vector4>(source.vectors);
+			floats = new Dictionary<string, float>(source.floats);
+		}
+
 		public Texture mainTexture;
 		public Color color = Color.white;
 		public readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
@@ -33,7 +43,19 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material = new Material();
+		public Material sharedMaterial = new Material();
+		[System.NonSerialized] private Material instance;
+
+		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared material.</summary>
+		public Material material
+		{
+			get
+			{
+				if (instance == null) sharedMaterial = instance = new Material(sharedMaterial);
+				return instance;
+			}
+			set { sharedMaterial = instance = value; }
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -73,9 +95,18 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f, time;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; Played.Add(clip != null ? clip.name : gameObject.name); }
+		private bool Playable { get { return enabled && gameObject.activeInHierarchy; } }
+		public void Play()
+		{
+			if (!Playable) return;
+			isPlaying = true;
+			Played.Add(clip != null ? clip.name : gameObject.name);
+		}
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { Played.Add(clip != null ? clip.name : gameObject.name); }
+		public void PlayOneShot(AudioClip clip)
+		{
+			if (Playable) Played.Add(clip != null ? clip.name : gameObject.name);
+		}
 	}
 
 	public class AudioHighPassFilter : Behaviour { }
