@@ -39,6 +39,16 @@ namespace UnityEngine
 			foreach (GameObject go in Roots().ToList()) if (go.activeInHierarchy) Activated(go);
 		}
 
+		/// <summary>Empties the scene and starts building anew: for tests that build a scene of their own in the test process.</summary>
+		public static void Reset()
+		{
+			all.Clear();
+			pendingDestroy.Clear();
+			lock (later) later.Clear();
+			loading = true;
+			fixedAccum = 0f;
+		}
+
 		/// <summary>Queues an action for the start of the next frame (answers from devices and servers).</summary>
 		public static void Later(Action action) { lock (later) later.Add(action); }
 
