@@ -28,7 +28,17 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (words.Length > 0 && !words[0].StartsWith("#") && !Command(words)) Console.WriteLine("unknown command: " + line);
+			if (words.Length == 0 || words[0].StartsWith("#")) continue;
+			bool known;
+			try
+			{
+				known = Command(words);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				known = false;
+			}
+			if (!known) Console.WriteLine("unknown command: " + line);
 		}
 		PlayerPrefs.Save();
 	}

@@ -341,6 +341,9 @@ public static class Scene
 		Add<CowSoundControl>(cow).cowSound = cow.AddComponent<AudioSource>();
 		GameObject cart = Mover<CartControl>("cartPrefab", new Vector3(1.8f, 2f, 3f));
 		Add<WheelRotation>(Obj("wheel", cart.transform, 0f, 0.3f, 1f));
+		GameObject alert = Model("alertSign", cart.transform, 0f, 2.5f, 0f);
+		alert.AddComponent<Animation>();
+		Add<AlertAnimControl>(alert);
 		GameObject barrel = Mover<varilControl>("varilPrefab", new Vector3(1.2f, 1.2f, 1.2f));
 		GameObject barrel2 = Mover<Varil2Control>("varil2Prefab", new Vector3(1.2f, 1.2f, 1.2f));
 
