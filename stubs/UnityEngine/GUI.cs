@@ -107,8 +107,9 @@ namespace UnityEngine
 		}
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
 		{
-			Record("toggle", position, text, style, value);
-			return Tapped(position) ? !value : value;
+			bool result = Tapped(position) ? !value : value;
+			Record("toggle", position, text, style, result);
+			return result;
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
