@@ -137,7 +137,7 @@ public static class Scene
 	private static GameObject Model(string name, Transform parent, float x, float y, float z)
 	{
 		GameObject go = Obj(name, parent, x, y, z);
-		go.AddComponent<MeshRenderer>().material = trackMaterial;
+		go.AddComponent<MeshRenderer>().sharedMaterial = trackMaterial;
 		return go;
 	}
 
@@ -344,6 +344,9 @@ public static class Scene
 		Add<CowSoundControl>(cow).cowSound = cow.AddComponent<AudioSource>();
 		GameObject cart = Mover<CartControl>("cartPrefab", new Vector3(1.8f, 2f, 3f));
 		Add<WheelRotation>(Obj("wheel", cart.transform, 0f, 0.3f, 1f));
+		GameObject alert = Model("alertSign", cart.transform, 0f, 2.5f, 0f);
+		alert.AddComponent<Animation>();
+		Add<AlertAnimControl>(alert);
 		GameObject barrel = Mover<varilControl>("varilPrefab", new Vector3(1.2f, 1.2f, 1.2f));
 		GameObject barrel2 = Mover<Varil2Control>("varil2Prefab", new Vector3(1.2f, 1.2f, 1.2f));
 

@@ -78,7 +78,7 @@ namespace UnityEngine
 		private static void Record(string kind, Rect r, string text, GUIStyle style, bool on = false)
 		{
 			Rect a = Absolute(r);
-			if (a.xMax < clip.x || a.x > clip.xMax || a.yMax < clip.y || a.y > clip.yMax) return;
+			if (!clip.Contains(a.center)) return;
 			drawing.Add(new GUIDrawn { Kind = kind, Rect = a, Text = text, Style = style != null ? style.name : string.Empty, On = on });
 		}
 
@@ -107,8 +107,9 @@ namespace UnityEngine
 		}
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
 		{
-			Record("toggle", position, text, style, value);
-			return Tapped(position) ? !value : value;
+			bool result = Tapped(position) ? !value : value;
+			Record("toggle", position, text, style, result);
+			return result;
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
