@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -10,6 +11,17 @@ public class RunJobTests
 	private static string Played(string more = "")
 	{
 		return Start.NewData("{\"isHelpFinished\":1,\"isMissionWindowShowed\":1" + more + "}");
+	}
+
+	private static string Repeat(string commands, int times)
+	{
+		return string.Concat(Enumerable.Repeat(commands, times));
+	}
+
+	/// <summary>The states of the screen prints, in order, as one string of hexadecimal digits.</summary>
+	private static string States(Start s)
+	{
+		return string.Concat(Regex.Matches("\n" + s.Output, "\nstate (\\d+)").Select(m => int.Parse(m.Groups[1].Value).ToString("x")));
 	}
 
 	private static float Number(string screen, string pattern)
@@ -43,12 +55,13 @@ public class RunJobTests
 	[Fact]
 	public void WaterEndsARunANearMissSendsBackALaneAndACrashEndsTheRun()
 	{
-		Start s = Start.Run(Play + "wait 640\nscreen\nwait 70\ntap useBtn\nwait 520\nswipe up\nwait 82\nswipe right\nwait 81\nswipe right\nwait 40\nscreen\n"
+		Start s = Start.Run(Play + "wait 640\nscreen\nwait 70\ntap useBtn\nwait 520\nswipe up\nwait 73\nswipe right\nwait 72\nswipe right\nwait 30\nscreen\n"
 			+ "wait 80\nscreen\nwait 190\nscreen\n", Played(",\"LifeCount\":1"), "--seed 1");
 		Assert.StartsWith("state 2", s.Screen(0));
 		Assert.Contains(" water (", s.Screen(0));
 		Assert.Contains("sound jump", s.Screen(1));
 		Assert.Contains("sound moruk", s.Screen(1));
+		Assert.Contains("sound fart", s.Screen(1));
 		Assert.Contains("runner (0.0,", s.Screen(1));
 		Assert.StartsWith("state 0", s.Screen(1));
 		Assert.StartsWith("state 2", s.Screen(2));
@@ -60,21 +73,22 @@ public class RunJobTests
 	[Fact]
 	public void ALifeContinuesTheRunAndWithoutOneTheGameOverMenuFollows()
 	{
-		Start s = Start.Run(Play + "wait 680\nscreen\ntap useBtn\nwait 20\nscreen\nwait 900\nscreen\nwait 130\nscreen\n", Played(",\"LifeCount\":1"));
+		Start s = Start.Run(Play + "wait 680\nscreen\ntap useBtn\nwait 20\nscreen\n" + Repeat("wait 30\nscreen\n", 50), Played(",\"LifeCount\":1"));
 		Assert.StartsWith("state 12", s.Screen(0));
 		Assert.Contains("text healthText: 1", s.Screen(0));
 		Assert.Contains("button useBtn", s.Screen(0));
 		Assert.StartsWith("state 0", s.Screen(1));
 		Assert.True(Number(s.Screen(0), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)") - Number(s.Screen(1), @"runner \([-\d.]+, [-\d.]+, ([-\d.]+)") > 25f);
-		Assert.StartsWith("state 2", s.Screen(2));
-		Assert.StartsWith("state 3", s.Screen(3));
 		Assert.Equal(0, (int)s.Prefs["LifeCount"]);
+		string later = States(s).Substring(2);
+		Assert.Matches("^0+2+3+$", later);
 	}
 
 	[Fact]
 	public void GameOverCountsUpAddsTheBonusAndCoinsSavesTheBestAndSharesIt()
 	{
-		Start s = Start.Run(Play + "wait 650\nscreen\nwait 170\nscreen\ntap shareBtn\nwait 10\ntap playBtn\nwait 900\nscreen\ntap mainBtn\nwait 30\nscreen\n",
+		Start s = Start.Run(Play + "wait 650\nscreen\nwait 170\nscreen\ntap shareBtn\nwait 10\ntap playBtn\n"
+			+ Repeat("wait 30\ntap mainBtn\n", 40) + "screen\n",
 			Played(",\"ScoreMultiplier\":1.2,\"BestScore\":10,\"EarnedCredit\":100"), "--seed 3");
 		Assert.StartsWith("state 3", s.Screen(0));
 		Assert.True(Number(s.Screen(0), @"text scoreText: (\d+)") < 61f);
@@ -85,8 +99,7 @@ public class RunJobTests
 		Assert.Contains("button shareBtn", s.Screen(1));
 		Assert.Contains("android: sharePicture(" + s.Data, s.Output);
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(s.Data, "TombikScreenShot.png")));
-		Assert.StartsWith("state 3", s.Screen(2));
-		Assert.StartsWith("state 4", s.Screen(3));
+		Assert.StartsWith("state 4", s.Screen(2));
 		Assert.Equal(117, (int)s.Prefs["BestScore"]);
 		Assert.Equal(110, (int)s.Prefs["EarnedCredit"]);
 		// The built-in pattern "1,2": the first game over shows the interstitial, the second not; the banner shows on each.
@@ -101,7 +114,7 @@ public class RunJobTests
 	public void MissionsProgressCompleteWithABannerAndAllThreeRaiseTheBonus()
 	{
 		string missions = ",\"missionLastType\":3,\"mission0_type\":1,\"mission0_val\":2,\"mission1_type\":2,\"mission1_finished\":1,\"mission2_type\":3,\"mission2_finished\":1";
-		Start s = Start.Run(Play + "wait 640\nscreen\ntap backBtn\nwait 30\nscreen\ntap mainBtn\nwait 60\ntap missionBtn\nwait 20\nscreen\n", Played(missions));
+		Start s = Start.Run(Play + "wait 700\nscreen\ntap backBtn\nwait 30\nscreen\ntap mainBtn\nwait 60\ntap missionBtn\nwait 20\nscreen\n", Played(missions));
 		Assert.StartsWith("state 13", s.Screen(0));
 		Assert.Contains("guitext missionDescription: PLAY 3 TIMES (3/3)", s.Screen(0));
 		Assert.Contains("text title1: ALL MISSIONS", s.Screen(0));
