@@ -158,7 +158,8 @@ public static class Program
 		return g.name.Replace("(Clone)", string.Empty).Replace("Prefab", string.Empty);
 	}
 
-	/// <summary>What the run shows: pictures (GUITextures that are no buttons), where the runner, the chaser, the eagle and a splash of water are, the ground pieces and what lies on the track ahead (name, x, distance).</summary>
+	/// <summary>What the run shows: pictures (GUITextures that are no buttons), where the runner, the chaser, the eagle and a splash of water are, the track's light when a
+	/// storm dims it, the ground pieces, and what lies on the track ahead: name, x, distance and, when 1 or more up, "+height" (of its first collider's object).</summary>
 	private static void PrintRun()
 	{
 		foreach (GUITexture g in UnityEngine.Object.FindObjectsOfType<GUITexture>())
@@ -168,10 +169,17 @@ public static class Program
 		Vector3 p = runner.transform.position;
 		Console.WriteLine("runner " + p + " chaser " + GameObject.FindGameObjectWithTag("moruk").transform.position
 			+ (eagle != null ? " eagle " + eagle.transform.position : string.Empty) + (water != null ? " water " + water.transform.position : string.Empty));
-		GameObject[] roots = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)
-			.Where(g => g.GetComponentsInChildren<Collider>().Any(c => c.enabled) && g.tag != "Player" && g.tag != "moruk").OrderBy(g => g.transform.position.z).ToArray();
-		Console.WriteLine("ground" + string.Concat(roots.Where(g => g.tag == "landPrefab").Select(g => " " + g.GetComponentInChildren<Collider>().name)));
-		Console.WriteLine("ahead" + string.Concat(roots.Where(g => g.tag != "landPrefab" && g.transform.position.z > p.z - 1f && g.transform.position.z < p.z + 60f)
-			.Select(g => " " + Name(g) + " " + Mathf.RoundToInt(g.transform.position.x) + " " + Mathf.RoundToInt(g.transform.position.z - p.z))));
+		Vector4 light;
+		if (UnityEngine.Object.FindObjectsOfType<CurvedControls>()[0].Mats[0].vectors.TryGetValue("_ExColor", out light) && light.x != 1f) Console.WriteLine("light " + light.x.ToString("0.00"));
+		var parts = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null && t.tag != "Player" && t.tag != "moruk")
+			.Select(t => new { root = t.gameObject, first = t.GetComponentInChildren<Collider>() }).Where(x => x.first != null).OrderBy(x => x.first.transform.position.z).ToArray();
+		Console.WriteLine("ground" + string.Concat(parts.Where(x => x.root.tag == "landPrefab").Select(x => " " + x.first.name)));
+		Console.Write("ahead");
+		foreach (var x in parts.Where(x => x.root.tag != "landPrefab"))
+		{
+			Vector3 q = x.first.transform.position;
+			if (q.z > p.z - 1f && q.z < p.z + 60f) Console.Write(" " + Name(x.root) + " " + Mathf.RoundToInt(q.x) + " " + Mathf.RoundToInt(q.z - p.z) + (q.y >= 1f ? " +" + Mathf.RoundToInt(q.y) : string.Empty));
+		}
+		Console.WriteLine();
 	}
 }

@@ -53,6 +53,41 @@ public class RunJobTests
 	}
 
 	[Fact]
+	public void TheTrackCyclesGroundPiecesAndLaysRowsCoinArcsAndPowerUpsAhead()
+	{
+		Start s = Start.Run(Play + Repeat("wait 30\ntap useBtn\nscreen\n", 80), Played(",\"LifeCount\":9"), "--seed 5");
+		string[] grounds = Regex.Matches(s.Output, "ground .*").Select(m => m.Value).Distinct().ToArray();
+		Assert.True(grounds.Length >= 3);
+		Assert.Contains(grounds, g => g.Contains(" bridge"));
+		string ahead = string.Join("\n", Regex.Matches(s.Output, "ahead .*").Select(m => m.Value));
+		Assert.Matches(" (barrierRock|kuyu|sheep|capa|istif|highBarrier|cow) ", ahead);
+		Assert.Contains(" creditBox5small ", ahead);
+		Assert.Matches(" credit -?\\d+ \\d+ \\+\\d", ahead);
+		Assert.Matches(" (x2|magnetic|zipzip|health|headStart) ", ahead);
+	}
+
+	[Fact]
+	public void TheHeadStartButtonCallsTheEagleAndADoubleTapAStormWithTheirBars()
+	{
+		Start s = Start.Run(Play + "wait 150\nscreen\ntap headStartBtn\nwait 240\nscreen\nwait 600\nscreen\nwait 300\n"
+			+ "touch 240 400\ntouch 240 400\ntouch 240 400\nwait 60\nscreen\n", Played(",\"HeadStartCount\":1"));
+		Assert.Contains("guitext headStartCount: 1", s.Screen(0));
+		Assert.Contains("text stormText: 4", s.Screen(0));
+		Assert.Contains("picture headStartProc", s.Screen(1));
+		Assert.Contains(" eagle (", s.Screen(1));
+		Assert.True(Number(s.Screen(2), @"runner \([-\d.]+, ([-\d.]+),") > 5f);
+		Assert.True(Number(s.Screen(2), @"text creditText: (\d+)") > 0f);
+		Assert.Contains("sound collectCoin", s.Screen(2));
+		Assert.Equal(0, (int)s.Prefs["HeadStartCount"]);
+		Assert.Contains("text stormText: 3", s.Screen(3));
+		Assert.Contains("picture stormProc", s.Screen(3));
+		Assert.Contains("sound tornado", s.Screen(3));
+		Assert.Matches("ahead.* storm ", s.Screen(3));
+		Assert.True(Number(s.Screen(3), @"light ([\d.]+)") < 1f);
+		Assert.Equal(3, (int)s.Prefs["StormCount"]);
+	}
+
+	[Fact]
 	public void WaterEndsARunANearMissSendsBackALaneAndACrashEndsTheRun()
 	{
 		Start s = Start.Run(Play + "wait 640\nscreen\nwait 70\ntap useBtn\nwait 520\nswipe up\nwait 73\nswipe right\nwait 72\nswipe right\nwait 30\nscreen\n"
