@@ -14,7 +14,7 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		static Collider() { Host.FixedStep += Physics.Step; }
-		public Collider() { Physics.colliders.Add(this); }
+		public Collider() { Physics.allColliders.Add(this); }
 
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalHalf { get { return Vector3.zero; } }
@@ -62,7 +62,7 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Rigidbody() { Physics.bodies.Add(this); }
+		public Rigidbody() { Physics.allBodies.Add(this); }
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic;
 		// Where its bottom was at the end of the last step: a body whose shape changed (a capsule laid
@@ -107,8 +107,8 @@ namespace UnityEngine
 		private static HashSet<long> touching = new HashSet<long>();
 
 		// Every collider and rigidbody made, those of templates and destroyed objects too.
-		internal static readonly List<Collider> colliders = new List<Collider>();
-		internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
+		internal static readonly List<Collider> allColliders = new List<Collider>();
+		internal static readonly List<Rigidbody> allBodies = new List<Rigidbody>();
 
 		private static List<T> Live<T>(List<T> made) where T : Component
 		{
@@ -116,7 +116,7 @@ namespace UnityEngine
 			return made.Where(c => c.gameObject != null && c.gameObject.activeInHierarchy && Host.InScene(c.gameObject)).ToList();
 		}
 
-		private static List<Collider> Colliders() { return Live(colliders).Where(c => c.enabled).ToList(); }
+		private static List<Collider> Colliders() { return Live(allColliders).Where(c => c.enabled).ToList(); }
 
 		private static Rigidbody BodyOf(Collider c)
 		{
@@ -166,7 +166,7 @@ namespace UnityEngine
 			List<Collider> all = Colliders();
 			Dictionary<Collider, Rigidbody> bodyOf = all.ToDictionary(c => c, BodyOf);
 			Dictionary<Collider, float[]> boxes = all.ToDictionary(c => c, c => c.Box());
-			List<Rigidbody> bodies = Live(Physics.bodies);
+			List<Rigidbody> bodies = Live(allBodies);
 			List<Collider>[] own = bodies.Select(b => all.Where(c => bodyOf[c] == b).ToList()).ToArray();
 			List<Collider> solids = all.Where(c => !c.isTrigger).ToList();
 			for (int i = 0; i < bodies.Count; i++) if (!bodies[i].isKinematic) Move(bodies[i], own[i], solids, bodyOf, boxes);
@@ -234,12 +234,12 @@ namespace UnityEngine
 
 		private static void Enter(Collider a, Rigidbody bodyA, Collider b, Rigidbody bodyB)
 		{
-			if (!Live(a) || !Live(b)) return;
+			if (!Touchable(a) || !Touchable(b)) return;
 			Tell(a, bodyA, b);
-			if (Live(a) && Live(b)) Tell(b, bodyB, a);
+			if (Touchable(a) && Touchable(b)) Tell(b, bodyB, a);
 		}
 
-		private static bool Live(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy; }
+		private static bool Touchable(Collider c) { return c && c.enabled && c.gameObject.activeInHierarchy; }
 
 		// The collider's object and its body's object hear of it, with the other side as argument.
 		private static void Tell(Collider self, Rigidbody body, Collider other)
@@ -248,7 +248,6 @@ namespace UnityEngine
 			object arg = other;
 			if (!trigger) arg = new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } } };
 			string message = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
-			if (System.Environment.GetEnvironmentVariable("PHYS") != null) System.Console.WriteLine("DBG " + message + " " + self.gameObject.name + "/" + (body != null ? body.gameObject.name : "-") + " <- " + other.gameObject.name + " at " + self.transform.position + " f" + Time.frameCount);
 			self.gameObject.SendMessage(message, arg);
 			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);
 		}

@@ -140,8 +140,8 @@ namespace UnityEngine
 		public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 		/// <summary>The state the controller is in, as the hash of its full path name.</summary>
 		public int stateHash;
-		/// <summary>The start's side: a bool parameter that, set true, leads into a state (e.g. "isDeath" into "Base Layer.death").</summary>
-		public Dictionary<int, int> transitions = new Dictionary<int, int>();
+		/// <summary>Bool parameters that, set true, lead into a state (the start adds them with AddTransition).</summary>
+		private Dictionary<int, int> transitions = new Dictionary<int, int>();
 		private int nextHash;
 
 		public static int StringToHash(string name)
