@@ -1,7 +1,10 @@
 // Stand-in for the Android device: the UnityPlayer class and its current activity, whose methods
-// the game calls by name.
+// the game calls by name. sendServer asks the ad-config server stand-in (stubs/AdServer) on
+// 127.0.0.1, port 5017 or AD_SERVER_PORT.
 using System;
 using System.Collections.Generic;
+using System.Net.Sockets;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -41,9 +44,44 @@ namespace UnityEngine
 				case "isNotifEnabled": answer = notifEnabled ? 1 : 0; break;
 				case "setNotifEnabled": notifEnabled = param == "1" || param == "true"; break;
 				case "isNewGift": answer = gifts.Count > 0 ? gifts.Dequeue() : -1; break;
+				case "sendServer": SendServer(param); break;
 			}
 			if (typeof(T) == typeof(int)) return (T)(object)Convert.ToInt32(answer is string && (string)answer == string.Empty ? 0 : answer);
 			return (T)(object)Convert.ToString(answer);
+		}
+
+		/// <summary>Sends the request length-framed and hands the reply to UnitySendMessage("ADListener", "updateCurrentAdConfig") on the next frame.</summary>
+		private static void SendServer(string request)
+		{
+			int port = int.Parse(Environment.GetEnvironmentVariable("AD_SERVER_PORT") ?? "5017");
+			string reply;
+			try
+			{
+				using (TcpClient client = new TcpClient())
+				{
+					client.Connect("127.0.0.1", port);
+					NetworkStream stream = client.GetStream();
+					stream.ReadTimeout = 5000;
+					byte[] body = Encoding.UTF8.GetBytes(request);
+					stream.Write(BitConverter.GetBytes(body.Length), 0, 4);
+					stream.Write(body, 0, body.Length);
+					byte[] length = new byte[4];
+					stream.ReadExactly(length, 0, 4);
+					byte[] data = new byte[BitConverter.ToInt32(length, 0)];
+					stream.ReadExactly(data, 0, data.Length);
+					reply = Encoding.UTF8.GetString(data);
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("android: sendServer: no ad server on 127.0.0.1:" + port + " (" + e.Message + ")");
+				return;
+			}
+			Host.Later(() =>
+			{
+				GameObject listener = GameObject.Find("ADListener");
+				if (listener != null) listener.SendMessage("updateCurrentAdConfig", reply);
+			});
 		}
 	}
 }
