@@ -98,6 +98,36 @@ public class AdConfigTests
 	}
 
 	[Fact]
+	public void MainMenuRefreshesTheConfigFromTheServerAndTheNextLaunchUsesIt()
+	{
+		string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ad_config.json"));
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		string port = ((IPEndPoint)server.LocalEndpoint).Port.ToString();
+		new Thread(() => AdServer.Serve(server, config)) { IsBackground = true }.Start();
+		Environment.SetEnvironmentVariable("AD_SERVER_PORT", port);
+		try
+		{
+			Start first = Start.Run("wait 120\n");
+			Assert.Contains("android: sendServer({\"c\":\"ADVERTISE_CONFIG\"", first.Output);
+			Assert.Contains("android: setADMobInterstailDisable(true)", first.Output);
+			Assert.Contains("android: setADMobBannerDisable(false)", first.Output);
+			Assert.Equal(config, (string)first.Prefs["ad_config"]);
+			server.Stop();
+			Start next = Start.Run("wait 120\n", first.Data);
+			Assert.Contains("loaded from disk", next.Output);
+			Assert.Contains("android: sendServer: no ad server", next.Output);
+			Assert.DoesNotContain("android: showAd", next.Output);
+			Assert.DoesNotContain("setADMob", next.Output);
+		}
+		finally
+		{
+			server.Stop();
+			Environment.SetEnvironmentVariable("AD_SERVER_PORT", null);
+		}
+	}
+
+	[Fact]
 	public void BoughtPacksAreCredited()
 	{
 		GameData data = new GameObject("GameData").AddComponent<GameData>();

@@ -62,7 +62,7 @@ namespace UnityEngine
 			string reply;
 			try
 			{
-				using (TcpClient client = new TcpClient())
+				using (TcpClient client = new TcpClient(AddressFamily.InterNetwork))
 				{
 					client.Connect("127.0.0.1", port);
 					NetworkStream stream = client.GetStream();
