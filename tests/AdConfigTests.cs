@@ -9,6 +9,12 @@ using Xunit;
 
 public class AdConfigTests
 {
+	public AdConfigTests()
+	{
+		Host.Reset();
+		Host.DataPath = Start.NewData();
+	}
+
 	private static string Config(bool inter, bool interAdMob, bool banner, bool bannerAdMob)
 	{
 		string item = "{{\"advertise_type\":\"{0}\",\"display_status\":{1},\"display_pattern\":\"1\",\"advertisers\":[{{\"name\":\"ADMob\",\"display_percentage\":50,\"display_status\":{2}}},{{\"name\":\"AppLovin\",\"display_percentage\":50,\"display_status\":false}},{{\"name\":\"Other\",\"display_percentage\":50,\"display_status\":true}}]}}";
