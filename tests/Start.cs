@@ -5,6 +5,10 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
+// Tests that build a scene in the test process share the engine's statics (Host, GameData), so the
+// test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Runs the built start (example.dll) as its own process: a data folder, a command script on standard input, a timeout.</summary>
 public sealed class Start
 {
