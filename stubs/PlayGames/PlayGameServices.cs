@@ -1,4 +1,5 @@
-// Stand-in for the Google Play games plug-in (PlayGameServices, GPGManager).
+// Stand-in for the Google Play games plug-in (PlayGameServices, GPGManager): sign-in answers on a
+// later frame; leaderboard and achievement calls print and the achievements are kept.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -24,8 +25,11 @@ public static class PlayGameServices
 	public static void authenticate()
 	{
 		Debug.Log("playgames: authenticate");
-		signedIn = !FailSignIn;
-		if (signedIn) GPGManager.Succeeded("player"); else GPGManager.Failed("sign-in refused");
+		Host.Later(() =>
+		{
+			signedIn = !FailSignIn;
+			if (signedIn) GPGManager.Succeeded("player"); else GPGManager.Failed("sign-in refused");
+		});
 	}
 
 	public static bool isSignedIn() { return signedIn; }

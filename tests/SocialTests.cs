@@ -1,0 +1,105 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class SocialTests
+{
+	private static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Host.Frame();
+	}
+
+	private static void LogIn()
+	{
+		FB.RefuseLogin = false;
+		FB.Login("public_profile,publish_actions", r => { });
+		Frames(1);
+	}
+
+	[Fact]
+	public void LoginCreditIsPaidOnceAndARefusedLoginTurnsSocialOff()
+	{
+		FB.Logout();
+		GameData.isSocialEnabled = false;
+		GameData.isFacebookLoginCreditEarned = false;
+		GameData.EarnedCredit = 0;
+		GameData.BestScore = 0;
+		FacebookHelper.getInstance().Init("test");
+		Frames(8);
+		Assert.True(GameData.isSocialEnabled);
+		Assert.Equal(0, GameData.socialType);
+		Assert.Equal(5000, GameData.EarnedCredit);
+
+		GameData.isSocialEnabled = false;
+		FacebookHelper.getInstance().Init("test");
+		Frames(8);
+		Assert.Equal(5000, GameData.EarnedCredit);
+
+		bool? heard = null;
+		FacebookHelper.FacebookInitAction listener = ok => heard = ok;
+		FacebookHelper.OnFirstLogin += listener;
+		FB.Logout();
+		FB.RefuseLogin = true;
+		try
+		{
+			FacebookHelper.getInstance().Init("test");
+			Frames(8);
+		}
+		finally
+		{
+			FacebookHelper.OnFirstLogin -= listener;
+			FB.RefuseLogin = false;
+		}
+		Assert.False(GameData.isSocialEnabled);
+		Assert.False(heard);
+	}
+
+	[Fact]
+	public void PassingFriendsInTheRanksNamesTheFriendJustPassed()
+	{
+		LogIn();
+		FaceBookOperations ops = new FaceBookOperations();
+		GameData.meId = "1001";
+		GameData.BestScore = 30;
+		GameData.friendList.Clear();
+		ops.postScoreToFacebook("30");
+		Frames(8);
+		Assert.Equal(4, GameData.friendList.FindIndex(f => f.id == "1001"));
+
+		GameOverMenu.isBeatFriendFacebookWindow = false;
+		ops.postScoreToFacebook("30");
+		Frames(8);
+		Assert.False(GameOverMenu.isBeatFriendFacebookWindow);
+
+		GameData.BestScore = 300;
+		ops.postScoreToFacebook("300");
+		Frames(8);
+		Assert.Equal(2, GameData.friendList.FindIndex(f => f.id == "1001"));
+		Assert.True(GameOverMenu.isBeatFriendFacebookWindow);
+		Assert.Equal("Cleo Park", GameData.beatedFriendName);
+		Assert.Equal(new[] { "1004", "1005" }, GameData.newBeatedList.Select(f => f.id));
+	}
+
+	[Fact]
+	public void DuplicateRequestsAreDeletedAndTicketsCountPerRunner()
+	{
+		LogIn();
+		FaceBookOperations ops = new FaceBookOperations();
+		GameData.requestList.Clear();
+		ops.getRequestList();
+		Frames(3);
+		Assert.Equal(new[] { "2001", "2002" }, GameData.requestList.Select(r => r.requestId));
+		Assert.Equal(1, FacebookHelper.getInstance().getTicketCount("0>1"));
+		Assert.Equal(0, FacebookHelper.getInstance().getTicketCount("0>2"));
+		Assert.Equal(1, FacebookHelper.getInstance().getTicketCount("1>2"));
+
+		FacebookHelper.getInstance().sendRequest("Here is a new ticket. Have fun!>0>2>1003>2001");
+		Frames(3);
+		Assert.Equal(new[] { "2002" }, GameData.requestList.Select(r => r.requestId));
+		ops.getRequestList();
+		Frames(3);
+		Assert.Equal(new[] { "2002" }, GameData.requestList.Select(r => r.requestId));
+	}
+}
