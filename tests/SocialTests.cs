@@ -2,8 +2,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+/// <summary>The Facebook rules, on the game's own classes and the Facebook stand-in's data, with no scene.</summary>
 public class SocialTests
 {
+	public SocialTests()
+	{
+		Host.Reset();
+		Host.DataPath = Start.NewData();
+	}
+
 	private static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++) Host.Frame();
