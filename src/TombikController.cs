@@ -746,10 +746,7 @@ public class TombikController : MonoBehaviour {
 								if(!GameData.isHelpFinished && HelpControl.HelpState==0){
 									HelpControl.HelpState=1;
 								}
-								mouseMoveCount++;
-								if(mouseMoveCount<2){
-									followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TOLEFT);
-								}
+								followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TOLEFT);
 							}
 						}else{
 							mouseMoveCount++;
@@ -764,10 +761,7 @@ public class TombikController : MonoBehaviour {
 								if(!GameData.isHelpFinished && HelpControl.HelpState==1){
 									HelpControl.HelpState=2;
 								}
-								mouseMoveCount++;
-								if(mouseMoveCount<2){
-									followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TORIGHT);
-								}
+								followTombikScript.playSoundEffect(CameraControl.SOUND_EFFECT_TORIGHT);
 							}
 						}
 					}

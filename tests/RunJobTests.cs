@@ -39,6 +39,8 @@ public class RunJobTests
 		Assert.Contains("picture helpLeft", s.Screen(1));
 		Assert.Contains("runner (-2.0,", s.Screen(2));
 		Assert.Contains("picture helpRight", s.Screen(2));
+		Assert.Contains("sound toLeft", s.Screen(2));
+		Assert.Contains("sound toRight", s.Screen(3));
 		Assert.Contains("picture helpUp", s.Screen(3));
 		Assert.Contains("sound jump", s.Screen(4));
 		Assert.True(Number(s.Screen(4), @"runner \([-\d.]+, ([-\d.]+),") > 1f);
