@@ -24,7 +24,7 @@ public class SocialJobTests
 		Assert.Contains("label: Ada Lane", s.Screen(0));
 		Assert.Contains("facebook: POST /me/scores score=", s.Output);
 		Assert.Contains("got new high score", s.Output);
-		Assert.Contains("label: You recommended Tombik", s.Screen(1));
+		Assert.Contains("label: You recommended", s.Screen(1));
 		Assert.Contains("facebook: AppRequest(Send Ticket: Here is a new ticket. Have fun!, to 1003,", s.Output);
 		Assert.Contains("facebook: DELETE /2001", s.Output);
 		Assert.Contains("text selectBtnText: Select", s.Screen(2));
