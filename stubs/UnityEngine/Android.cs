@@ -20,8 +20,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		private readonly string className;
-		public AndroidJavaClass(string className) { this.className = className; }
+		public AndroidJavaClass(string className) { }
 		public T GetStatic<T>(string fieldName) where T : AndroidJavaObject, new()
 		{
 			return new T();

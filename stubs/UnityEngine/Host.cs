@@ -140,12 +140,10 @@ namespace UnityEngine
 				if (!b.destroyed && b.enabledField && b.go.activeInHierarchy && InScene(b.go)) Send(b, message, null);
 		}
 
-		/// <summary>Runs one frame of 1/60 s (scaled by Time.timeScale).</summary>
+		/// <summary>Runs one frame of 1/60 s.</summary>
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Time.unscaled = 1f / 60f;
-			Time.deltaTimeField = Time.unscaled * Time.timeScale;
 			Time.time += Time.deltaTimeField;
 			Action[] now;
 			lock (later) { now = later.ToArray(); later.Clear(); }

@@ -167,9 +167,7 @@ namespace UnityEngine
 			}
 		}
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(StringToHash(name), out v) && v; }
 		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = stateHash }; }
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = nextHash }; }
 		public void AddTransition(string parameter, string state) { transitions[StringToHash(parameter)] = StringToHash(state); }
 	}

@@ -10,9 +10,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float deltaTimeField = 1f / 60f, unscaled = 1f / 60f;
+		internal static float deltaTimeField = 1f / 60f;
 		internal static bool inFixed;
-		public static float timeScale = 1f;
 		public static float time;
 		public static int frameCount;
 		public static float fixedDeltaTime = 0.02f;
@@ -57,8 +56,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = (long)value; }
 		public static void SetFloat(string key, float value) { Values[key] = (double)value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Host.DataPath);
@@ -94,7 +91,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static Touch[] touchList = new Touch[0];
-		private static bool mouseDown, mouseHeld, mouseUp;
+		private static bool mouseDown, mouseUp;
 		private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -103,7 +100,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
@@ -115,7 +111,6 @@ namespace UnityEngine
 			mousePosition = position;
 			mouseDown = phase == TouchPhase.Began;
 			mouseUp = phase == TouchPhase.Ended;
-			mouseHeld = phase != TouchPhase.Ended;
 		}
 
 		/// <summary>The host's side: key held down for the coming frame.</summary>
