@@ -445,6 +445,7 @@ public static class Scene
 	private static GameObject BuildSplash()
 	{
 		SplashMenu m = Menu<SplashMenu>("splashGuiElements", GameLogic.GAME_STATE_SPLASH_MENU);
+		m.isAnimEnabled = false;
 		m.gameObject.SetActive(true);
 		GameObject bg = Obj("splashBg", m.transform, 0.5f, 0.5f, 0f);
 		bg.AddComponent<GUITexture>().pixelInset = new Rect(-240f, -400f, 480f, 800f);

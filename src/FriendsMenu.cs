@@ -143,7 +143,7 @@ public class FriendsMenu : BaseMenuControl {
 				GUI.DrawTexture(new Rect(Gh.getX(0), Gh.getY(i * row_height), Gh.getX(450), Gh.getY(row_height)), rowBg);
 			}
 			//picture
-			if(GameData.friendList[i].picWWW.isDone && GameData.friendList[i].picTexture==null)
+			if(GameData.friendList[i].picWWW != null && GameData.friendList[i].picWWW.isDone && GameData.friendList[i].picTexture==null)
 			{
 				// Taken once when the download is done; the non-null texture stops the repeat copy
 				// and disk save.

@@ -285,6 +285,7 @@ public class GameLogic : MonoBehaviour {
 			GameData.BestScore = GameData.FbScore;
 		}
 
+		isBestScore = false;
 		if(GameData.BestScore < (int)(GameLogic.currentDistance * GameData.ScoreMultiplier)){
 			GameData.BestScore = (int)(GameLogic.currentDistance * GameData.ScoreMultiplier);
 			isBestScore = true;

@@ -430,7 +430,7 @@ public class GameOverMenu : BaseMenuControl {
 			
 			// A friend's picture is copied from its finished download the first time. It is saved
 			// to disk once, because picTexture is non-null afterwards.
-			if(GameData.friendList[i].picWWW.isDone && GameData.friendList[i].picTexture == null) {
+			if(GameData.friendList[i].picWWW != null && GameData.friendList[i].picWWW.isDone && GameData.friendList[i].picTexture == null) {
 				GameData.friendList[i].picTexture = GameData.friendList[i].picWWW.texture;
 				FbFriend.saveTextureToDisk((Texture2D)GameData.friendList[i].picTexture, GameData.friendList[i].id);
 			}

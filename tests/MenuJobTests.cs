@@ -9,8 +9,10 @@ public class MenuJobTests
 	{
 		string config = GameData.DEFAULT_AD_CONFIG.Replace("\"InterstailHome\",\"display_status\":true", "\"InterstailHome\",\"display_status\":false");
 		string data = Start.NewData(JsonConvert.SerializeObject(new { EarnedCredit = 1234, ad_config = config }));
-		Start s = Start.Run("screen\nwait 60\nscreen\n", data);
+		Start s = Start.Run("screen\nwait 30\nscreen\nwait 150\nscreen\n", data);
 		Assert.StartsWith("state 11", s.Screen(0));
+		Assert.Contains("picture splashBg", s.Screen(1));
+		Assert.DoesNotContain("picture splashBg", s.Screen());
 		Assert.Contains("loaded from disk", s.Output);
 		Assert.DoesNotContain("android: showAd", s.Output);
 		Assert.StartsWith("state 4", s.Screen());

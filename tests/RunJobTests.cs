@@ -124,8 +124,9 @@ public class RunJobTests
 	[Fact]
 	public void GameOverCountsUpAddsTheBonusAndCoinsSavesTheBestAndSharesIt()
 	{
-		Start s = Start.Run(Play + "wait 650\nscreen\nwait 170\nscreen\ntap shareBtn\nwait 10\ntap playBtn\n"
-			+ Repeat("wait 30\ntap mainBtn\n", 40) + "screen\n",
+		// A second run, shorter than the first: its game over offers no share.
+		Start s = Start.Run("wait 120\ntap playBtn\nwait 650\nscreen\nwait 170\nscreen\ntap shareBtn\nwait 10\ntap playBtn\n"
+			+ Repeat("wait 30\ntap shareBtn\n", 40) + "tap mainBtn\nwait 60\nscreen\n",
 			Played(",\"ScoreMultiplier\":1.2,\"BestScore\":10,\"EarnedCredit\":100"), "--seed 3");
 		Assert.StartsWith("state 3", s.Screen(0));
 		Assert.True(Number(s.Screen(0), @"text scoreText: (\d+)") < 61f);
@@ -134,11 +135,11 @@ public class RunJobTests
 		Assert.Contains("text totalScoreText: 73", s.Screen(1));
 		Assert.Contains("text earnedText: 5", s.Screen(1));
 		Assert.Contains("button shareBtn", s.Screen(1));
-		Assert.Contains("android: sharePicture(" + s.Data, s.Output);
+		Assert.Equal(1, s.Output.Split("android: sharePicture(" + s.Data).Length - 1);
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(s.Data, "TombikScreenShot.png")));
 		Assert.StartsWith("state 4", s.Screen(2));
-		Assert.Equal(117, (int)s.Prefs["BestScore"]);
-		Assert.Equal(110, (int)s.Prefs["EarnedCredit"]);
+		Assert.Equal(73, (int)s.Prefs["BestScore"]);
+		Assert.Equal(105, (int)s.Prefs["EarnedCredit"]);
 		// The built-in pattern "1,2": the first game over shows the interstitial, the second not; the banner shows on each.
 		string[] overs = s.Output.Split("Ad mod:");
 		Assert.Contains("android: showAd()", overs[1]);

@@ -20,6 +20,7 @@ public class SocialJobTests
 			+ "tap mailBtn\nwait 20\ntap acceptBtnStyle\nwait 5\ntap closeBtnStyle\nwait 20\n"
 			+ "tap meBtn\nwait 60\ntap rightBtn\nwait 30\nscreen\ntap rightBtn\nwait 30\ntap selectBtn\nwait 5\ntap backBtn\nwait 60\n"
 			+ HeadStartRun + "screen\ntap shareBtnStyle\nwait 5\n", Played());
+		Assert.DoesNotContain("Exception in", s.Output);
 		Assert.Contains("label: You joined to Facebook", s.Screen(0));
 		Assert.Contains("label: Ada Lane", s.Screen(0));
 		Assert.Contains("facebook: POST /me/scores score=", s.Output);
@@ -35,6 +36,16 @@ public class SocialJobTests
 		Assert.Equal(1, (int)s.Prefs["isCharacterBuyed02"]);
 		Assert.Equal(1, (int)s.Prefs["isFacebookRecommend"]);
 		Assert.True((int)s.Prefs["EarnedCredit"] >= 10000);
+	}
+
+	[Fact]
+	public void FacebookConnectsFromTheFriendsMenuAndListsTheFriendsScores()
+	{
+		Start s = Start.Run("wait 60\ntap friendsBtn\nwait 30\ntap connFaceBtnStyle\nwait 30\nscreen\n");
+		Assert.DoesNotContain("Exception in", s.Output);
+		Assert.StartsWith("state 8", s.Screen());
+		Assert.Contains("label: Ada Lane\nlabel: 5200", s.Screen());
+		Assert.Equal(5000, (int)s.Prefs["EarnedCredit"]);
 	}
 
 	[Fact]
