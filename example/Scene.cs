@@ -129,6 +129,16 @@ public static class Scene
 		return b;
 	}
 
+	/// <summary>A rigidbody and a standing capsule 0.1 above the pivot, as the runners and the chaser have.</summary>
+	private static void Body(GameObject go)
+	{
+		go.AddComponent<Rigidbody>();
+		CapsuleCollider capsule = go.AddComponent<CapsuleCollider>();
+		capsule.center = new Vector3(0f, 1.1f, 0f);
+		capsule.radius = 0.4f;
+		capsule.height = 2f;
+	}
+
 	private static ParticleSystem Particles(string name, Transform parent)
 	{
 		return Obj(name, parent, 0f, 1f, 0f).AddComponent<ParticleSystem>();
@@ -205,11 +215,7 @@ public static class Scene
 	private static GameObject BuildRunner(string name)
 	{
 		GameObject r = Tagged(Template(name), "Player");
-		r.AddComponent<Rigidbody>();
-		CapsuleCollider capsule = r.AddComponent<CapsuleCollider>();
-		capsule.center = new Vector3(0f, 1.1f, 0f);
-		capsule.radius = 0.4f;
-		capsule.height = 2f;
+		Body(r);
 		r.AddComponent<Animator>().AddTransition("isDeath", "Base Layer.death");
 		TombikController t = Add<TombikController>(r);
 		t.shadow = Obj("shadow", r.transform, 0f, 0.01f, 0f);
@@ -228,11 +234,7 @@ public static class Scene
 	private static void BuildChaser()
 	{
 		GameObject m = Tagged(Obj("moruk", null, 0f, 0f, -3f), "moruk");
-		m.AddComponent<Rigidbody>();
-		CapsuleCollider capsule = m.AddComponent<CapsuleCollider>();
-		capsule.center = new Vector3(0f, 1.1f, 0f);
-		capsule.radius = 0.4f;
-		capsule.height = 2f;
+		Body(m);
 		m.AddComponent<Animator>().AddTransition("catch", "Base Layer.catch");
 		Add<MorukController>(m).shadow = Obj("shadow", m.transform, 0f, 0.01f, 0f);
 		Model("body", m.transform, 0f, 1f, 0f);

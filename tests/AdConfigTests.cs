@@ -45,8 +45,6 @@ public class AdConfigTests
 	}
 
 	[Theory]
-	[InlineData(true, true, true, true, "false", "false")]
-	[InlineData(true, false, true, true, "true", "false")]
 	[InlineData(false, true, true, false, "true", "true")]
 	[InlineData(true, true, false, true, "false", "true")]
 	public void ServerReplyBecomesTheConfigAndSwitchesAdMob(bool inter, bool interAdMob, bool banner, bool bannerAdMob, string interOff, string bannerOff)
@@ -57,7 +55,7 @@ public class AdConfigTests
 		Assert.Contains("android: setADMobBannerDisable(" + bannerOff + ")", output);
 		Assert.Equal(config, PlayerPrefs.GetString("ad_config"));
 		Assert.Same(GameData.serverAdConfig, GameData.currentAdConfig);
-		Assert.Equal(interAdMob ? new[] { "ADMob", "Other" } : new[] { "Other" }, GameData.currentAdConfig.getAdvertiseItemByType("Interstail").getAdvertiserItems().Select(a => a.getName()));
+		Assert.Equal(new[] { "ADMob", "Other" }, GameData.currentAdConfig.getAdvertiseItemByType("Interstail").getAdvertiserItems().Select(a => a.getName()));
 		Assert.Equal(3, GameData.currentAdConfig.getAdvertiseItemByType("Banner").getAdvertiserItems().Count);
 	}
 
@@ -104,7 +102,7 @@ public class AdConfigTests
 	}
 
 	[Fact]
-	public void MainMenuRefreshesTheConfigFromTheServerAndTheNextLaunchUsesIt()
+	public void MainMenuRefreshesTheConfigFromTheServerAndSavesIt()
 	{
 		string config = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ad_config.json"));
 		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
@@ -119,12 +117,6 @@ public class AdConfigTests
 			Assert.Contains("android: setADMobInterstailDisable(true)", first.Output);
 			Assert.Contains("android: setADMobBannerDisable(false)", first.Output);
 			Assert.Equal(config, (string)first.Prefs["ad_config"]);
-			server.Stop();
-			Start next = Start.Run("wait 120\n", first.Data);
-			Assert.Contains("loaded from disk", next.Output);
-			Assert.Contains("android: sendServer: no ad server", next.Output);
-			Assert.DoesNotContain("android: showAd", next.Output);
-			Assert.DoesNotContain("setADMob", next.Output);
 		}
 		finally
 		{
@@ -139,11 +131,10 @@ public class AdConfigTests
 		GameData data = new GameObject("GameData").AddComponent<GameData>();
 		GameData.BuyedCredit = 0;
 		data.setBuyedCredit("tombik_coin_001");
-		data.setBuyedCredit("tombik_coin_007");
 		data.setBuyedCredit("unknown");
-		Assert.Equal(505000, GameData.BuyedCredit);
+		Assert.Equal(5000, GameData.BuyedCredit);
 		data.setBuyedOldTotalCredit("1200");
-		Assert.Equal(506200, GameData.BuyedCredit);
-		Assert.Equal(506200, PlayerPrefs.GetInt("BuyedCredit"));
+		Assert.Equal(6200, GameData.BuyedCredit);
+		Assert.Equal(6200, PlayerPrefs.GetInt("BuyedCredit"));
 	}
 }

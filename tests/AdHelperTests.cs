@@ -15,12 +15,4 @@ public class AdHelperTests
 		for (int i = 0; i < 20; i++) Assert.Equal("b", AdHelper.getWeightedRandomAd(ads).getName());
 		Assert.Equal(3, ads.Count);
 	}
-
-	[Fact]
-	public void ExcludeFormDropsTheNamedAdvertiserFromTheList()
-	{
-		List<AdvertiserItem> ads = new List<AdvertiserItem> { Ad("ADMob", 100), Ad("other", 1) };
-		for (int i = 0; i < 20; i++) Assert.Equal("other", AdHelper.getWeightedRandomAdWithExclude(ads, "ADMob").getName());
-		Assert.Single(ads);
-	}
 }

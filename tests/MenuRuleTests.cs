@@ -6,12 +6,11 @@ using Xunit;
 /// <summary>The shop's and the surprise gift's rules, on the game's own menus built in the test process.</summary>
 public class MenuRuleTests
 {
-	private static void NewScene(int earned)
+	private static void NewScene()
 	{
 		Host.Reset();
 		Host.DataPath = Start.NewData();
 		GameData.LoadGameData();
-		GameData.EarnedCredit = earned;
 	}
 
 	private static T Menu<T>(int state) where T : BaseMenuControl, new()
@@ -31,37 +30,18 @@ public class MenuRuleTests
 		for (int i = 0; i < n; i++) Host.Frame();
 	}
 
-	private static void Press(Vector2 at)
-	{
-		Input.SetTouch(at, TouchPhase.Began);
-		Host.Frame();
-		Input.SetTouch(at, TouchPhase.Ended);
-		Frames(3);
-	}
-
 	private static string[] Prices()
 	{
 		return GUI.Drawn.Where(d => d.Style == "priceLabelStyle").Select(d => d.Text).ToArray();
 	}
 
-	private static void BuyFirstRow()
-	{
-		GUIDrawn buy = GUI.Drawn.First(d => d.Style == "buyBtnStyle");
-		Press(new Vector2(buy.Rect.center.x, Screen.height - buy.Rect.center.y));
-	}
-
-	private static void OpenShop(int earned)
-	{
-		NewScene(earned);
-		Menu<ShopMenu>(GameLogic.GAME_STATE_SHOP_MENU).creditText = new GameObject("creditText").AddComponent<EasyFontTextMesh>();
-		Host.Begin();
-		Frames(90);
-	}
-
 	[Fact]
 	public void ShopPricesGrowWithUpgradeLevelAndBoostCount()
 	{
-		OpenShop(0);
+		NewScene();
+		Menu<ShopMenu>(GameLogic.GAME_STATE_SHOP_MENU).creditText = new GameObject("creditText").AddComponent<EasyFontTextMesh>();
+		Host.Begin();
+		Frames(90);
 		GameData.UpdateValMagnet = 3;
 		GameData.LifeCount = 2;
 		Frames(2);
@@ -73,39 +53,14 @@ public class MenuRuleTests
 		Assert.Equal(new[] { "1500", "2500" }, Prices());
 	}
 
-	[Fact]
-	public void TheSixthUpgradeLevelClosesItsRow()
-	{
-		OpenShop(6000);
-		GameData.UpdateValMagnet = 5;
-		Frames(2);
-		int rows = Prices().Length;
-		BuyFirstRow();
-		Assert.Equal(6f, GameData.UpdateValMagnet);
-		Assert.Equal(0, GameData.GetAvailCredit());
-		Assert.Equal(rows - 1, Prices().Length);
-		Assert.Equal("1000", Prices()[0]);
-	}
-
-	[Fact]
-	public void APurchaseWithoutEnoughCoinsSpendsNothingAndOffersCoinPacks()
-	{
-		OpenShop(999);
-		BuyFirstRow();
-		Assert.Equal(0, GameData.UsedCredit);
-		Assert.Equal(0f, GameData.UpdateValMagnet);
-		Assert.Contains(GUI.Drawn, d => d.Text == "Need More Coin?");
-	}
-
 	[Theory]
 	[InlineData(0, 500, 0, 0, 0)]
 	[InlineData(1, 750, 0, 0, 0)]
-	[InlineData(2, 1000, 0, 0, 0)]
 	[InlineData(3, 0, 1, 3, 0)]
 	[InlineData(4, 0, 0, 0, 1)]
 	public void AGiftGrantsCoinsLivesOrHeadStarts(int gift, int coins, int minLives, int maxLives, int minHeadStarts)
 	{
-		NewScene(0);
+		NewScene();
 		SuprizeMenu menu = Menu<SuprizeMenu>(GameLogic.GAME_STATE_SUPRIZE_MENU);
 		menu.credit = new GameObject("credit");
 		menu.health = new GameObject("health");

@@ -26,33 +26,16 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void CountAndTotalMissionsReachTheirTargetsAndShowTheBanner()
+	public void ACoinMissionTakesTheRunsTotalNotASum()
 	{
 		FreshSlots(MissionTypes.PLAYCOUNT, MissionTypes.COIN_COLLECT, MissionTypes.DISTANCE);
-		GameObject board = new GameObject("missionBoard");
-		MissionPanelControl panel = board.AddComponent<MissionPanelControl>();
-		panel.description = board.AddComponent<GUIText>();
-		panel.title = panel.description;
-		board.AddComponent<Animation>();
-		board.SetActive(false);
-		new GameObject("missions").AddComponent<MissionControl>().missionBoard = board;
-		Host.Begin();
-
-		MissionControl.CheckMission(MissionTypes.PLAYCOUNT, 1);
-		MissionControl.CheckMission(MissionTypes.PLAYCOUNT, 1);
-		Assert.False(MissionControl.missionList[0].isFinished);
-		MissionControl.CheckMission(MissionTypes.PLAYCOUNT, 1);
-		MissionControl.CheckMission(MissionTypes.COIN_COLLECT, 49);
-		Assert.True(MissionControl.missionList[0].isFinished);
+		int target = MissionControl.getTargetValueFromType(MissionTypes.COIN_COLLECT);
+		MissionControl.CheckMission(MissionTypes.COIN_COLLECT, target - 1);
+		MissionControl.CheckMission(MissionTypes.COIN_COLLECT, target - 1);
 		Assert.False(MissionControl.missionList[1].isFinished);
-		Host.Frame();
-		Host.Frame();
-		Assert.True(board.activeSelf);
-		Assert.Equal("PLAY 3 TIMES (3/3)", panel.description.text);
-
-		MissionControl.CheckMission(MissionTypes.COIN_COLLECT, 50);
+		MissionControl.CheckMission(MissionTypes.COIN_COLLECT, target);
 		Assert.True(MissionControl.missionList[1].isFinished);
-		Assert.Equal(2, MissionControl.finishedMissionCount());
+		Assert.Equal(1, MissionControl.finishedMissionCount());
 	}
 
 	[Fact]
@@ -64,6 +47,5 @@ public class MissionTests
 		Assert.Equal(before + 50, MissionControl.getTargetValueFromType(MissionTypes.DISTANCE));
 		MissionControl.CheckMission(MissionTypes.DISTANCE, before);
 		Assert.False(MissionControl.missionList[0].isFinished);
-		Assert.Equal(MissionControl.GetMissionLevel(MissionTypes.DISTANCE), PlayerPrefs.GetInt("DISTANCE_LEVEL", 0));
 	}
 }

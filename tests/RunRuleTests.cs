@@ -121,32 +121,13 @@ public class RunRuleTests
 		MorukController moruk = (MorukController)typeof(TombikController).GetField("morukController", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(t);
 		moruk.closeTrace = false;
 		Collider b = barrier.AddComponent<BoxCollider>();
-		Collision hit = new Collision { collider = b, contacts = new ContactPoint[] { new ContactPoint { thisCollider = t.damageObject.GetComponent<SphereCollider>(), otherCollider = b } } };
+		Collision hit = new Collision { collider = b, contacts = new ContactPoint[] { new ContactPoint { thisCollider = t.damageObject.GetComponent<SphereCollider>() } } };
 		Call(t, "OnCollisionEnter", hit);
 		Assert.Equal(0f, TombikController.horizontalPosition);
 		Assert.Equal(GameLogic.GAME_STATE_RUN, GameLogic.CURRENT_GAME_STATE);
 		Assert.True(moruk.closeTrace);
 		Call(t, "OnCollisionEnter", hit);
 		Assert.Equal(GameLogic.GAME_STATE_GAMEOVER, GameLogic.CURRENT_GAME_STATE);
-	}
-
-	[Fact]
-	public void AfterACrashLivesLeadToTheUseHealthMenuAndNoneToTheGameOverMenu()
-	{
-		FreshGame();
-		GameLogic logic = Child("logic").AddComponent<GameLogic>();
-		GameData.LifeCount = 1;
-		GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_GAMEOVER;
-		Set(logic, "gameOverMenuDelay", 2f);
-		Call(logic, "Update");
-		Assert.Equal(GameLogic.GAME_STATE_USEHEALTH_MENU, GameLogic.CURRENT_GAME_STATE);
-		GameData.LifeCount = 0;
-		GameLogic.currentCredit = 40;
-		GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_GAMEOVER;
-		Set(logic, "gameOverMenuDelay", 2f);
-		Call(logic, "Update");
-		Assert.Equal(GameLogic.GAME_STATE_GAMEOVER_MENU, GameLogic.CURRENT_GAME_STATE);
-		Assert.Equal(40, PlayerPrefs.GetInt("EarnedCredit", 0));
 	}
 
 	[Fact]

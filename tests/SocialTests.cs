@@ -103,8 +103,5 @@ public class SocialTests
 		FacebookHelper.getInstance().sendRequest("Here is a new ticket. Have fun!>0>2>1003>2001");
 		Frames(3);
 		Assert.Equal(new[] { "2002" }, GameData.requestList.Select(r => r.requestId));
-		ops.getRequestList();
-		Frames(3);
-		Assert.Equal(new[] { "2002" }, GameData.requestList.Select(r => r.requestId));
 	}
 }

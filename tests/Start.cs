@@ -9,7 +9,7 @@ using Xunit;
 // test classes run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Runs the built start (example.dll) as its own process: a data folder, a command script on standard input, a timeout.</summary>
+/// <summary>Runs the built start (example.dll) as its own process: a data folder, a command script on standard input, a timeout of 60 s.</summary>
 public sealed class Start
 {
 	public string Output { get; private set; }
@@ -25,7 +25,7 @@ public sealed class Start
 	}
 
 	/// <summary>Runs the script; data is a folder from NewData (a fresh one when null); args are more options (e.g. "--seed 3").</summary>
-	public static Start Run(string script, string data = null, string args = "", int timeoutSeconds = 60)
+	public static Start Run(string script, string data = null, string args = "")
 	{
 		data = data ?? NewData();
 		string dll = Path.Combine(AppContext.BaseDirectory, "example.dll");
@@ -42,10 +42,10 @@ public sealed class Start
 			Task<string> errors = p.StandardError.ReadToEndAsync();
 			p.StandardInput.Write(script.Replace("\r", string.Empty));
 			p.StandardInput.Close();
-			if (!p.WaitForExit(timeoutSeconds * 1000))
+			if (!p.WaitForExit(60000))
 			{
 				p.Kill(true);
-				Assert.Fail("the start did not end within " + timeoutSeconds + " s; its output:\n" + output.Result);
+				Assert.Fail("the start did not end within 60 s; its output:\n" + output.Result);
 			}
 			Assert.True(p.ExitCode == 0, "the start failed:\n" + errors.Result);
 			return new Start { Output = output.Result, Data = data };

@@ -13,8 +13,7 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public virtual T Call<T>(string methodName, params object[] args) { return Device.Call<T>(methodName, args); }
-		public void Call(string methodName, params object[] args) { Device.Call<string>(methodName, args); }
+		public T Call<T>(string methodName, params object[] args) { return Device.Call<T>(methodName, args); }
 		public void Dispose() { }
 	}
 
@@ -40,7 +39,7 @@ namespace UnityEngine
 		{
 			string param = args.Length > 0 ? Convert.ToString(args[0]) : string.Empty;
 			Console.WriteLine("android: " + method + "(" + param + ")");
-			object answer = string.Empty;
+			object answer = null;
 			switch (method)
 			{
 				case "isNotifEnabled": answer = File.Exists(NotifFile) && File.ReadAllText(NotifFile) == "0" ? 0 : 1; break;
@@ -50,7 +49,7 @@ namespace UnityEngine
 				case "recommendFacebook": UnitySendMessage("GameData", "catchRecommendFromAndroid", string.Empty); break;
 				case "sendServer": SendServer(param); break;
 			}
-			if (typeof(T) == typeof(int)) return (T)(object)Convert.ToInt32(answer is string && (string)answer == string.Empty ? 0 : answer);
+			if (typeof(T) == typeof(int)) return (T)(object)Convert.ToInt32(answer ?? 0);
 			return (T)(object)Convert.ToString(answer);
 		}
 

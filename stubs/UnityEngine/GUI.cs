@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor;
-		public Texture2D background;
 	}
 
 	public class GUIStyle
@@ -98,7 +97,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, text, style); }
-		public static void Label(Rect position, string text) { Label(position, text, null); }
 		public static void DrawTexture(Rect position, Texture image) { Record("texture", position, image != null ? image.name : string.Empty, null); }
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{

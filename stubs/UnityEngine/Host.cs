@@ -92,7 +92,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static bool Awoken(Component c) { return c.awoken; }
 
 		private static void Wake(Component c)
 		{
@@ -258,7 +257,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					bool engineField = t.Assembly == engine;
-					if (engineField ? engineOnly.Contains(f.Name) : !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (engineField ? engineOnly.Contains(f.Name) : !f.IsPublic) continue;
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}

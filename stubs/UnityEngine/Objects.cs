@@ -24,7 +24,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Host.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Instantiate(original, position, rotation); }
 		public static void Destroy(Object obj) { Host.Destroy(obj); }
 		public static void DestroyObject(Object obj) { Host.Destroy(obj); }
@@ -44,7 +43,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -59,7 +57,6 @@ namespace UnityEngine
 		{
 			get { return activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public GameObject gameObject { get { return this; } }
 
 		public void SetActive(bool value)
 		{
@@ -72,7 +69,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
-		public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
@@ -102,14 +98,11 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray()) Host.Send(c, methodName, value);
 		}
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -128,21 +121,12 @@ namespace UnityEngine
 		internal bool awoken, started;
 		public GameObject gameObject { get { return go; } internal set { go = value; if (value != null) name = value.name; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() where T : class { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName, null); }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
-		public Renderer renderer { get { return go.renderer; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Animation animation { get { return go.animation; } }
-		public Camera camera { get { return go.camera; } }
 	}
 
 	public class Behaviour : Component
@@ -155,18 +139,13 @@ namespace UnityEngine
 			{
 				if (value == enabledField) return;
 				enabledField = value;
-				if (go != null && go.activeInHierarchy && Host.Awoken(this)) Host.Send(this, value ? "OnEnable" : "OnDisable", null);
+				if (go != null && go.activeInHierarchy && awoken) Host.Send(this, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}
 
-	public class MonoBehaviour : Behaviour
-	{
-		public static void print(object message) { Debug.Log(message); }
-	}
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
+	public class MonoBehaviour : Behaviour { }
 
 	public class Transform : Component, IEnumerable<Transform>
 	{
@@ -191,16 +170,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				t = t.children.FirstOrDefault(c => c.gameObject.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
 		public IEnumerator<Transform> GetEnumerator() { return children.ToList().GetEnumerator(); }
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
@@ -216,9 +185,6 @@ namespace UnityEngine
 			set { localPosition = parentField == null ? value : parentField.InverseTransformPoint(value); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -229,21 +195,8 @@ namespace UnityEngine
 
 		public void Translate(Vector3 t) { position += rotation * t; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 t, Space space) { if (space == Space.World) position += t; else Translate(t); }
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(Vector3 euler, Space space)
-		{
-			if (space == Space.World) rotation = Quaternion.Euler(euler) * rotation; else Rotate(euler);
-		}
-		public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		// Unity 4's obsolete form: the axis is in world space and the angle in radians.
 		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
 		// Unity 4's obsolete form: the axis is in local space and the angle in radians.
@@ -251,13 +204,10 @@ namespace UnityEngine
 		{
 			localRotation = localRotation * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 point)
 		{
 			Vector3 d = point - position;
 			if (d.magnitude > 1E-05f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 	}
-
-	public enum Space { World, Self }
 }

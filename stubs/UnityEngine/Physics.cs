@@ -73,8 +73,6 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Collider thisCollider { get; set; }
-		public Collider otherCollider { get; set; }
-		public Vector3 point { get; set; }
 	}
 
 	public class Collision
@@ -94,7 +92,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
 		public float distance { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
@@ -156,7 +153,7 @@ namespace UnityEngine
 				// A ray that starts inside a collider does not hit it, as in Unity.
 				if (miss || inside || near >= best) continue;
 				best = near;
-				hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+				hit = new RaycastHit { collider = c, distance = near };
 			}
 			return hit.collider != null;
 		}
@@ -246,7 +243,7 @@ namespace UnityEngine
 		{
 			bool trigger = self.isTrigger || other.isTrigger;
 			object arg = other;
-			if (!trigger) arg = new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { thisCollider = self, otherCollider = other, point = other.transform.position } } };
+			if (!trigger) arg = new Collision { collider = other, contacts = new ContactPoint[] { new ContactPoint { thisCollider = self } } };
 			string message = trigger ? "OnTriggerEnter" : "OnCollisionEnter";
 			self.gameObject.SendMessage(message, arg);
 			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, arg);

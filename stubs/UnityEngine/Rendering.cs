@@ -4,14 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width = 1, height = 1;
-	}
+	public class Texture : Object { }
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; name = string.Empty; }
+		public Texture2D(int width, int height) { name = string.Empty; }
 
 		// A blank placeholder: a 1 x 1 transparent PNG.
 		public byte[] EncodeToPNG()
@@ -54,7 +51,6 @@ namespace UnityEngine
 				if (instance == null) sharedMaterial = instance = new Material(sharedMaterial);
 				return instance;
 			}
-			set { sharedMaterial = instance = value; }
 		}
 	}
 
@@ -138,8 +134,6 @@ namespace UnityEngine
 		public readonly Dictionary<int, float> floats = new Dictionary<int, float>();
 		public readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-		/// <summary>The state the controller is in, as the hash of its full path name.</summary>
-		public int stateHash;
 		/// <summary>Bool parameters that, set true, lead into a state (the start adds them with AddTransition).</summary>
 		private Dictionary<int, int> transitions = new Dictionary<int, int>();
 		private int nextHash;
@@ -160,11 +154,7 @@ namespace UnityEngine
 			int state;
 			if (!transitions.TryGetValue(id, out state)) return;
 			if (value) nextHash = state;
-			else if (nextHash == state)
-			{
-				stateHash = state;
-				nextHash = 0;
-			}
+			else if (nextHash == state) nextHash = 0;
 		}
 		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
@@ -174,12 +164,10 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public string url;
 		public bool isDone { get; private set; }
 		public Texture2D texture { get; private set; }
 		public WWW(string url)
 		{
-			this.url = url;
 			texture = new Texture2D(1, 1);
 			texture.name = url;
 			isDone = true;

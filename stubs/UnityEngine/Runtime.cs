@@ -50,7 +50,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && (v is double || v is float) ? Convert.ToSingle(v) : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static void SetInt(string key, int value) { Values[key] = (long)value; }
@@ -80,7 +79,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -107,7 +105,7 @@ namespace UnityEngine
 		public static void SetTouch(Vector2 position, TouchPhase phase)
 		{
 			Vector2 delta = touchList.Length > 0 ? position - touchList[0].position : Vector2.zero;
-			touchList = new Touch[] { new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase } };
+			touchList = new Touch[] { new Touch { position = position, deltaPosition = delta, phase = phase } };
 			mousePosition = position;
 			mouseDown = phase == TouchPhase.Began;
 			mouseUp = phase == TouchPhase.Ended;
