@@ -341,9 +341,9 @@ public class AdHelper : MonoBehaviour
 			}
 		}
 		Debug.Log("random index:" + num2);
-		// If the list is empty, or every weight is zero or less, no index is chosen and this
-		// indexes with -1, which throws.
-		return ads[num2];
+		// If the list is empty, or the weights add up to less than zero, no index is chosen and
+		// there is no advertiser to show.
+		return (num2 < 0) ? null : ads[num2];
 	}
 
 	/// <summary>
@@ -375,9 +375,9 @@ public class AdHelper : MonoBehaviour
 			}
 		}
 		Debug.Log("random index:" + num2);
-		// This has the same -1 index outcome as the plain pick when nothing with a positive weight
-		// is left after the exclusion.
-		return ads[num2];
+		// As in the plain pick, nothing is chosen when nothing is left after the exclusion, e.g.
+		// from a list holding only the excluded name.
+		return (num2 < 0) ? null : ads[num2];
 	}
 }
 
@@ -764,6 +764,12 @@ public class AsynchronousClient
 
 	private static string response = string.Empty;
 
+	/// <summary>
+	/// Held by a request from its connect to its end, because the events and the response above
+	/// are shared: requests run one at a time.
+	/// </summary>
+	private static object requestLock = new object();
+
 	public static void sendData(object obj)
 	{
 		new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(AsynchronousClient.StartClient)).Start(obj);
@@ -775,16 +781,26 @@ public class AsynchronousClient
 	/// </summary>
 	private static void StartClient(object data)
 	{
+		Socket socket = null;
+		Monitor.Enter(AsynchronousClient.requestLock);
 		try
 		{
 			IPAddress address = IPAddress.Parse(AsynchronousClient.serverAddress);
 			int num = 5017;
 			IPEndPoint remoteEP = new IPEndPoint(address, num);
-			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			// Each wait runs on this worker thread, not the Unity main thread. The events and the
+			// response are static, so each request resets them before it starts.
+			AsynchronousClient.connectDone.Reset();
+			AsynchronousClient.sendDone.Reset();
+			AsynchronousClient.receiveDone.Reset();
+			AsynchronousClient.response = string.Empty;
 			socket.BeginConnect(remoteEP, new AsyncCallback(AsynchronousClient.ConnectCallback), socket);
-			// Each wait runs on this worker thread, not the Unity main thread. The events are
-			// static and never Reset, so after the first request the later waits return at once.
 			AsynchronousClient.connectDone.WaitOne();
+			if (!socket.Connected)
+			{
+				return;
+			}
 			string data2 = JsonConvert.SerializeObject((ClientRequest)data);
 			AsynchronousClient.Send(socket, data2);
 			AsynchronousClient.sendDone.WaitOne();
@@ -793,8 +809,7 @@ public class AsynchronousClient
 			AsynchronousClient.Receive(socket);
 			AsynchronousClient.receiveDone.WaitOne();
 			Debug.Log(AsynchronousClient.response);
-			// If nothing was received, response keeps its last value, which starts as an empty
-			// string.
+			// If nothing was received, response is empty and the parse below fails.
 			ServerResponse serverResponse = JsonConvert.DeserializeObject<ServerResponse>(AsynchronousClient.response);
 			GameData.serverAdConfig = JsonConvert.DeserializeObject<AdvertiseConfig>(serverResponse.getData());
 			if (GameData.serverAdConfig != null)
@@ -811,6 +826,14 @@ public class AsynchronousClient
 		{
 			Debug.Log(ex.ToString());
 		}
+		finally
+		{
+			if (socket != null)
+			{
+				socket.Close();
+			}
+			Monitor.Exit(AsynchronousClient.requestLock);
+		}
 	}
 
 	private static void ConnectCallback(IAsyncResult ar)
@@ -820,13 +843,13 @@ public class AsynchronousClient
 			Socket socket = (Socket)ar.AsyncState;
 			socket.EndConnect(ar);
 			Debug.Log("Socket connected to " + socket.RemoteEndPoint.ToString());
-			// connectDone is set only when the connection succeeds. If EndConnect throws,
-			// StartClient waits forever.
 			AsynchronousClient.connectDone.Set();
 		}
 		catch (Exception ex)
 		{
 			Debug.Log(ex.ToString());
+			// A failed connection lets StartClient go on too; it finds the socket not connected.
+			AsynchronousClient.connectDone.Set();
 		}
 	}
 
@@ -841,6 +864,7 @@ public class AsynchronousClient
 		catch (Exception ex)
 		{
 			Debug.Log(ex.ToString());
+			AsynchronousClient.receiveDone.Set();
 		}
 	}
 
@@ -862,7 +886,7 @@ public class AsynchronousClient
 			}
 			else
 			{
-				// A reply of one character or less is ignored and the earlier response is kept.
+				// A reply of one character or less is ignored and the response stays empty.
 				if (stateObject.sb.Length > 1)
 				{
 					AsynchronousClient.response = stateObject.sb.ToString();
@@ -872,7 +896,9 @@ public class AsynchronousClient
 		}
 		catch (Exception ex)
 		{
+			// A receive error ends the reply too; what came before it is not kept as the response.
 			Debug.Log(ex.ToString());
+			AsynchronousClient.receiveDone.Set();
 		}
 	}
 
@@ -893,6 +919,7 @@ public class AsynchronousClient
 		catch (Exception ex)
 		{
 			Debug.Log(ex.ToString());
+			AsynchronousClient.sendDone.Set();
 		}
 	}
 }
@@ -1157,10 +1184,11 @@ public class SynchronousSocketClient
 
 	public static void Connect(object clientRequest)
 	{
+		Socket socket = null;
 		try
 		{
 			IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse(AsynchronousClient.serverAddress), 5017);
-			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			socket.Connect(remoteEP);
 			Debug.Log("before sending...");
 			// The body is serialized once to count its bytes and once more to send them. Both
@@ -1212,6 +1240,17 @@ public class SynchronousSocketClient
 		catch (SocketException ex2)
 		{
 			Debug.Log(string.Format("SocketException: {0}", ex2));
+		}
+		catch (Exception ex3)
+		{
+			Debug.Log(string.Format("Unexpected exception: {0}", ex3));
+		}
+		finally
+		{
+			if (socket != null)
+			{
+				socket.Close();
+			}
 		}
 	}
 

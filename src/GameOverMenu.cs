@@ -124,8 +124,8 @@ public class GameOverMenu : BaseMenuControl {
             if (ai.getDisplayStatus()) {
                 AdvertiserItem advertiserItem = AdHelper.getWeightedRandomAd (ai.getAdvertiserItems ());
                 // Only an advertiser named exactly "ADMob" leads to the native showAd call; any
-                // other pick shows nothing.
-                if (advertiserItem.getName ().Equals ("ADMob")){
+                // other pick, or none, shows nothing.
+                if (advertiserItem != null && advertiserItem.getName ().Equals ("ADMob")){
 					int retVal = 0;
                     retVal = GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
 				}

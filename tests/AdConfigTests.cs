@@ -79,25 +79,39 @@ public class AdConfigTests
 	[Fact]
 	public void SocketClientsFetchTheConfigFromTheServer()
 	{
+		AsynchronousClient.serverAddress = "127.0.0.1";
+		ClientRequest request = new ClientRequest(15);
+		request.setCommand(RequestCommand.ADVERTISE_CONFIG);
+		// A first try while no server listens fails and does not hold up the next.
+		Output(() => AsynchronousClient.sendData(request), text => text.Contains("SocketException"));
 		TcpListener server = new TcpListener(IPAddress.Loopback, 5017);
 		server.Start();
 		new Thread(() => AdServer.Serve(server, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ad_config.json")))) { IsBackground = true }.Start();
+		TcpListener changed = null;
 		try
 		{
-			AsynchronousClient.serverAddress = "127.0.0.1";
-			ClientRequest request = new ClientRequest(15);
-			request.setCommand(RequestCommand.ADVERTISE_CONFIG);
 			GameData.currentAdConfig = null;
 			Output(() => AsynchronousClient.sendData(request), text => GameData.currentAdConfig != null);
 			AdvertiseItem inter = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
 			Assert.Equal("2,3", inter.getDisplayPattern());
 			Assert.Equal(new[] { "AppLovin" }, inter.getAdvertiserItems().Select(a => a.getName()));
+			// A later fetch takes the server's new config, not the reply before.
+			server.Stop();
+			changed = new TcpListener(IPAddress.Loopback, 5017);
+			changed.Start();
+			new Thread(() => AdServer.Serve(changed, Config(true, true, true, true))) { IsBackground = true }.Start();
+			GameData.currentAdConfig = null;
+			Output(() => AsynchronousClient.sendData(request), text => GameData.currentAdConfig != null);
+			inter = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
+			Assert.Equal("1", inter.getDisplayPattern());
+			Assert.Equal(new[] { "ADMob", "Other" }, inter.getAdvertiserItems().Select(a => a.getName()));
 			string output = Output(() => SynchronousSocketClient.sendToServer(request), text => text.Contains("Client received"));
 			Assert.Contains("Client received: {\"s\":true,\"m\":0,\"d\":\"{", output);
 		}
 		finally
 		{
 			server.Stop();
+			if (changed != null) changed.Stop();
 		}
 	}
 

@@ -149,6 +149,14 @@ public class RunRuleTests
 				Call(menu, "OnEnable");
 				shown += printed.ToString().Contains("android: showAd(") ? "x" : ".";
 			}
+			// At its count with no advertiser left to pick, no interstitial shows and the banner still does.
+			GameData.BuyedCredit = 0;
+			GameData.PatternCount = 1;
+			GameData.currentAdConfig.getAdvertiseItemByType("Interstail").getAdvertiserItems().Clear();
+			printed.GetStringBuilder().Clear();
+			Call(menu, "OnEnable");
+			Assert.DoesNotContain("android: showAd(", printed.ToString());
+			Assert.Contains("android: showBannerAd(1)", printed.ToString());
 			Call(menu, "OnDisable");
 		}
 		finally
