@@ -185,12 +185,11 @@ public class GameOverMenu : BaseMenuControl {
 		if(GameLogic.CURRENT_GAME_STATE != 3)
 			shareBtn.SetActive(false);
 		
-		// This runs once per enable. isBestScore is cleared after posting, so the score is not
-		// posted again on later frames.
+		// This runs once per enable: isNeedFacebookUpdate is cleared first, so the score is not
+		// posted again on later frames, and isBestScore stays set for the share button.
 		if(isNeedFacebookUpdate) {
 			isNeedFacebookUpdate = false;
 			if(GameData.isSocialEnabled && GameLogic.isBestScore)	{
-				GameLogic.isBestScore = false;
 				FacebookHelper.getInstance().postScoreToFacebook(GameData.BestScore);
 			}
 		}

@@ -242,13 +242,14 @@ public class MainMenu : BaseMenuControl {
 			}
 		} else {
 			// Click flags are read and discarded while a window is open, so a tap on a button
-			// behind the window does not fire once the window closes. The runners and mission
-			// buttons are not drained here.
+			// behind the window does not fire once the window closes.
+			meEvent.getIsClicked ();
 			playEvent.getIsClicked ();
 			shopEvent.getIsClicked ();
 			settingsEvent.getIsClicked ();
 			friendsEvent.getIsClicked ();
 			mailEvent.getIsClicked ();
+			missionEvent.getIsClicked ();
 			jalvizoEvent.getIsClicked ();
 		}
 
@@ -415,6 +416,8 @@ public class MainMenu : BaseMenuControl {
 
 	void DoMailWindow(int windowID) {
 		GUI.DrawTexture (new Rect (Gh.getX (0), Gh.getY (0), Gh.getX (410), Gh.getY (600)), windowBg);
+		int normalFontSize = normalLabelStyle.fontSize;
+		Color normalColor = normalLabelStyle.normal.textColor;
 
 		// The scroll content height is 60 units per request, e.g. 5 requests give 300. The rows
 		// below use the same 60-unit step.
@@ -454,6 +457,8 @@ public class MainMenu : BaseMenuControl {
 			GameData.isNewRequestsAvailable = false;
 			isModalWindowVisible = false;
 		}
+		normalLabelStyle.normal.textColor = normalColor;
+		normalLabelStyle.fontSize = normalFontSize;
 	}
 		
 		

@@ -436,11 +436,12 @@ public class MeMenu : BaseMenuControl {
 		}
 
 		// Distance from the centre, e.g. xFactor 0.35 gives 0.35 for the main character, so its
-		// scale is 0.75 - 0.35 = 0.4.
-		float farFactor1 = Mathf.Abs(0-xFactor);
+		// scale is 0.75 - 0.35 = 0.4. The end models can be 1.05 away, so theirs stops at 0.75
+		// (scale 0) rather than turning negative.
+		float farFactor1 = Mathf.Min(Mathf.Abs(0-xFactor), 0.75f);
 		float farFactor2 = Mathf.Abs(xOffset-xFactor);
 		float farFactor3 = Mathf.Abs((xOffset*2)-xFactor);
-		float farFactor4 = Mathf.Abs((xOffset*3)-xFactor);
+		float farFactor4 = Mathf.Min(Mathf.Abs((xOffset*3)-xFactor), 0.75f);
 		
 		guiMainCharacter.transform.position = new Vector3((0 - xFactor), 0, 2.459175f);
 		guiMainCharacter.transform.localScale = new Vector3(0.75f-farFactor1,0.75f-farFactor1,0.75f-farFactor1);
@@ -448,7 +449,7 @@ public class MeMenu : BaseMenuControl {
 		guiGirlCharacter.transform.localScale = new Vector3(0.75f-farFactor2,0.75f-farFactor2,0.75f-farFactor2);
 		guiFoxCharacter.transform.position = new Vector3(((xOffset*2) - xFactor), 0, 2.459175f);
 		guiFoxCharacter.transform.localScale = new Vector3(0.75f-farFactor3,0.75f-farFactor3,0.75f-farFactor3);
-		guiZenciCharacter.transform.position = new Vector3(((xOffset*3) - xFactor), 0, 1.459175f);
+		guiZenciCharacter.transform.position = new Vector3(((xOffset*3) - xFactor), 0, 2.459175f);
 		guiZenciCharacter.transform.localScale = new Vector3(0.75f-farFactor4,0.75f-farFactor4,0.75f-farFactor4);
 		
 		swipeCheck();

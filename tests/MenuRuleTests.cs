@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The shop's and the surprise gift's rules, on the game's own menus built in the test process.</summary>
+/// <summary>The shop's, the runners menu's and the surprise gift's rules, on the game's own menus built in the test process.</summary>
 public class MenuRuleTests
 {
 	private static void NewScene()
@@ -19,10 +19,20 @@ public class MenuRuleTests
 		T menu = new GameObject(typeof(T).Name).AddComponent<T>();
 		menu.MenuStateId = state;
 		foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GUIStyle))) f.SetValue(menu, new GUIStyle(f.Name));
-		GameObject back = new GameObject("backBtn");
-		back.AddComponent<ButtonClickEvent>().button = back.AddComponent<GUITexture>();
-		typeof(T).GetField("backBtn").SetValue(menu, back);
+		typeof(T).GetField("backBtn").SetValue(menu, Button("backBtn"));
 		return menu;
+	}
+
+	private static GameObject Button(string name)
+	{
+		GameObject button = new GameObject(name);
+		button.AddComponent<ButtonClickEvent>().button = button.AddComponent<GUITexture>();
+		return button;
+	}
+
+	private static EasyFontTextMesh Text(string name)
+	{
+		return new GameObject(name).AddComponent<EasyFontTextMesh>();
 	}
 
 	private static void Frames(int n)
@@ -51,6 +61,35 @@ public class MenuRuleTests
 		Input.SetTouch(new Vector2(240f, 600f), TouchPhase.Ended);
 		Frames(60);
 		Assert.Equal(new[] { "1500", "2500" }, Prices());
+	}
+
+	[Fact]
+	public void TheRunnersMenuShowsEachRunnerAtTheSameDepth()
+	{
+		NewScene();
+		GameLogic.CURRENT_CHARACTER = 0;
+		MeMenu menu = Menu<MeMenu>(GameLogic.GAME_STATE_ME_MENU);
+		menu.leftBtn = Button("leftBtn");
+		menu.rightBtn = Button("rightBtn");
+		menu.selectBtn = Button("selectBtn");
+		menu.buyBtn = Button("buyBtn");
+		menu.selectBtnTextObj = new GameObject("selectBtnTextObj");
+		menu.buyBtnContainer = new GameObject("buyBtnContainer");
+		menu.creditText = Text("creditText");
+		menu.selectBtnText = Text("selectBtnText");
+		menu.ticketText = Text("ticketText");
+		menu.buyPriceText = Text("buyPriceText");
+		menu.orText = Text("orText");
+		menu.buyText = Text("buyText");
+		menu.guiSkin = new GUISkin();
+		menu.guiMainCharacterPrefab = Host.MakeTemplate(new GameObject("guiMain"));
+		menu.guiGirlCharacterPrefab = Host.MakeTemplate(new GameObject("guiGirl"));
+		menu.guiFoxCharacterPrefab = Host.MakeTemplate(new GameObject("guiFox"));
+		menu.guiZenciCharacterPrefab = Host.MakeTemplate(new GameObject("guiZenci"));
+		Host.Begin();
+		Frames(30);
+		foreach (string runner in new[] { "guiMain", "guiGirl", "guiFox", "guiZenci" })
+			Assert.Equal(2.459175f, GameObject.Find(runner + "(Clone)").transform.position.z, 4);
 	}
 
 	[Theory]

@@ -19,7 +19,7 @@ public class SocialJobTests
 			+ "tap recommendFbBtnStyle\nwait 5\nscreen\ntap closeBtnStyle\ntap mainBtn\nwait 60\n"
 			+ "tap mailBtn\nwait 20\ntap acceptBtnStyle\nwait 5\ntap closeBtnStyle\nwait 20\n"
 			+ "tap meBtn\nwait 60\ntap rightBtn\nwait 30\nscreen\ntap rightBtn\nwait 30\ntap selectBtn\nwait 5\ntap backBtn\nwait 60\n"
-			+ HeadStartRun + "screen\ntap shareBtnStyle\nwait 5\n", Played());
+			+ HeadStartRun + "screen\ntap shareBtnStyle\nwait 60\nscreen\ntap shareBtn\nwait 5\n", Played());
 		Assert.DoesNotContain("Exception in", s.Output);
 		Assert.Contains("label: You joined to Facebook", s.Screen(0));
 		Assert.Contains("label: Ada Lane", s.Screen(0));
@@ -33,6 +33,8 @@ public class SocialJobTests
 		Assert.Contains("text friendScoreText: 90", s.Screen(3));
 		Assert.Contains("label: You passed", s.Screen(4));
 		Assert.Contains("Sam Player passed the high score of", s.Output);
+		Assert.Contains("\nbutton shareBtn ", s.Screen(5));
+		Assert.Equal(2, s.Output.Split("got new high score").Length - 1);
 		Assert.Equal(1, (int)s.Prefs["isCharacterBuyed02"]);
 		Assert.Equal(1, (int)s.Prefs["isFacebookRecommend"]);
 		Assert.True((int)s.Prefs["EarnedCredit"] >= 10000);
