@@ -84,6 +84,8 @@ public class FaceBookOperations
 		FB.API("/me?fields=picture,name,id",Facebook.HttpMethod.GET , new FacebookDelegate(
 			(FBResult response) =>
 			{
+				if(response.Error!=null)
+					return;
 				Debug.Log(response.Text);
 				JSONNode rootNode = JSON.Parse(response.Text);
 				GameData.meId=(string)rootNode["id"];
@@ -152,14 +154,14 @@ public class FaceBookOperations
 					f.name=(string)result1["data"][i]["user"]["name"];
 					f.score=(string)result1["data"][i]["score"];
 					
-					// Entries lacking an id, name or score are skipped, but the comma check below
-					// still uses i, so a skipped last entry leaves a trailing comma in idStr.
+					// Entries lacking an id, name or score are skipped.
 					if(f.id==null || f.id.Equals(string.Empty) || f.name==null || f.name.Equals(string.Empty) || f.score==null || f.score.Equals(string.Empty))
 						continue;
-					// Ids are quoted and escaped to go inside the FQL IN list, e.g. "1","2".
-					idStr+="\""+f.id.Replace("\\","\\\\").Replace("\"","\\\"")+"\"";
-					if(i<friendCount-1)
+					// Ids are quoted and escaped to go inside the FQL IN list, e.g. "1","2"; the comma
+					// goes before each id after the first kept, so a skipped entry leaves none over.
+					if(!idStr.Equals(string.Empty))
 						idStr+=",";
+					idStr+="\""+f.id.Replace("\\","\\\\").Replace("\"","\\\"")+"\"";
 					GameData.friendList.Add(f);
 					
 					Debug.Log("UNITY FB LIST :"+f.id+" "+f.name);
@@ -170,10 +172,10 @@ public class FaceBookOperations
 				}
 
 			   // The stored score is behind the local best, so post it and start over;
-			   // postScoreToFacebook calls this method again on success.
+			   // postScoreToFacebook calls this method again on success, which reads the list
+			   // kept here as the ranks before the post.
 			   if(GameData.FbScore<GameData.BestScore)
 			   {
-				   GameData.friendList.Clear();
 				   postScoreToFacebook(GameData.BestScore.ToString());
 				   return;
 

@@ -104,9 +104,9 @@ public class FacebookHelper
 			FB.API("/me/permissions",Facebook.HttpMethod.GET , new FacebookDelegate(
 				(FBResult response) =>
 				{
-					// A plain text search for publish_actions; without it the session is dropped
-					// and login is requested again with that permission.
-					if(response.Text.Contains("publish_actions"))
+					// A plain text search for publish_actions; without it, or on an error, the session
+					// is dropped and login is requested again with that permission.
+					if(response.Error==null && response.Text.Contains("publish_actions"))
 					{
 						writePermissionsOperations(true);
 					}
@@ -133,7 +133,7 @@ public class FacebookHelper
 			FB.API("/me/permissions",Facebook.HttpMethod.GET , new FacebookDelegate(
 				(FBResult response) =>
 				{
-					if(response.Text.Contains("publish_actions"))
+					if(response.Error==null && response.Text.Contains("publish_actions"))
 					{
 						writePermissionsOperations(true);
 					}
@@ -167,7 +167,7 @@ public class FacebookHelper
 			      	FB.API("/me/permissions",Facebook.HttpMethod.GET , new FacebookDelegate(
 						(FBResult response) =>
 						{
-					      	if(response.Text.Contains("publish_actions"))
+					      	if(response.Error==null && response.Text.Contains("publish_actions"))
 					     	{
 											
 							       writePermissionsOperations(true);

@@ -41,10 +41,13 @@ public class SocialJobTests
 	[Fact]
 	public void FacebookConnectsFromTheFriendsMenuAndListsTheFriendsScores()
 	{
-		Start s = Start.Run("wait 60\ntap friendsBtn\nwait 30\ntap connFaceBtnStyle\nwait 30\nscreen\n");
+		// A best of 300 saved, ahead of the 30 on Facebook: posted on connect, it passes two friends.
+		Start s = Start.Run("wait 60\ntap friendsBtn\nwait 30\ntap connFaceBtnStyle\nwait 30\nscreen\n", Start.NewData("{\"BestScore\":300}"));
 		Assert.DoesNotContain("Exception in", s.Output);
 		Assert.StartsWith("state 8", s.Screen());
 		Assert.Contains("label: Ada Lane\nlabel: 5200", s.Screen());
+		Assert.Contains("label: Sam Player\nlabel: 300", s.Screen());
+		Assert.Contains("android: sendBeatedsToServer(1004>1005##1001#300#)", s.Output);
 		Assert.Equal(5000, (int)s.Prefs["EarnedCredit"]);
 	}
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +57,35 @@ public class SocialTests
 		{
 			FacebookHelper.OnFirstLogin -= listener;
 			FB.RefuseLogin = false;
+		}
+		Assert.False(GameData.isSocialEnabled);
+		Assert.False(heard);
+
+		// A permissions request answering an error is a failed check: after FB.Init (as in a fresh
+		// process, the player logged in meanwhile) and when already logged in, login is asked again,
+		// and after that login social turns off.
+		typeof(FacebookHelper).GetField("isFbInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		FacebookHelper.OnFirstLogin += listener;
+		FB.ErrorPath = "me/permissions";
+		try
+		{
+			GameData.isSocialEnabled = true;
+			heard = null;
+			FB.Login("public_profile,publish_actions", r => { });
+			FacebookHelper.getInstance().Init("test");
+			Frames(8);
+			Assert.False(GameData.isSocialEnabled);
+			Assert.False(heard);
+
+			GameData.isSocialEnabled = true;
+			heard = null;
+			FacebookHelper.getInstance().Init("test");
+			Frames(8);
+		}
+		finally
+		{
+			FacebookHelper.OnFirstLogin -= listener;
+			FB.ErrorPath = null;
 		}
 		Assert.False(GameData.isSocialEnabled);
 		Assert.False(heard);

@@ -30,6 +30,8 @@ public static class FB
 {
 	/// <summary>Whether the player refuses the logins asked (a test's setting).</summary>
 	public static bool RefuseLogin;
+	/// <summary>A Graph path (e.g. "me/permissions") that answers an error (a test's setting).</summary>
+	public static string ErrorPath;
 	private static JObject data;
 	private static string[] granted = new string[0];
 	private static int sent;
@@ -99,7 +101,7 @@ public static class FB
 	{
 		Debug.Log("facebook: " + method + " " + query + (formData == null ? string.Empty : " " + string.Join(" ", formData.Select(p => p.Key + "=" + p.Value))));
 		string path = query.TrimStart('/').Split('?')[0];
-		Reply(callback, () => Answer(method, path, formData));
+		Reply(callback, () => path == ErrorPath ? null : Answer(method, path, formData));
 	}
 
 	private static JToken Answer(Facebook.HttpMethod method, string path, Dictionary<string, string> form)
