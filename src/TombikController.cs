@@ -529,7 +529,7 @@ public class TombikController : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0)){
 			startPos = new Vector2(Input.mousePosition.x,Input.mousePosition.y);
 			isMouseDown=true;
-			if(!isFirtTab){
+			if(!isFirtTab || Time.time-firstTabTime>=0.3f){
 				isFirtTab=true;
 				firstTabTime=Time.time;
 			}else{
@@ -659,7 +659,7 @@ public class TombikController : MonoBehaviour {
 				case TouchPhase.Began:{
 					startPos = t.position;
 					mouseMoveCount=0;	
-					if(!isFirtTab){
+					if(!isFirtTab || Time.time-firstTabTime>=0.3f){
 						isFirtTab=true;
 						firstTabTime=Time.time;
 					}else{
@@ -1080,8 +1080,8 @@ public class TombikController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The position is zeroed before startZ is read, so startZ is 0 even though the runner is then
-	/// moved to the start point during a reset.
+	/// The position is zeroed, or set to the start point in the main menu, before startZ is read,
+	/// so the distance counts from where the next run starts.
 	/// </summary>
 	public void resetCharacter(){
 		
@@ -1089,13 +1089,13 @@ public class TombikController : MonoBehaviour {
 		trans.position = Vector3.zero;
 		trans.rotation = Quaternion.identity;
 		setHorizontalPosition(0);
-		startZ = trans.position.z;
 		isInside=false;
 		isGateInside=false;
 		isBarrierInside=false;
 		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU){
 			trans.position=startPoint.position;
 		}
+		startZ = trans.position.z;
 	}
 	public void jumpToDeathAnim(){
 		anim.SetBool("isDeath",true);	

@@ -71,8 +71,9 @@ public class RunJobTests
 	[Fact]
 	public void TheHeadStartButtonCallsTheEagleAndADoubleTapAStormWithTheirBars()
 	{
+		// The head start button's tap is a single tap; seconds later a double tap starts the storm.
 		Start s = Start.Run(Play + "wait 150\nscreen\ntap headStartBtn\nwait 240\nscreen\nwait 600\nscreen\nwait 300\n"
-			+ "touch 240 400\ntouch 240 400\ntouch 240 400\nwait 60\nscreen\n", Played(",\"HeadStartCount\":1"));
+			+ "touch 240 400\ntouch 240 400\nwait 60\nscreen\n", Played(",\"HeadStartCount\":1"));
 		Assert.Contains("guitext headStartCount: 1", s.Screen(0));
 		Assert.Contains("text stormText: 4", s.Screen(0));
 		Assert.Contains("picture headStartProc", s.Screen(1));
@@ -129,16 +130,16 @@ public class RunJobTests
 			+ Repeat("wait 30\ntap shareBtn\n", 40) + "tap mainBtn\nwait 60\nscreen\n",
 			Played(",\"ScoreMultiplier\":1.2,\"BestScore\":10,\"EarnedCredit\":100"), "--seed 3");
 		Assert.StartsWith("state 3", s.Screen(0));
-		Assert.True(Number(s.Screen(0), @"text scoreText: (\d+)") < 61f);
-		Assert.Contains("text scoreText: 61", s.Screen(1));
-		Assert.Contains("text multiText: 12", s.Screen(1));
-		Assert.Contains("text totalScoreText: 73", s.Screen(1));
+		Assert.True(Number(s.Screen(0), @"text scoreText: (\d+)") < 59f);
+		Assert.Contains("text scoreText: 59", s.Screen(1));
+		Assert.Contains("text multiText: 11", s.Screen(1));
+		Assert.Contains("text totalScoreText: 70", s.Screen(1));
 		Assert.Contains("text earnedText: 5", s.Screen(1));
 		Assert.Contains("button shareBtn", s.Screen(1));
 		Assert.Equal(1, s.Output.Split("android: sharePicture(" + s.Data).Length - 1);
 		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(s.Data, "TombikScreenShot.png")));
 		Assert.StartsWith("state 4", s.Screen(2));
-		Assert.Equal(73, (int)s.Prefs["BestScore"]);
+		Assert.Equal(70, (int)s.Prefs["BestScore"]);
 		Assert.Equal(105, (int)s.Prefs["EarnedCredit"]);
 		// The built-in pattern "1,2": the first game over shows the interstitial, the second not; the banner shows on each.
 		string[] overs = s.Output.Split("Ad mod:");
@@ -167,7 +168,8 @@ public class RunJobTests
 	public void PauseStopsTheRunResumesAfterACountdownAndLeadsToTheMainMenu()
 	{
 		Start s = Start.Run(Play + "wait 200\ntap pauseBtn\nwait 30\nscreen\nwait 60\nscreen\ntap resumeBtn\nwait 10\nscreen\nwait 250\nscreen\n"
-			+ "wait 60\nkey Escape\nwait 50\ntap SettingsBtn\nwait 10\nscreen\ntap closeBtnStyle\nwait 5\ntap mainBtn\nwait 30\nscreen\n", Played());
+			+ "wait 60\nkey Escape\nwait 50\ntap SettingsBtn\nwait 10\nscreen\ntap closeBtnStyle\nwait 5\ntap mainBtn\nwait 30\nscreen\n"
+			+ "wait 60\ntap playBtn\nwait 100\nscreen\n", Played());
 		Assert.StartsWith("state 7", s.Screen(0));
 		Assert.Contains("text pausedText: Paused", s.Screen(0));
 		string runner = Regex.Match(s.Screen(0), "runner .*").Value;
@@ -180,5 +182,9 @@ public class RunJobTests
 		Assert.Contains("toggle checkBoxStyle", s.Screen(4));
 		Assert.StartsWith("state 4", s.Screen(5));
 		Assert.Contains("runner (0.0, 0.0, 2.0)", s.Screen(5));
+		// The next run counts its distance from the start point, where the runner still stands.
+		Assert.StartsWith("state 0", s.Screen(6));
+		Assert.Contains("runner (0.0, -0.1, 2.0)", s.Screen(6));
+		Assert.Equal("text distanceText: 0", Regex.Match(s.Screen(6), "text distanceText: .*").Value);
 	}
 }
