@@ -227,12 +227,17 @@ public class CurvedControls : MonoBehaviour
 		{
 			num = 1f;
 		}
-		// Eases brightness toward 0.65 in a storm and 1 otherwise. Materials are written only
-		// while it is still more than 0.05 from the target.
+		// Eases brightness toward 0.65 in a storm and 1 otherwise. Materials are written while it
+		// is still more than 0.05 from the target, then once at the target.
 		this.stormVal = Mathf.Lerp(this.stormVal, num, 3f * Time.deltaTime);
 		if (Mathf.Abs(this.stormVal - num) > 0.05f)
 		{
 			this.setColor(this.stormVal);
+		}
+		else if (this.stormVal != num)
+		{
+			this.stormVal = num;
+			this.setColor(num);
 		}
 		if (TombikController.isStorm)
 		{

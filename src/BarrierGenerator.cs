@@ -271,7 +271,7 @@ public class BarrierGenerator : MonoBehaviour {
                                 if (moveVal > -2 && GameLogic.currentDistance > 500) {
                                     // On place1Left the right lane gets no barrier, matching its
                                     // credit gate; place1Right mirrors this for the left lane.
-                                    if (xAxis < 1) {
+                                    if (moveVal < 1) {
                                         ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
                                     }
                                 } else {
@@ -311,7 +311,7 @@ public class BarrierGenerator : MonoBehaviour {
 
                             if (placeChangeInterval == 0) {
                                 if (moveVal > -2 && GameLogic.currentDistance > 500) {
-                                    if (xAxis > -1) {
+                                    if (moveVal > -1) {
                                         ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
                                     }
                                 } else {

@@ -21,11 +21,11 @@ public class DynamicObjControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (isTemp == true) {
-			// This adds the fixed step every frame; with a 0.02 step, the 0.25 limit passes on the
-			// 13th frame.
-			tempCount += Time.fixedDeltaTime;
+			// A preloaded copy stays active for just over 0.25 s, then goes back into the pool.
+			tempCount += Time.deltaTime;
 			if (tempCount > .25f) {
 				isTemp = false;
+				tempCount = 0;
 				ObjectPooling.Despawn(gameObject);
 			}
 		}

@@ -294,13 +294,16 @@ public class GameLogic : MonoBehaviour {
 				if(GameData.socialType == 1){
 					Social.ReportScore(System.Convert.ToInt64(GameData.BestScore), GameData.GoogleScoreBoardId, null);
 					
-					if(GameData.BestScore >= 5000 && GameData.BestScore < 10000){
+					if(GameData.BestScore >= 5000){
 						PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_SCORE_5000",true);
-					}else if(GameData.BestScore >= 10000 && GameData.BestScore < 15000){
+					}
+					if(GameData.BestScore >= 10000){
 						PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_SCORE_10000",true);
-					}else if(GameData.BestScore >= 15000 && GameData.BestScore < 20000){
+					}
+					if(GameData.BestScore >= 15000){
 						PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_SCORE_15000",true);
-					}else if(GameData.BestScore >= 20000){
+					}
+					if(GameData.BestScore >= 20000){
 						PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_SCORE_20000",true);
 					}
 				}

@@ -93,7 +93,6 @@ public class HelpControl : MonoBehaviour {
 				}
 			}
 		} else {
-			// tornado is not hidden here, unlike the other hints.
 			finishTimeOut = 0;
 			startTimeout = 0;
 			left.SetActive(false);
@@ -101,6 +100,7 @@ public class HelpControl : MonoBehaviour {
 			up.SetActive(false);
 			down.SetActive(false);
 			go.SetActive(false);
+			tornado.SetActive(false);
 			HelpState = 0;
 		}
 	}

@@ -293,6 +293,7 @@ public class MorukController : MonoBehaviour {
 					
 					if(correctionDelay >= 1f)
 					{
+						correctionDelay	=	0f;
 						if(trans.position.x > TombikController.currentPos.x)
 						{
 							if(TombikController.currentPos.x < 0f)

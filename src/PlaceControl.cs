@@ -43,6 +43,7 @@ public class PlaceControl : MonoBehaviour {
 			if(tempCount>.25f)
 			{
 				isTempPlace=false;
+				tempCount=0;
 				ObjectPooling.Despawn(gameObject);
 			}
 		}
