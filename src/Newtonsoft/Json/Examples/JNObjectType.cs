@@ -1,4 +1,4 @@
-namespace RenleRa.Json.Examples
+namespace Newtonsoft.Json.Examples
 {
 	/// <summary>
 	/// The explicit values keep BaseClass at 0 and SubClass at 1 even if the members are reordered.
