@@ -104,7 +104,7 @@ public class creditControl : MonoBehaviour
 	private void followCharacter()
 	{
 		// The base pull grows with the runner's forward speed coefficient.
-		float num = 10f + TombikController.forwardCoef;
+		float pull = 10f + TombikController.forwardCoef;
 		if (TombikController.isZipzip || TombikController.isMagnetic)
 		{
 			// Zip pulls only coins that lie above the runner, within 0.1 of its lane on x, and
@@ -121,13 +121,13 @@ public class creditControl : MonoBehaviour
 			}
 			if (this.isFollowCharacter)
 			{
-				float f = (this.trans.position.z - TombikController.currentPos.z) * -2f;
-				float num2 = (this.trans.position.x - TombikController.currentPos.x) * 2f;
+				float behindPull = (this.trans.position.z - TombikController.currentPos.z) * -2f;
+				float sidePull = (this.trans.position.x - TombikController.currentPos.x) * 2f;
 				// The lerp factor grows as the coin falls behind, because dz is negative and times
 				// -2 is positive. For example, with forwardCoef 0, dz = -1 and dx = 0 this gives
 				// (10 + 2) * 0.75 * dt, which is 0.15 at 60 fps. The factor is not clamped, and
 				// Vector3.Lerp clamps it to [0, 1].
-				this.followVal = (num + f + num2) * 0.75f * Time.deltaTime;
+				this.followVal = (pull + behindPull + sidePull) * 0.75f * Time.deltaTime;
 				this.trans.position = Vector3.Lerp(this.trans.position, TombikController.currentPos + this.offset, this.followVal);
 			}
 		}
@@ -175,7 +175,7 @@ public class CurvedControls : MonoBehaviour
 	{
 		this.posTimeOut = UnityEngine.Random.Range(4f, 8f);
 		this.Offset = new Vector2(10f, -10f);
-		int num = 0;
+		int index = 0;
 		foreach (Material material in this.Mats)
 		{
 			if (material)
@@ -183,7 +183,7 @@ public class CurvedControls : MonoBehaviour
 				material.SetVector("_QOffset", this.Offset);
 				material.SetVector("_ExColor", new Vector4(1f, 1f, 1f, 1f));
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -218,26 +218,26 @@ public class CurvedControls : MonoBehaviour
 
 	private void controlStorm()
 	{
-		float num = 0f;
+		float target = 0f;
 		if (TombikController.isStorm)
 		{
-			num = 0.65f;
+			target = 0.65f;
 		}
 		else
 		{
-			num = 1f;
+			target = 1f;
 		}
 		// Eases brightness toward 0.65 in a storm and 1 otherwise. Materials are written while it
 		// is still more than 0.05 from the target, then once at the target.
-		this.stormVal = Mathf.Lerp(this.stormVal, num, 3f * Time.deltaTime);
-		if (Mathf.Abs(this.stormVal - num) > 0.05f)
+		this.stormVal = Mathf.Lerp(this.stormVal, target, 3f * Time.deltaTime);
+		if (Mathf.Abs(this.stormVal - target) > 0.05f)
 		{
 			this.setColor(this.stormVal);
 		}
-		else if (this.stormVal != num)
+		else if (this.stormVal != target)
 		{
-			this.stormVal = num;
-			this.setColor(num);
+			this.stormVal = target;
+			this.setColor(target);
 		}
 		if (TombikController.isStorm)
 		{
@@ -246,14 +246,14 @@ public class CurvedControls : MonoBehaviour
 				this.thunderVal += Time.deltaTime;
 				// A new 2–6 s threshold is drawn every frame, so the wait before a flash is not
 				// one fixed random value.
-				float num2 = UnityEngine.Random.Range(2f, 6f);
+				float flashWait = UnityEngine.Random.Range(2f, 6f);
 				if (this.isShort)
 				{
 					// isShort toggles after each flash, so flashes come in pairs: a long wait, a
 					// flash, a 0.05 s gap and a second flash.
-					num2 = 0.05f;
+					flashWait = 0.05f;
 				}
-				if (this.thunderVal > num2)
+				if (this.thunderVal > flashWait)
 				{
 					this.thunderVal = 0f;
 					this.isThunder = true;
@@ -270,7 +270,7 @@ public class CurvedControls : MonoBehaviour
 					this.isThunder = false;
 					this.thunderVal = 0f;
 					this.isShort = !this.isShort;
-					this.setColor(num);
+					this.setColor(target);
 				}
 			}
 		}
@@ -317,38 +317,38 @@ public class AdHelper : MonoBehaviour
 	/// </summary>
 	public static AdvertiserItem getWeightedRandomAd(List<AdvertiserItem> ads)
 	{
-		double num = 0.0;
+		double totalWeight = 0.0;
 		foreach (AdvertiserItem advertiserItem in ads)
 		{
-			num += (double)advertiserItem.getDisplayPercentage();
+			totalWeight += (double)advertiserItem.getDisplayPercentage();
 		}
-		int num2 = -1;
+		int chosenIndex = -1;
 		// A new System.Random is seeded from the clock, so two calls made close together can get
 		// the same seed and the same pick.
 		System.Random random = new System.Random();
 		// NextDouble is in [0, 1), so the roll lies in [0, total). Each item is chosen in
 		// proportion to its displayPercentage, and the weights do not need to add up to 100.
-		double num3 = random.NextDouble() * num;
+		double roll = random.NextDouble() * totalWeight;
 		Debug.Log("ads count:" + ads.Count);
-		Debug.Log("random:" + num3);
-		Debug.Log("total weight:" + num);
+		Debug.Log("random:" + roll);
+		Debug.Log("total weight:" + totalWeight);
 		for (int i = 0; i < ads.Count; i++)
 		{
 			// Walks the cumulative weights: with weights 50, 30 and 20 and a roll of 65, the roll
 			// drops to 15 after the first item and to -15 after the second, so index 1 is picked.
-			num3 -= (double)ads[i].getDisplayPercentage();
+			roll -= (double)ads[i].getDisplayPercentage();
 			// A roll of exactly zero takes the first item. The less-or-equal test also lets the
 			// last item close out a roll that equals the full total.
-			if (num3 <= 0.0)
+			if (roll <= 0.0)
 			{
-				num2 = i;
+				chosenIndex = i;
 				break;
 			}
 		}
-		Debug.Log("random index:" + num2);
+		Debug.Log("random index:" + chosenIndex);
 		// If the list is empty, or the weights add up to less than zero, no index is chosen and
 		// there is no advertiser to show.
-		return (num2 < 0) ? null : ads[num2];
+		return (chosenIndex < 0) ? null : ads[chosenIndex];
 	}
 
 	/// <summary>
@@ -359,30 +359,30 @@ public class AdHelper : MonoBehaviour
 		// This removes the excluded name from the caller's list itself, not from a copy. Every
 		// later read of that list no longer has the entry.
 		ads.RemoveAll((AdvertiserItem x) => x.getName().Equals(exclude));
-		double num = 0.0;
+		double totalWeight = 0.0;
 		foreach (AdvertiserItem advertiserItem in ads)
 		{
-			num += (double)advertiserItem.getDisplayPercentage();
+			totalWeight += (double)advertiserItem.getDisplayPercentage();
 		}
-		int num2 = -1;
+		int chosenIndex = -1;
 		System.Random random = new System.Random();
-		double num3 = random.NextDouble() * num;
+		double roll = random.NextDouble() * totalWeight;
 		Debug.Log("ads count:" + ads.Count);
-		Debug.Log("random:" + num3);
-		Debug.Log("total weight:" + num);
+		Debug.Log("random:" + roll);
+		Debug.Log("total weight:" + totalWeight);
 		for (int i = 0; i < ads.Count; i++)
 		{
-			num3 -= (double)ads[i].getDisplayPercentage();
-			if (num3 <= 0.0)
+			roll -= (double)ads[i].getDisplayPercentage();
+			if (roll <= 0.0)
 			{
-				num2 = i;
+				chosenIndex = i;
 				break;
 			}
 		}
-		Debug.Log("random index:" + num2);
+		Debug.Log("random index:" + chosenIndex);
 		// As in the plain pick, nothing is chosen when nothing is left after the exclusion, e.g.
 		// from a list holding only the excluded name.
-		return (num2 < 0) ? null : ads[num2];
+		return (chosenIndex < 0) ? null : ads[chosenIndex];
 	}
 }
 
@@ -694,12 +694,12 @@ public class ADListener : MonoBehaviour
 				GameData.currentAdConfig = GameData.serverAdConfig;
 				// The type key must be spelled "Interstail" exactly as the server sends it. Find
 				// returns null if there is no match, and the next line would then throw.
-				AdvertiseItem advertiseItemByType = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
-				if (advertiseItemByType.getDisplayStatus())
+				AdvertiseItem interstailItem = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
+				if (interstailItem.getDisplayStatus())
 				{
 					// An "ADMob" entry must be listed under this type, or getAdvertiserByName
 					// returns null and this line throws.
-					if (advertiseItemByType.getAdvertiserByName("ADMob").getDisplayStatus())
+					if (interstailItem.getAdvertiserByName("ADMob").getDisplayStatus())
 					{
 						Debug.Log("disableinterfalse");
 						GameData.CallAndroidMethodCurrentActivity("setADMobInterstailDisable", "false");
@@ -717,13 +717,13 @@ public class ADListener : MonoBehaviour
 				// Advertisers that are turned off are dropped only after the AdMob switch is
 				// decided, so an AdMob entry with status false can still be found above. This
 				// change edits the shared currentAdConfig in place.
-				advertiseItemByType.getAdvertiserItems().RemoveAll((AdvertiserItem x) => x.getDisplayStatus().Equals(false));
+				interstailItem.getAdvertiserItems().RemoveAll((AdvertiserItem x) => x.getDisplayStatus().Equals(false));
 				// Only the interstitial list is pruned. Banner advertisers keep their entries that
 				// are turned off.
-				AdvertiseItem advertiseItemByType2 = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
-				if (advertiseItemByType2.getDisplayStatus())
+				AdvertiseItem bannerItem = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
+				if (bannerItem.getDisplayStatus())
 				{
-					if (advertiseItemByType2.getAdvertiserByName("ADMob").getDisplayStatus())
+					if (bannerItem.getAdvertiserByName("ADMob").getDisplayStatus())
 					{
 						GameData.CallAndroidMethodCurrentActivity("setADMobBannerDisable", "false");
 					}
@@ -806,8 +806,8 @@ public class AsynchronousClient
 			{
 				return;
 			}
-			string data2 = JsonConvert.SerializeObject((ClientRequest)data);
-			AsynchronousClient.Send(socket, data2);
+			string requestJson = JsonConvert.SerializeObject((ClientRequest)data);
+			AsynchronousClient.Send(socket, requestJson);
 			AsynchronousClient.sendDone.WaitOne();
 			// The reply is read until the server closes the connection, because there is no length
 			// prefix on this path.
@@ -879,12 +879,12 @@ public class AsynchronousClient
 		{
 			StateObject stateObject = (StateObject)ar.AsyncState;
 			Socket workSocket = stateObject.workSocket;
-			int num = workSocket.EndReceive(ar);
+			int bytesRead = workSocket.EndReceive(ar);
 			// A read of zero bytes means the peer has shut down its side, and only then is the
 			// reply complete.
-			if (num > 0)
+			if (bytesRead > 0)
 			{
-				stateObject.sb.Append(Encoding.UTF8.GetString(stateObject.buffer, 0, num));
+				stateObject.sb.Append(Encoding.UTF8.GetString(stateObject.buffer, 0, bytesRead));
 				// The 256-byte buffer is reused for each read. Text is decoded one read at a time,
 				// so a multibyte UTF-8 character split between two reads decodes wrongly.
 				workSocket.BeginReceive(stateObject.buffer, 0, 256, SocketFlags.None, new AsyncCallback(AsynchronousClient.ReceiveCallback), stateObject);
@@ -918,7 +918,7 @@ public class AsynchronousClient
 		try
 		{
 			Socket socket = (Socket)ar.AsyncState;
-			int num = socket.EndSend(ar);
+			int bytesSent = socket.EndSend(ar);
 			AsynchronousClient.sendDone.Set();
 		}
 		catch (Exception ex)
@@ -1202,53 +1202,53 @@ public class SynchronousSocketClient
 			byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject((ClientRequest)clientRequest));
 			// The length prefix is a 4-byte int in the platform's byte order, little-endian on
 			// common devices. For example, a 300-byte body sends 2C 01 00 00 first.
-			byte[] bytes2 = BitConverter.GetBytes(byteCount);
-			socket.Send(bytes2);
+			byte[] lengthPrefix = BitConverter.GetBytes(byteCount);
+			socket.Send(lengthPrefix);
 			socket.Send(bytes);
 			Debug.Log("before reading...");
-			byte[] array = new byte[4];
+			byte[] lengthBytes = new byte[4];
 			// This assumes all 4 prefix bytes arrive in one Receive. A shorter read leaves the
 			// rest of the array as zero.
-			socket.Receive(array);
-			int num = BitConverter.ToInt32(array, 0);
-			if (num < 0)
+			socket.Receive(lengthBytes);
+			int length = BitConverter.ToInt32(lengthBytes, 0);
+			if (length < 0)
 			{
-				Debug.Log("Client received invalid length: " + num);
+				Debug.Log("Client received invalid length: " + length);
 				socket.Close();
 				return;
 			}
 			MemoryStream memoryStream = new MemoryStream();
-			byte[] array2 = new byte[1024];
-			// Reads in pieces of up to 1024 bytes until num bytes have arrived. For num = 2500 the
-			// pieces are 1024, 1024 and 452. If the peer closes early, the loop stops with a
+			byte[] chunk = new byte[1024];
+			// Reads in pieces of up to 1024 bytes until length bytes have arrived. For length = 2500
+			// the pieces are 1024, 1024 and 452. If the peer closes early, the loop stops with a
 			// partial body.
-			while (memoryStream.Length < (long)num)
+			while (memoryStream.Length < (long)length)
 			{
 				// Never asks for more than is still owed, so bytes from a following message are
 				// not consumed.
-				int count = (int)Math.Min((long)array2.Length, (long)num - memoryStream.Length);
-				int num2 = socket.Receive(array2, 0, count, SocketFlags.None);
-				if (num2 <= 0)
+				int count = (int)Math.Min((long)chunk.Length, (long)length - memoryStream.Length);
+				int bytesRead = socket.Receive(chunk, 0, count, SocketFlags.None);
+				if (bytesRead <= 0)
 				{
 					break;
 				}
-				memoryStream.Write(array2, 0, num2);
+				memoryStream.Write(chunk, 0, bytesRead);
 			}
-			string @string = Encoding.UTF8.GetString(memoryStream.ToArray());
-			Debug.Log("Client received: " + @string);
+			string reply = Encoding.UTF8.GetString(memoryStream.ToArray());
+			Debug.Log("Client received: " + reply);
 			socket.Close();
 		}
 		catch (ArgumentNullException ex)
 		{
 			Debug.Log(string.Format("ArgumentNullException: {0}", ex));
 		}
-		catch (SocketException ex2)
+		catch (SocketException ex)
 		{
-			Debug.Log(string.Format("SocketException: {0}", ex2));
+			Debug.Log(string.Format("SocketException: {0}", ex));
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
-			Debug.Log(string.Format("Unexpected exception: {0}", ex3));
+			Debug.Log(string.Format("Unexpected exception: {0}", ex));
 		}
 		finally
 		{
@@ -1265,12 +1265,12 @@ public class SynchronousSocketClient
 	/// </summary>
 	private static void StartClient(object clientRequest)
 	{
-		byte[] array = new byte[1024];
+		byte[] replyBuffer = new byte[1024];
 		try
 		{
 			IPAddress address = IPAddress.Parse(AsynchronousClient.serverAddress);
-			int num = 5017;
-			IPEndPoint remoteEP = new IPEndPoint(address, num);
+			int port = 5017;
+			IPEndPoint remoteEP = new IPEndPoint(address, port);
 			Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			try
 			{
@@ -1278,9 +1278,9 @@ public class SynchronousSocketClient
 				Debug.Log("Socket connected to " + socket.RemoteEndPoint.ToString());
 				Debug.Log(JsonConvert.SerializeObject((ClientRequest)clientRequest));
 				byte[] bytes = Encoding.Unicode.GetBytes(JsonConvert.SerializeObject((ClientRequest)clientRequest));
-				int num2 = socket.Send(bytes);
-				int num3 = socket.Receive(array);
-				Debug.Log("Echoed test = " + Encoding.ASCII.GetString(array, 0, num3));
+				int bytesSent = socket.Send(bytes);
+				int bytesReceived = socket.Receive(replyBuffer);
+				Debug.Log("Echoed test = " + Encoding.ASCII.GetString(replyBuffer, 0, bytesReceived));
 				socket.Shutdown(SocketShutdown.Both);
 				socket.Close();
 			}
@@ -1288,18 +1288,18 @@ public class SynchronousSocketClient
 			{
 				Debug.Log("ArgumentNullException : " + ex.ToString());
 			}
-			catch (SocketException ex2)
+			catch (SocketException ex)
 			{
-				Debug.Log("SocketException : " + ex2.ToString());
+				Debug.Log("SocketException : " + ex.ToString());
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				Debug.Log("Unexpected exception : " + ex3.ToString());
+				Debug.Log("Unexpected exception : " + ex.ToString());
 			}
 		}
-		catch (Exception ex4)
+		catch (Exception ex)
 		{
-			Debug.Log(ex4.ToString());
+			Debug.Log(ex.ToString());
 		}
 	}
 }
