@@ -320,7 +320,7 @@ public class AdHelper : MonoBehaviour
 		double totalWeight = 0.0;
 		foreach (AdvertiserItem advertiserItem in ads)
 		{
-			totalWeight += (double)advertiserItem.getDisplayPercentage();
+			totalWeight += advertiserItem.getDisplayPercentage();
 		}
 		int chosenIndex = -1;
 		// A new System.Random is seeded from the clock, so two calls made close together can get
@@ -336,7 +336,7 @@ public class AdHelper : MonoBehaviour
 		{
 			// Walks the cumulative weights: with weights 50, 30 and 20 and a roll of 65, the roll
 			// drops to 15 after the first item and to -15 after the second, so index 1 is picked.
-			roll -= (double)ads[i].getDisplayPercentage();
+			roll -= ads[i].getDisplayPercentage();
 			// A roll of exactly zero takes the first item. The less-or-equal test also lets the
 			// last item close out a roll that equals the full total.
 			if (roll <= 0.0)
@@ -362,7 +362,7 @@ public class AdHelper : MonoBehaviour
 		double totalWeight = 0.0;
 		foreach (AdvertiserItem advertiserItem in ads)
 		{
-			totalWeight += (double)advertiserItem.getDisplayPercentage();
+			totalWeight += advertiserItem.getDisplayPercentage();
 		}
 		int chosenIndex = -1;
 		System.Random random = new System.Random();
@@ -372,7 +372,7 @@ public class AdHelper : MonoBehaviour
 		Debug.Log("total weight:" + totalWeight);
 		for (int i = 0; i < ads.Count; i++)
 		{
-			roll -= (double)ads[i].getDisplayPercentage();
+			roll -= ads[i].getDisplayPercentage();
 			if (roll <= 0.0)
 			{
 				chosenIndex = i;
@@ -1222,11 +1222,11 @@ public class SynchronousSocketClient
 			// Reads in pieces of up to 1024 bytes until length bytes have arrived. For length = 2500
 			// the pieces are 1024, 1024 and 452. If the peer closes early, the loop stops with a
 			// partial body.
-			while (memoryStream.Length < (long)length)
+			while (memoryStream.Length < length)
 			{
 				// Never asks for more than is still owed, so bytes from a following message are
 				// not consumed.
-				int count = (int)Math.Min((long)chunk.Length, (long)length - memoryStream.Length);
+				int count = (int)Math.Min(chunk.Length, length - memoryStream.Length);
 				int bytesRead = socket.Receive(chunk, 0, count, SocketFlags.None);
 				if (bytesRead <= 0)
 				{
