@@ -745,7 +745,7 @@ public class StateObject
 {
 	public const int BufferSize = 256;
 
-	public byte[] buffer = new byte[256];
+	public byte[] buffer = new byte[StateObject.BufferSize];
 
 	public StringBuilder sb = new StringBuilder();
 
@@ -864,7 +864,7 @@ public class AsynchronousClient
 		{
 			StateObject stateObject = new StateObject();
 			stateObject.workSocket = client;
-			client.BeginReceive(stateObject.buffer, 0, 256, SocketFlags.None, new AsyncCallback(AsynchronousClient.ReceiveCallback), stateObject);
+			client.BeginReceive(stateObject.buffer, 0, StateObject.BufferSize, SocketFlags.None, new AsyncCallback(AsynchronousClient.ReceiveCallback), stateObject);
 		}
 		catch (Exception ex)
 		{
@@ -887,7 +887,7 @@ public class AsynchronousClient
 				stateObject.sb.Append(Encoding.UTF8.GetString(stateObject.buffer, 0, bytesRead));
 				// The 256-byte buffer is reused for each read. Text is decoded one read at a time,
 				// so a multibyte UTF-8 character split between two reads decodes wrongly.
-				workSocket.BeginReceive(stateObject.buffer, 0, 256, SocketFlags.None, new AsyncCallback(AsynchronousClient.ReceiveCallback), stateObject);
+				workSocket.BeginReceive(stateObject.buffer, 0, StateObject.BufferSize, SocketFlags.None, new AsyncCallback(AsynchronousClient.ReceiveCallback), stateObject);
 			}
 			else
 			{
