@@ -791,8 +791,7 @@ public class AsynchronousClient
 		try
 		{
 			IPAddress address = IPAddress.Parse(AsynchronousClient.serverAddress);
-			int num = 5017;
-			IPEndPoint remoteEP = new IPEndPoint(address, num);
+			IPEndPoint remoteEP = new IPEndPoint(address, AsynchronousClient.port);
 			socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			// Each wait runs on this worker thread, not the Unity main thread. The events and the
 			// response are static, so each request resets them before it starts.
