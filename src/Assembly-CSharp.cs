@@ -775,9 +775,9 @@ public class AsynchronousClient
 	/// </summary>
 	private static object requestLock = new object();
 
-	public static void sendData(object obj)
+	public static void sendData(object request)
 	{
-		new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(AsynchronousClient.StartClient)).Start(obj);
+		new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(AsynchronousClient.StartClient)).Start(request);
 	}
 
 	/// <summary>
