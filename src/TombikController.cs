@@ -311,7 +311,7 @@ public class TombikController : MonoBehaviour {
 				trans.Translate(0f, (Mathf.Min((targetHeight-trans.position.y)*2,3)) * Time.deltaTime,0); 
 				trans.position=new Vector3(newX,trans.position.y,trans.position.z + ((forwardCoef*eagleSpeed) * Time.deltaTime));
 			}
-		}else if(GameLogic.CURRENT_GAME_STATE==3 || GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU 
+		}else if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_GAMEOVER_MENU || GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU 
 			|| GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_FRIENDS_MENU|| GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			forwardCoef=0.11f;
@@ -336,7 +336,7 @@ public class TombikController : MonoBehaviour {
 		}
 		anim.SetFloat("runSpeed",forwardCoef);
 		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_MAIN_MENU || 
-			GameLogic.CURRENT_GAME_STATE==5 || 
+			GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_ME_MENU || 
 			GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_FRIENDS_MENU || 
 			GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_GAMEOVER_MENU){
 			anim.SetBool("collectApple",true);
@@ -437,7 +437,7 @@ public class TombikController : MonoBehaviour {
 	/// state 0.
 	/// </summary>
 	private void keyboardCheck(){
-		if(GameLogic.CURRENT_GAME_STATE!=0){
+		if(GameLogic.CURRENT_GAME_STATE!=GameLogic.GAME_STATE_RUN){
 			return;	
 		}
 		if(Input.GetKey(KeyCode.LeftArrow)){
@@ -522,7 +522,7 @@ public class TombikController : MonoBehaviour {
 	
 	
 	private void mouseCheck(){
-		if(GameLogic.CURRENT_GAME_STATE!=0){
+		if(GameLogic.CURRENT_GAME_STATE!=GameLogic.GAME_STATE_RUN){
 			isMouseDown=false;
 			return;	
 		}
@@ -652,7 +652,7 @@ public class TombikController : MonoBehaviour {
 		// touch sequence starts fresh.
 		if(Input.touchCount>0){
 			Touch t=Input.touches[0];
-			if(GameLogic.CURRENT_GAME_STATE!=0){
+			if(GameLogic.CURRENT_GAME_STATE!=GameLogic.GAME_STATE_RUN){
 				return;
 			}
 			switch(t.phase){
