@@ -121,7 +121,7 @@ public class MorukController : MonoBehaviour {
 
 		controlMoruk();
 		
-		if(GameLogic.CURRENT_GAME_STATE == 9)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_PAUSE_COUNTDOWN_MENU)
 		{
 			anim.enabled = false;
 		}
@@ -130,7 +130,7 @@ public class MorukController : MonoBehaviour {
 			anim.enabled = true;
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 4 || GameLogic.CURRENT_GAME_STATE == 3)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			// States 3 and 4 park the chaser behind the start point and stop its advance.
 			trans.position	=	new Vector3(0,1,-8.3f);
@@ -139,14 +139,14 @@ public class MorukController : MonoBehaviour {
 			forwardCoef = 0f;
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 2)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 		{
 			trans.position			=	new Vector3(TombikController.currentPos.x,
 			                                        trans.position.y,
 			                                        trans.position.z);
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 0)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			if(closeTrace)
 			{
@@ -202,7 +202,7 @@ public class MorukController : MonoBehaviour {
 
 		// Commands are spaced at least 0.1 s apart, except that once one runs the rest of the
 		// queue is drained one per frame.
-		if(((commandDelay > 0.1f) || continueCommand) && GameLogic.CURRENT_GAME_STATE == 0)
+		if(((commandDelay > 0.1f) || continueCommand) && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			commandDelay = 0f;
 			if(commands.Count > 0)
@@ -280,7 +280,7 @@ public class MorukController : MonoBehaviour {
 				continueCommand	=	false;	
 			}
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 0 && commands.Count == 0)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && commands.Count == 0)
 		{
 			// With no commands and the chaser settled in a lane, a one-second mismatch with the
 			// player's x steers it one lane toward the player.
@@ -341,7 +341,7 @@ public class MorukController : MonoBehaviour {
 	
 		var xVal		=	0f;
 
-		if(GameLogic.CURRENT_GAME_STATE == 0 || distanceCoef > 0f)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || distanceCoef > 0f)
 		{
 			timeSum1 += Time.deltaTime;
 
@@ -394,7 +394,7 @@ public class MorukController : MonoBehaviour {
 					// tracing.
 					var disTime	=	1f;
 
-					if(GameLogic.CURRENT_GAME_STATE == 2)
+					if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 					{
 						disTime = 5f;
 					}
@@ -418,7 +418,7 @@ public class MorukController : MonoBehaviour {
 		}
 		else 
 		{
-			if(GameLogic.CURRENT_GAME_STATE == 1)
+			if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN)
 			{
 				trans.position	=	Vector3.Lerp(trans.position,new Vector3(0,0,-5.3f),(10 * Time.deltaTime));
 				
@@ -456,12 +456,12 @@ public class MorukController : MonoBehaviour {
 		
 		anim.SetFloat(verticalSpeedDef			,	verticalSpeed);
 		
-		if(GameLogic.CURRENT_GAME_STATE == 4 || GameLogic.CURRENT_GAME_STATE == 5)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_ME_MENU)
 		{
 			anim.SetBool("see",true);
 			anim.SetBool("catch",false);
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 1)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN)
 		{
 			anim.SetBool("see",true);
 			anim.SetBool("catch",false);
@@ -470,7 +470,7 @@ public class MorukController : MonoBehaviour {
 			
 			horizontalPosition	=	0f;
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 0)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			anim.SetBool("see",false);
 			anim.SetBool("catch",false);
@@ -488,7 +488,7 @@ public class MorukController : MonoBehaviour {
 				                                  	trans.position.z);
 			}
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 3)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			isFirstRun = true;
 		}
@@ -498,7 +498,7 @@ public class MorukController : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		if(GameLogic.CURRENT_GAME_STATE == 1 || GameLogic.CURRENT_GAME_STATE == 0)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			fixedTimeWall	+=	Time.fixedDeltaTime;
 
@@ -565,7 +565,7 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 
-		if(GameLogic.CURRENT_GAME_STATE == 1 || GameLogic.CURRENT_GAME_STATE == 0 || GameLogic.CURRENT_GAME_STATE == 2)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 		{
 			// During head start gravity is off near the ground so the chaser does not sink while
 			// the player is lifted.
@@ -607,7 +607,7 @@ public class MorukController : MonoBehaviour {
 	{	
 		switch(GameLogic.CURRENT_GAME_STATE)
 		{
-		case 2 : 
+		case GameLogic.GAME_STATE_GAMEOVER : 
 		{
 			if( ! isGameOver)
 			{
@@ -618,7 +618,7 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 			break;
-		case 0 : 
+		case GameLogic.GAME_STATE_RUN : 
 			{
 			
 				anim.SetBool("exitAnyState",true);
@@ -626,7 +626,7 @@ public class MorukController : MonoBehaviour {
 				isGameOver = false;
 				break;
 			}
-		case 4 : 
+		case GameLogic.GAME_STATE_MAIN_MENU : 
 			{
 				anim.SetBool("exitAnyState",true);
 
