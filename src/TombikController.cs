@@ -271,9 +271,9 @@ public class TombikController : MonoBehaviour {
 		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN){
 			// The lerp starts from x clamped to [-2, 2], the three lanes at -2, 0 and 2, so an
 			// overshoot cannot carry the runner off the track.
-			float tempX = Mathf.Max(-2f,Mathf.Min(2f,trans.position.x));
+			float clampedX = Mathf.Max(-2f,Mathf.Min(2f,trans.position.x));
 			
-			newX = Mathf.Lerp(tempX,horizontalPosition,10.0f* Time.deltaTime);
+			newX = Mathf.Lerp(clampedX,horizontalPosition,10.0f* Time.deltaTime);
 			// Within 0.35 of the target lane the side-step animation stops. Until then
 			// horizontalSpeed is -1 or 1, giving the direction.
 			if(Mathf.Abs(horizontalPosition-trans.position.x)<0.35f){
@@ -318,8 +318,8 @@ public class TombikController : MonoBehaviour {
 		}
 		
 		// Clears isDeath once the death state is being entered, so the transition fires only once.
-		AnimatorStateInfo ainfo = anim.GetNextAnimatorStateInfo(0);
-		if ( Animator.StringToHash("Base Layer.death") == ainfo.nameHash )
+		AnimatorStateInfo nextStateInfo = anim.GetNextAnimatorStateInfo(0);
+		if ( Animator.StringToHash("Base Layer.death") == nextStateInfo.nameHash )
 		{
 			anim.SetBool("isDeath",false);
 		}	
@@ -379,15 +379,15 @@ public class TombikController : MonoBehaviour {
 		verticalSpeed = rigidbody.velocity.y;
 		// Casts down from one unit ahead and one unit up. A hit at distance 1 or more means the
 		// ground is at least level with the feet, so the runner counts as airborne.
-		Ray aria=new Ray(trans.position + Vector3.forward+Vector3.up, Vector3.down*1.5f);
-		RaycastHit rayControlObject;
-		if(Physics.Raycast(aria,out rayControlObject)){
-			hitTag = rayControlObject.transform.tag;
+		Ray groundRay=new Ray(trans.position + Vector3.forward+Vector3.up, Vector3.down*1.5f);
+		RaycastHit groundHit;
+		if(Physics.Raycast(groundRay,out groundHit)){
+			hitTag = groundHit.transform.tag;
 			
 			// Coins are skipped so that passing through one is not read as ground; the previous
 			// in-air state is kept for that tick.
 			if(!hitTag.Equals("credit")){
-				if(rayControlObject.distance>=1f){
+				if(groundHit.distance>=1f){
 				if(!isInAir){
 					crouchTimeout=0f;
 					isInAir=true;
@@ -553,10 +553,10 @@ public class TombikController : MonoBehaviour {
 		}
 	
 			if(isMouseDown){
-				float tempDist=(new Vector2(Input.mousePosition.x,Input.mousePosition.y)-startPos).magnitude;
+				float swipeDist=(new Vector2(Input.mousePosition.x,Input.mousePosition.y)-startPos).magnitude;
 				// A drag longer than minSwipeDist pixels counts as a swipe and cancels any pending
 				// double tap. The larger of the vertical and horizontal offsets picks the axis.
-				if(tempDist>minSwipeDist){
+				if(swipeDist>minSwipeDist){
 					isFirtTab=false;
 					if(Mathf.Abs(Input.mousePosition.y-startPos.y) > Mathf.Abs(Input.mousePosition.x-startPos.x)){
 					// Vertical swipes are ignored during a head start.
@@ -651,13 +651,13 @@ public class TombikController : MonoBehaviour {
 		// Only the first touch is read. startPos and mouseMoveCount are reset on Began, so each
 		// touch sequence starts fresh.
 		if(Input.touchCount>0){
-			Touch t=Input.touches[0];
+			Touch touch=Input.touches[0];
 			if(GameLogic.CURRENT_GAME_STATE!=GameLogic.GAME_STATE_RUN){
 				return;
 			}
-			switch(t.phase){
+			switch(touch.phase){
 				case TouchPhase.Began:{
-					startPos = t.position;
+					startPos = touch.position;
 					mouseMoveCount=0;	
 					if(!isFirtTab || Time.time-firstTabTime>=0.3f){
 						isFirtTab=true;
@@ -676,15 +676,15 @@ public class TombikController : MonoBehaviour {
 					}
 				}break;
 			}
-			float tempDist = (t.position-startPos).magnitude;
-			if(tempDist>minSwipeDist){
+			float swipeDist = (touch.position-startPos).magnitude;
+			if(swipeDist>minSwipeDist){
 				isFirtTab=false;
-					if(Mathf.Abs(t.position.y-startPos.y) > Mathf.Abs(t.position.x-startPos.x)){
+					if(Mathf.Abs(touch.position.y-startPos.y) > Mathf.Abs(touch.position.x-startPos.x)){
 					
 						if(isHeadStart){
 						return;	
 						}
-						if(t.position.y-startPos.y > 0){
+						if(touch.position.y-startPos.y > 0){
 							morukController.commands.Enqueue(Commands.JUMP);
 							if(!isInAir && moveVector.y<1f){
 								crouchTimeout=0f;
@@ -733,7 +733,7 @@ public class TombikController : MonoBehaviour {
 						}
 					}else{
 						if(!isHorizontalSpeed){
-						if(t.position.x-startPos.x<0){
+						if(touch.position.x-startPos.x<0){
 							mouseMoveCount++;
 							if(mouseMoveCount<2){
 								morukController.commands.Enqueue(Commands.LEFT);
@@ -990,8 +990,8 @@ public class TombikController : MonoBehaviour {
 			}
 		}
 		if(collision.transform.name.Equals("capa")){
-			CapaControl tempCapaControl = collision.gameObject.GetComponent<CapaControl>();
-			tempCapaControl.dikel();
+			CapaControl capaControl = collision.gameObject.GetComponent<CapaControl>();
+			capaControl.dikel();
 			isHit=true;
 			isInDamage=true;
 			rigidbody.velocity=new Vector3(0,rigidbody.velocity.y,0);
@@ -1033,11 +1033,11 @@ public class TombikController : MonoBehaviour {
 	void useLife(){
 		CameraControl.isHealthCloudPSys=true;
 		resetFeatures();
-		GameObject[] tempObjs = GameObject.FindGameObjectsWithTag("barrierPrefab");
-		foreach(GameObject tempObj in tempObjs){
+		GameObject[] barriers = GameObject.FindGameObjectsWithTag("barrierPrefab");
+		foreach(GameObject barrier in barriers){
 			// Removes barriers less than 70 units ahead, so the runner does not respawn into one.
-			if(tempObj.transform.position.z - trans.position.z < 70f){
-				DestroyObject(tempObj);
+			if(barrier.transform.position.z - trans.position.z < 70f){
+				DestroyObject(barrier);
 			}
 		}
 		GameData.LifeCount--;
