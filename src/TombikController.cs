@@ -1074,9 +1074,9 @@ public class TombikController : MonoBehaviour {
 		finishHeadStart();
 	}
 	
-	private void setHorizontalPosition(float val){
+	private void setHorizontalPosition(float position){
 		oldHorizontalPosition = horizontalPosition;
-		horizontalPosition = val;
+		horizontalPosition = position;
 	}
 	
 	/// <summary>
