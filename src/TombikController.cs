@@ -58,7 +58,7 @@ public class TombikController : MonoBehaviour {
 	public GameObject zipzip;
 	CapsuleCollider cCollider;
 	SphereCollider damageCollider;
-	float timeSum1=0;
+	float speedUpTimeCount=0;
 	private CameraControl followTombikScript;
 	float lookToFrontTime=0;
 	bool isLookToBack=false;
@@ -178,7 +178,7 @@ public class TombikController : MonoBehaviour {
 				cCollider.enabled=true;
 				damageCollider.enabled=true;
 			}
-			timeSum1 += Time.deltaTime;
+			speedUpTimeCount += Time.deltaTime;
 			zipzipTimeCount+=Time.deltaTime;
 			magneticTimeCount+=Time.deltaTime;
 			x2TimeCount+=Time.deltaTime;
@@ -195,9 +195,9 @@ public class TombikController : MonoBehaviour {
 			
 			// Every 0.5 seconds the speed rises by 0.075 until it reaches 30, and the animation
 			// speed follows it. For example, forwardCoef 10 gives 0.8 + (10/8)*0.15 = 0.9875.
-			if(timeSum1 >= 0.5f && forwardCoef > 1.0f)
+			if(speedUpTimeCount >= 0.5f && forwardCoef > 1.0f)
 			{
-				timeSum1 = 0f;
+				speedUpTimeCount = 0f;
 				
 				if(forwardCoef<30f){
 					forwardCoef += 0.075f;
@@ -359,19 +359,19 @@ public class TombikController : MonoBehaviour {
 		}
 	}
 	
-	float fixedTimeWall=0;
+	float fixedTimeCount=0;
 	
 	/// <summary>
 	/// Throttled to run at most once every 0.025 seconds of fixed time, so ground checks and jump
 	/// damping only happen on every few physics steps.
 	/// </summary>
 	void FixedUpdate(){
-		fixedTimeWall += Time.fixedDeltaTime;
+		fixedTimeCount += Time.fixedDeltaTime;
 		
-		if(fixedTimeWall<0.025f){
+		if(fixedTimeCount<0.025f){
 			return;
 		}
-		fixedTimeWall=0;
+		fixedTimeCount=0;
 		
 		if(gameObject.layer==9){
 			return;
