@@ -48,7 +48,7 @@ public class MorukController : MonoBehaviour {
 	private float crouchTimeout;
 	
 	private Vector3 moveVector;
-	private float timeSum1	=	0.0f;
+	private float speedUpTimeCount	=	0.0f;
 	
 	public float minSwipeDist = 10;
 	
@@ -181,9 +181,9 @@ public class MorukController : MonoBehaviour {
 
 		// Every 0.5 s of running speed grows by 0.075 up to 30, and the animation speeds up with
 		// it: at 16 it is 0.8 + 2 * 0.15 = 1.1.
-		if(timeSum1 >= 0.5f && forwardCoef > 1f)
+		if(speedUpTimeCount >= 0.5f && forwardCoef > 1f)
 		{
-			timeSum1 = 0;
+			speedUpTimeCount = 0;
 			
 			if(forwardCoef < 30f)
 			{
@@ -343,7 +343,7 @@ public class MorukController : MonoBehaviour {
 
 		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || distanceCoef > 0f)
 		{
-			timeSum1 += Time.deltaTime;
+			speedUpTimeCount += Time.deltaTime;
 
 			float m_HorizontalPositionFloat;
 			
@@ -494,22 +494,22 @@ public class MorukController : MonoBehaviour {
 		}
 	}
 	
-	private float fixedTimeWall;
+	private float fixedTimeCount;
 
 	void FixedUpdate()
 	{
 		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
-			fixedTimeWall	+=	Time.fixedDeltaTime;
+			fixedTimeCount	+=	Time.fixedDeltaTime;
 
 			// Ground probe runs every 0.025 s at most; a ray from 1 above and 0.5 ahead longer
 			// than 1.2 means airborne, and objects tagged credit are ignored.
-			if(fixedTimeWall < 0.025f)
+			if(fixedTimeCount < 0.025f)
 			{
 				return;
 			}
 			
-			fixedTimeWall	=	0f;
+			fixedTimeCount	=	0f;
 
 			verticalSpeed 	= rigidbody.velocity.y;
 
