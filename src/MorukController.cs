@@ -209,9 +209,9 @@ public class MorukController : MonoBehaviour {
 			{
 				continueCommand = true;
 
-				var c	=	(int)commands.Dequeue();
+				var command	=	(int)commands.Dequeue();
 
-				switch(c)
+				switch(command)
 				{
 				case (int)Commands.LEFT: 
 					if(!isHorizontalSpeed)
@@ -339,18 +339,18 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 	
-		var xVal		=	0f;
+		var newX		=	0f;
 
 		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || distanceCoef > 0f)
 		{
 			speedUpTimeCount += Time.deltaTime;
 
-			float m_HorizontalPositionFloat;
+			float clampedX;
 			
 			// Clamped to the lane range so the lerp never starts outside -2..2.
-			m_HorizontalPositionFloat = Mathf.Max(-2,Mathf.Min(2,trans.position.x));
+			clampedX = Mathf.Max(-2,Mathf.Min(2,trans.position.x));
 	
-			xVal = Mathf.Lerp(m_HorizontalPositionFloat,horizontalPosition,(5 * Time.deltaTime));
+			newX = Mathf.Lerp(clampedX,horizontalPosition,(5 * Time.deltaTime));
 			
 			if(Mathf.Abs(horizontalPosition - trans.position.x) < 0.35f)
 			{
@@ -392,14 +392,14 @@ public class MorukController : MonoBehaviour {
 				{
 					// Game over (state 2) collapses the gap five times faster than normal close
 					// tracing.
-					var disTime	=	1f;
+					var gapCloseSpeed	=	1f;
 
 					if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 					{
-						disTime = 5f;
+						gapCloseSpeed = 5f;
 					}
 
-					distanceCoef = Mathf.Lerp(distanceCoef,0,disTime * Time.deltaTime);
+					distanceCoef = Mathf.Lerp(distanceCoef,0,gapCloseSpeed * Time.deltaTime);
 				}
 				else 
 				{
@@ -407,7 +407,7 @@ public class MorukController : MonoBehaviour {
 					distanceCoef = Mathf.Lerp(distanceCoef,3,0.5f * Time.deltaTime);
 				}
 
-				trans.position	=	new Vector3(xVal,
+				trans.position	=	new Vector3(newX,
 				                            trans.position.y,
 				                            camControl.currentCharacterPos().z - 1f - distanceCoef);
 			}
@@ -439,11 +439,11 @@ public class MorukController : MonoBehaviour {
 			isCatch			=	false;
 		}
 
-		var aInfo	=	anim.GetNextAnimatorStateInfo(0);
+		var nextStateInfo	=	anim.GetNextAnimatorStateInfo(0);
 		
 		// Clears the catch trigger once the animator is entering the catch state, so it plays
 		// once.
-		if(Animator.StringToHash("Base Layer.catch") == aInfo.nameHash)
+		if(Animator.StringToHash("Base Layer.catch") == nextStateInfo.nameHash)
 		{
 			anim.SetBool("catch",false);
 		}
