@@ -152,10 +152,10 @@ public class BarrierGenerator : MonoBehaviour {
             exIntervalHeadStart = 30f;
         }
 
-        float X_val = interval + exInterval + exIntervalHeadStart;
+        float rowGap = interval + exInterval + exIntervalHeadStart;
         // The lastPosZ reset below catches z moving backward (camera moved back, e.g. on a new
         // run) so the distance check does not stay negative.
-        if (transform.position.z - lastPosZ > X_val && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN) {
+        if (transform.position.z - lastPosZ > rowGap && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN) {
             if (wideAreaCount > 0) {
                 // The extra gap equals how far forwardCoef is above its base, never negative; e.g.
                 // forwardCoef 14 vs base 10 gives 4 extra units before the next row.
@@ -188,13 +188,13 @@ public class BarrierGenerator : MonoBehaviour {
                     creditAvailLines[2] = true;
                 }
 
-                int xAxis_Now = Random.Range(0, 3) - 1;
+                int newXAxis = Random.Range(0, 3) - 1;
                 // With head-start coins, a jump across two lanes (-1 to 1 or back) is forced to
                 // the middle so the coin line stays reachable.
-                if (Mathf.Abs(xAxis_Now - xAxis) > 1 && isHeadStartForCredit) {
+                if (Mathf.Abs(newXAxis - xAxis) > 1 && isHeadStartForCredit) {
                     xAxis = 0;
                 } else {
-                    xAxis = xAxis_Now;
+                    xAxis = newXAxis;
                 }
 
                 int norCount = 0;
@@ -219,7 +219,7 @@ public class BarrierGenerator : MonoBehaviour {
                     if (i < barrierCount) {
                         // Called once per barrier cell, so a free lane here also clears the fill
                         // counts.
-                        float moveVal = getLineForMovableBarrier();
+                        float movableLine = getLineForMovableBarrier();
 
                         if (hit.transform.name.Equals("place1")) {
                             creditAvailLines[0] = true;
@@ -229,8 +229,8 @@ public class BarrierGenerator : MonoBehaviour {
                                 // After 500 distance, when getLineForMovableBarrier returns a lane
                                 // (-1..1), prefab 4 spawns in that free lane instead of a random
                                 // one.
-                                if (moveVal > -2 && GameLogic.currentDistance > 500) {
-                                    ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                if (movableLine > -2 && GameLogic.currentDistance > 500) {
+                                    ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                 } else {
                                     int randIndex = Random.Range(0, barrierPrefabsPlace1.Length);
                                     bool isIstifBreaked = false;
@@ -268,11 +268,11 @@ public class BarrierGenerator : MonoBehaviour {
                             creditAvailLines[1] = true;
                             creditAvailLines[2] = false;
                             if (placeChangeInterval == 0) {
-                                if (moveVal > -2 && GameLogic.currentDistance > 500) {
+                                if (movableLine > -2 && GameLogic.currentDistance > 500) {
                                     // On place1Left the right lane gets no barrier, matching its
                                     // credit gate; place1Right mirrors this for the left lane.
-                                    if (moveVal < 1) {
-                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                    if (movableLine < 1) {
+                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                     }
                                 } else {
                                     int randIndex = Random.Range(0, barrierPrefabsPlace1.Length);
@@ -310,9 +310,9 @@ public class BarrierGenerator : MonoBehaviour {
                             creditAvailLines[2] = true;
 
                             if (placeChangeInterval == 0) {
-                                if (moveVal > -2 && GameLogic.currentDistance > 500) {
-                                    if (moveVal > -1) {
-                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                if (movableLine > -2 && GameLogic.currentDistance > 500) {
+                                    if (movableLine > -1) {
+                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                     }
                                 } else {
                                     int randIndex = Random.Range(0, barrierPrefabsPlace1.Length);
@@ -348,8 +348,8 @@ public class BarrierGenerator : MonoBehaviour {
                             creditAvailLines[2] = true;
 
                             if (placeChangeInterval == 0) {
-                                if (moveVal > -2 && GameLogic.currentDistance > 500) {
-                                    ObjectPooling.Spawn(barrierPrefabsPlace5[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                if (movableLine > -2 && GameLogic.currentDistance > 500) {
+                                    ObjectPooling.Spawn(barrierPrefabsPlace5[4], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                 } else {
                                     int randIndex = Random.Range(0, barrierPrefabsPlace5.Length);
                                     bool isIstifBreaked = false;
@@ -383,9 +383,9 @@ public class BarrierGenerator : MonoBehaviour {
                             creditAvailLines[2] = true;
 
                             if (placeChangeInterval == 0) {
-                                if (moveVal > -2 && GameLogic.currentDistance > 500) {
-                                    if (moveVal != 0) {
-                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                if (movableLine > -2 && GameLogic.currentDistance > 500) {
+                                    if (movableLine != 0) {
+                                        ObjectPooling.Spawn(barrierPrefabsPlace1[4], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                     }
                                 } else {
                                     int randIndex = Random.Range(0, barrierPrefabsPlace1.Length);
@@ -456,12 +456,12 @@ public class BarrierGenerator : MonoBehaviour {
                             creditAvailLines[2] = true;
                             
                             if (placeChangeInterval == 0) {
-                                if (moveVal > -2 ) {
+                                if (movableLine > -2 ) {
                                     // Range(1, 3) picks prefab 1 or 2 for the free lane; otherwise
                                     // prefab 0 is placed at most once per row.
                                     int randIndex = Random.Range(1, 3);
 
-                                    ObjectPooling.Spawn(barrierPrefabsPlace4[randIndex], new Vector3(2f * moveVal, 0, transform.position.z), Quaternion.identity);
+                                    ObjectPooling.Spawn(barrierPrefabsPlace4[randIndex], new Vector3(2f * movableLine, 0, transform.position.z), Quaternion.identity);
                                 } else {
                                     norCount++;
                                     if (norCount < 2) {
@@ -554,27 +554,27 @@ public class BarrierGenerator : MonoBehaviour {
     /// resetting all counts; otherwise -2. With several empty lanes the last one wins.
     /// </summary>
     private float getLineForMovableBarrier() {
-        bool exitLine = false;
-        bool isAllFill = false;
+        bool hasEmptyLine = false;
+        bool hasFullLine = false;
 
-        float erot = -2;
+        float emptyLine = -2;
 
         for (int i = 0; i < 3; i++) {
             if (lineFill[i] == 0) {
-                exitLine = true;
-                erot = (i - 1);
+                hasEmptyLine = true;
+                emptyLine = (i - 1);
             }
             if (lineFill[i] > 2) {
-                isAllFill = true;
+                hasFullLine = true;
             }
         }
 
-        if (exitLine && isAllFill) {
+        if (hasEmptyLine && hasFullLine) {
             lineFill[0] = 0;
             lineFill[1] = 0;
             lineFill[2] = 0;
 
-            return erot;
+            return emptyLine;
         } else {
             return -2;
         }
