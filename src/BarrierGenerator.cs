@@ -580,7 +580,7 @@ public class BarrierGenerator : MonoBehaviour {
         }
     }
 
-    private void incLineFill(int inx) {
+    private void incLineFill(int lineIndex) {
         // Once every lane has at least one barrier the counts restart, so the moving-barrier rule
         // needs a lane that stays empty for three barriers elsewhere.
         if (lineFill[0] > 0 && lineFill[1] > 0 &&  lineFill[2] > 0) {
@@ -588,6 +588,6 @@ public class BarrierGenerator : MonoBehaviour {
             lineFill[1] = 0;
             lineFill[2] = 0;
         }
-        lineFill[inx]++;
+        lineFill[lineIndex]++;
     }
 }
