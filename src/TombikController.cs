@@ -990,8 +990,7 @@ public class TombikController : MonoBehaviour {
 			}
 		}
 		if(collision.transform.name.Equals("capa")){
-			CapaControl capaControl = collision.gameObject.GetComponent<CapaControl>();
-			capaControl.dikel();
+			collision.gameObject.GetComponent<CapaControl>().dikel();
 			isHit=true;
 			isInDamage=true;
 			rigidbody.velocity=new Vector3(0,rigidbody.velocity.y,0);
