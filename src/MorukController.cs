@@ -48,7 +48,7 @@ public class MorukController : MonoBehaviour {
 	private float crouchTimeout;
 	
 	private Vector3 moveVector;
-	private float timeSum1	=	0.0f;
+	private float speedUpTimeCount	=	0.0f;
 	
 	public float minSwipeDist = 10;
 	
@@ -121,7 +121,7 @@ public class MorukController : MonoBehaviour {
 
 		controlMoruk();
 		
-		if(GameLogic.CURRENT_GAME_STATE == 9)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_PAUSE_COUNTDOWN_MENU)
 		{
 			anim.enabled = false;
 		}
@@ -130,7 +130,7 @@ public class MorukController : MonoBehaviour {
 			anim.enabled = true;
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 4 || GameLogic.CURRENT_GAME_STATE == 3)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			// States 3 and 4 park the chaser behind the start point and stop its advance.
 			trans.position	=	new Vector3(0,1,-8.3f);
@@ -139,14 +139,14 @@ public class MorukController : MonoBehaviour {
 			forwardCoef = 0f;
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 2)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 		{
 			trans.position			=	new Vector3(TombikController.currentPos.x,
 			                                        trans.position.y,
 			                                        trans.position.z);
 		}
 		
-		if(GameLogic.CURRENT_GAME_STATE == 0)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			if(closeTrace)
 			{
@@ -181,9 +181,9 @@ public class MorukController : MonoBehaviour {
 
 		// Every 0.5 s of running speed grows by 0.075 up to 30, and the animation speeds up with
 		// it: at 16 it is 0.8 + 2 * 0.15 = 1.1.
-		if(timeSum1 >= 0.5f && forwardCoef > 1f)
+		if(speedUpTimeCount >= 0.5f && forwardCoef > 1f)
 		{
-			timeSum1 = 0;
+			speedUpTimeCount = 0;
 			
 			if(forwardCoef < 30f)
 			{
@@ -202,16 +202,16 @@ public class MorukController : MonoBehaviour {
 
 		// Commands are spaced at least 0.1 s apart, except that once one runs the rest of the
 		// queue is drained one per frame.
-		if(((commandDelay > 0.1f) || continueCommand) && GameLogic.CURRENT_GAME_STATE == 0)
+		if(((commandDelay > 0.1f) || continueCommand) && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			commandDelay = 0f;
 			if(commands.Count > 0)
 			{
 				continueCommand = true;
 
-				var c	=	(int)commands.Dequeue();
+				var command	=	(int)commands.Dequeue();
 
-				switch(c)
+				switch(command)
 				{
 				case (int)Commands.LEFT: 
 					if(!isHorizontalSpeed)
@@ -280,7 +280,7 @@ public class MorukController : MonoBehaviour {
 				continueCommand	=	false;	
 			}
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 0 && commands.Count == 0)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN && commands.Count == 0)
 		{
 			// With no commands and the chaser settled in a lane, a one-second mismatch with the
 			// player's x steers it one lane toward the player.
@@ -339,18 +339,18 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 	
-		var xVal		=	0f;
+		var newX		=	0f;
 
-		if(GameLogic.CURRENT_GAME_STATE == 0 || distanceCoef > 0f)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || distanceCoef > 0f)
 		{
-			timeSum1 += Time.deltaTime;
+			speedUpTimeCount += Time.deltaTime;
 
-			float m_HorizontalPositionFloat;
+			float clampedX;
 			
 			// Clamped to the lane range so the lerp never starts outside -2..2.
-			m_HorizontalPositionFloat = Mathf.Max(-2,Mathf.Min(2,trans.position.x));
+			clampedX = Mathf.Max(-2,Mathf.Min(2,trans.position.x));
 	
-			xVal = Mathf.Lerp(m_HorizontalPositionFloat,horizontalPosition,(5 * Time.deltaTime));
+			newX = Mathf.Lerp(clampedX,horizontalPosition,(5 * Time.deltaTime));
 			
 			if(Mathf.Abs(horizontalPosition - trans.position.x) < 0.35f)
 			{
@@ -392,14 +392,14 @@ public class MorukController : MonoBehaviour {
 				{
 					// Game over (state 2) collapses the gap five times faster than normal close
 					// tracing.
-					var disTime	=	1f;
+					var gapCloseSpeed	=	1f;
 
-					if(GameLogic.CURRENT_GAME_STATE == 2)
+					if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 					{
-						disTime = 5f;
+						gapCloseSpeed = 5f;
 					}
 
-					distanceCoef = Mathf.Lerp(distanceCoef,0,disTime * Time.deltaTime);
+					distanceCoef = Mathf.Lerp(distanceCoef,0,gapCloseSpeed * Time.deltaTime);
 				}
 				else 
 				{
@@ -407,7 +407,7 @@ public class MorukController : MonoBehaviour {
 					distanceCoef = Mathf.Lerp(distanceCoef,3,0.5f * Time.deltaTime);
 				}
 
-				trans.position	=	new Vector3(xVal,
+				trans.position	=	new Vector3(newX,
 				                            trans.position.y,
 				                            camControl.currentCharacterPos().z - 1f - distanceCoef);
 			}
@@ -418,7 +418,7 @@ public class MorukController : MonoBehaviour {
 		}
 		else 
 		{
-			if(GameLogic.CURRENT_GAME_STATE == 1)
+			if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN)
 			{
 				trans.position	=	Vector3.Lerp(trans.position,new Vector3(0,0,-5.3f),(10 * Time.deltaTime));
 				
@@ -439,11 +439,11 @@ public class MorukController : MonoBehaviour {
 			isCatch			=	false;
 		}
 
-		var aInfo	=	anim.GetNextAnimatorStateInfo(0);
+		var nextStateInfo	=	anim.GetNextAnimatorStateInfo(0);
 		
 		// Clears the catch trigger once the animator is entering the catch state, so it plays
 		// once.
-		if(Animator.StringToHash("Base Layer.catch") == aInfo.nameHash)
+		if(Animator.StringToHash("Base Layer.catch") == nextStateInfo.nameHash)
 		{
 			anim.SetBool("catch",false);
 		}
@@ -456,12 +456,12 @@ public class MorukController : MonoBehaviour {
 		
 		anim.SetFloat(verticalSpeedDef			,	verticalSpeed);
 		
-		if(GameLogic.CURRENT_GAME_STATE == 4 || GameLogic.CURRENT_GAME_STATE == 5)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_ME_MENU)
 		{
 			anim.SetBool("see",true);
 			anim.SetBool("catch",false);
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 1)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN)
 		{
 			anim.SetBool("see",true);
 			anim.SetBool("catch",false);
@@ -470,7 +470,7 @@ public class MorukController : MonoBehaviour {
 			
 			horizontalPosition	=	0f;
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 0)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			anim.SetBool("see",false);
 			anim.SetBool("catch",false);
@@ -488,28 +488,28 @@ public class MorukController : MonoBehaviour {
 				                                  	trans.position.z);
 			}
 		}
-		else if(GameLogic.CURRENT_GAME_STATE == 3)
+		else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU)
 		{
 			isFirstRun = true;
 		}
 	}
 	
-	private float fixedTimeWall;
+	private float fixedTimeCount;
 
 	void FixedUpdate()
 	{
-		if(GameLogic.CURRENT_GAME_STATE == 1 || GameLogic.CURRENT_GAME_STATE == 0)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
-			fixedTimeWall	+=	Time.fixedDeltaTime;
+			fixedTimeCount	+=	Time.fixedDeltaTime;
 
 			// Ground probe runs every 0.025 s at most; a ray from 1 above and 0.5 ahead longer
 			// than 1.2 means airborne, and objects tagged credit are ignored.
-			if(fixedTimeWall < 0.025f)
+			if(fixedTimeCount < 0.025f)
 			{
 				return;
 			}
 			
-			fixedTimeWall	=	0f;
+			fixedTimeCount	=	0f;
 
 			verticalSpeed 	= rigidbody.velocity.y;
 
@@ -565,7 +565,7 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 
-		if(GameLogic.CURRENT_GAME_STATE == 1 || GameLogic.CURRENT_GAME_STATE == 0 || GameLogic.CURRENT_GAME_STATE == 2)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 		{
 			// During head start gravity is off near the ground so the chaser does not sink while
 			// the player is lifted.
@@ -607,7 +607,7 @@ public class MorukController : MonoBehaviour {
 	{	
 		switch(GameLogic.CURRENT_GAME_STATE)
 		{
-		case 2 : 
+		case GameLogic.GAME_STATE_GAMEOVER : 
 		{
 			if( ! isGameOver)
 			{
@@ -618,7 +618,7 @@ public class MorukController : MonoBehaviour {
 			}
 		}
 			break;
-		case 0 : 
+		case GameLogic.GAME_STATE_RUN : 
 			{
 			
 				anim.SetBool("exitAnyState",true);
@@ -626,7 +626,7 @@ public class MorukController : MonoBehaviour {
 				isGameOver = false;
 				break;
 			}
-		case 4 : 
+		case GameLogic.GAME_STATE_MAIN_MENU : 
 			{
 				anim.SetBool("exitAnyState",true);
 
