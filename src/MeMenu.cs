@@ -266,7 +266,7 @@ public class MeMenu : BaseMenuControl {
 		
 		if(!isShowSell) {
 			if(backEvent.getIsClicked()) {
-				GameLogic.CURRENT_GAME_STATE = 4;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 			}
 			
 			if(leftEvent.getIsClicked()) {
@@ -379,7 +379,7 @@ public class MeMenu : BaseMenuControl {
 
 		if(Application.platform == RuntimePlatform.Android) {
 			if(Input.GetKey(KeyCode.Escape)) {
-				GameLogic.CURRENT_GAME_STATE = 4;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 			}
 		}
 		
