@@ -224,10 +224,10 @@ public class MeMenu : BaseMenuControl {
 		GUI.DrawTexture(new Rect(Gh.getX(0), Gh.getY(0), Gh.getX(410), Gh.getY(600)), windowBg);
 		
 		// The style is shared by the rows, so its colour is restored after the title.
-		Color tmp = priceLabelStyle.normal.textColor;
+		Color savedTextColor = priceLabelStyle.normal.textColor;
 		priceLabelStyle.normal.textColor = new Color(0.5f, 0.1f, 0.1f, 1);
 		GUI.Label(new Rect(Gh.getX(75), Gh.getY(30), Gh.getX(160), Gh.getY(40)), "Need More Coin?", priceLabelStyle);
-		priceLabelStyle.normal.textColor = tmp;
+		priceLabelStyle.normal.textColor = savedTextColor;
 		
 		for(int i=0; i<skuList.Count; i++) {
 			GUI.DrawTexture(new Rect(Gh.getX(5), Gh.getY(85 + (i * rowHeight2)), Gh.getX(395), Gh.getY(rowHeight2)), rowBg2Texture);
