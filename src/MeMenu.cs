@@ -156,21 +156,21 @@ public class MeMenu : BaseMenuControl {
 		FacebookHelper.OnFirstLogin += firstLoginCallback;
 		
 		//tickets
-		ticketCounts = new int[4];
-		maxTicketCounts = new int[4];
+		ticketCounts = new int[GameLogic.CHARACTER_COUNT];
+		maxTicketCounts = new int[GameLogic.CHARACTER_COUNT];
 		for(int i=0; i<ticketCounts.Length; i++) {
 			ticketCounts[i] = FacebookHelper.getInstance().getTicketCount("0>" + i);
 			// Requirement is i tickets: 1 for character 1, 2 for 2, 3 for 3.
 			maxTicketCounts[i] = i * 1;
 			if(ticketCounts[i] >= maxTicketCounts[i]) {
 				switch(i) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						GameData.isCharacterBuyed02 = true;
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						GameData.isCharacterBuyed03 = true;
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						GameData.isCharacterBuyed04 = true;
 						break;
 				}
@@ -286,7 +286,7 @@ public class MeMenu : BaseMenuControl {
 			// 20000.
 			if(buyEvent.getIsClicked()) {
 				switch(currentCharacterIndex) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						if(GameData.GetAvailCredit() >= 5000) {
 							GameData.UsedCredit += 5000;
 							GameData.isCharacterBuyed02 = true;
@@ -300,7 +300,7 @@ public class MeMenu : BaseMenuControl {
 						}
 						
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						if(GameData.GetAvailCredit() >= 10000) {
 							GameData.UsedCredit += 10000;
 							GameData.isCharacterBuyed03 = true;
@@ -314,7 +314,7 @@ public class MeMenu : BaseMenuControl {
 						}
 						
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						if(GameData.GetAvailCredit() >= 20000) {
 							GameData.UsedCredit += 20000;
 							GameData.isCharacterBuyed04 = true;
@@ -390,13 +390,13 @@ public class MeMenu : BaseMenuControl {
 				ticketCounts[i] = FacebookHelper.getInstance().getTicketCount("0>" + i);
 				if(ticketCounts[i] >= maxTicketCounts[i]) {
 					switch(i) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						GameData.isCharacterBuyed02 = true;
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						GameData.isCharacterBuyed03 = true;
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						GameData.isCharacterBuyed04 = true;
 						break;
 					}
@@ -512,7 +512,7 @@ public class MeMenu : BaseMenuControl {
 		}
 		
 		if(GameLogic.CURRENT_GAME_STATE == MenuStateId) {
-			if(currentCharacterIndex == 0) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_MAIN) {
 				characterPrice = 0;
 				if(GameData.isCharacterBuyed01) {
 					isBuyed = true;
@@ -520,7 +520,7 @@ public class MeMenu : BaseMenuControl {
 					isBuyed = false;
 				}
 			}
-			if(currentCharacterIndex == 1) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_GIRL) {
 				characterPrice = 5000;
 				if(GameData.isCharacterBuyed02) {
 					isBuyed = true;
@@ -529,7 +529,7 @@ public class MeMenu : BaseMenuControl {
 				}
 				
 			}
-			if(currentCharacterIndex == 2) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_FOX) {
 				characterPrice = 10000;
 				if(GameData.isCharacterBuyed03) {
 					isBuyed = true;
@@ -538,7 +538,7 @@ public class MeMenu : BaseMenuControl {
 				}
 				
 			}
-			if(currentCharacterIndex == 3) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_ZENCI) {
 				characterPrice = 20000;
 				if(GameData.isCharacterBuyed04) {
 					isBuyed = true;
