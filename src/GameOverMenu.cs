@@ -182,7 +182,7 @@ public class GameOverMenu : BaseMenuControl {
         multiTitleText.Text = string.Format("Bonus %{0:0}", GameData.ScoreMultiplier * 100 - 100);
         totalScoreTitleText.Text = "Score";
 		
-		if(GameLogic.CURRENT_GAME_STATE != 3)
+		if(GameLogic.CURRENT_GAME_STATE != GameLogic.GAME_STATE_GAMEOVER_MENU)
 			shareBtn.SetActive(false);
 		
 		// This runs once per enable: isNeedFacebookUpdate is cleared first, so the score is not
@@ -226,10 +226,10 @@ public class GameOverMenu : BaseMenuControl {
         totalScoreText.Text = scoreVal.ToString();
         earnedText.Text = GameLogic.currentCredit.ToString();
 		if(mainEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
             resetCharacter();
         }  else if(playEvent.getIsClicked()) {
-            GameLogic.CURRENT_GAME_STATE = 0;
+            GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_RUN;
             resetCharacter();
         }  else if(shareEvent.getIsClicked()) {
 			if(GameData.isSocialEnabled && GameData.socialType == 0) {
@@ -265,7 +265,7 @@ public class GameOverMenu : BaseMenuControl {
 		// On Android the back key goes to the main menu, the same as the main button.
 		if(Application.platform == RuntimePlatform.Android) 
         if (Input.GetKey(KeyCode.Escape)){
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
             resetCharacter();
         }
 	}
@@ -278,7 +278,7 @@ public class GameOverMenu : BaseMenuControl {
 	private int incScoreValue(int val, int target) {
         if (scoreDelay > 0.05f)  {
             scoreDelay = 0f;
-            cameraScript.playSoundEffect(0);
+            cameraScript.playSoundEffect(CameraControl.SOUND_EFFECT_COLLECTCOIN);
             if ((target - val) > 1000)  {
                 return 250;
             }
@@ -342,7 +342,7 @@ public class GameOverMenu : BaseMenuControl {
 	/// leaderboard buttons for Google (1), or the login buttons when not connected.
 	/// </summary>
 	void OnGUI() {
-        if (GameLogic.CURRENT_GAME_STATE == 3) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU) {
 			if(GameData.isSocialEnabled && GameData.socialType == 0) {
 				showFriendList();
 			} else if(GameData.isSocialEnabled && GameData.socialType == 1){
