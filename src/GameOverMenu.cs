@@ -311,25 +311,25 @@ public class GameOverMenu : BaseMenuControl {
 	private void showCharacter() {
 		// An index outside 0 to 3 leaves currentCharacter null, so Update tries again every frame.
 		switch (GameLogic.CURRENT_CHARACTER) {
-		case 0:
+		case GameLogic.CHARACTER_MAIN:
 			currentCharacter = UnityEngine.Object.Instantiate(guiMainCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;    
             
-		case 1:
+		case GameLogic.CHARACTER_GIRL:
 			currentCharacter = UnityEngine.Object.Instantiate(guiGirlCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;
             
-		case 2:
+		case GameLogic.CHARACTER_FOX:
 			currentCharacter = UnityEngine.Object.Instantiate(guiFoxCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;    
             
-		case 3:
+		case GameLogic.CHARACTER_ZENCI:
 			currentCharacter = UnityEngine.Object.Instantiate(guiZenciCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
