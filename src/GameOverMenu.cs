@@ -99,15 +99,15 @@ public class GameOverMenu : BaseMenuControl {
 		distanceVal = 0;
 		bonusVal = 0;
 		
-		AdvertiseItem ai = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
-        AdvertiseItem bai = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
+		AdvertiseItem interstitialItem = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
+        AdvertiseItem bannerItem = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
 		
         FacebookHelper.OnFirstLogin += firstLoginCallback;
 		GooglePlusHelper.OnFirstLogin += firstLoginCallback;
         // The display pattern is a comma-separated list of counts. PatternIndex picks the current
         // entry, and int.Parse throws if that entry is not a whole number.
-        string[] patt = ai.getDisplayPattern().Split(',');
-        int showingMode = int.Parse(patt[GameData.PatternIndex]);
+        string[] displayPattern = interstitialItem.getDisplayPattern().Split(',');
+        int showingMode = int.Parse(displayPattern[GameData.PatternIndex]);
             // PatternCount goes up on every game over, including ones where the player has bought
             // credit and no ad is shown.
             GameData.PatternCount++;
@@ -119,10 +119,10 @@ public class GameOverMenu : BaseMenuControl {
 		if(GameData.PatternCount == showingMode && GameData.BuyedCredit <= 0) {
             GameData.PatternCount = 0;
             // The index stops at the last entry, so the last count repeats from then on.
-            if(GameData.PatternIndex < patt.Length - 1)
+            if(GameData.PatternIndex < displayPattern.Length - 1)
                 GameData.PatternIndex++;
-            if (ai.getDisplayStatus()) {
-                AdvertiserItem advertiserItem = AdHelper.getWeightedRandomAd (ai.getAdvertiserItems ());
+            if (interstitialItem.getDisplayStatus()) {
+                AdvertiserItem advertiserItem = AdHelper.getWeightedRandomAd (interstitialItem.getAdvertiserItems ());
                 // Only an advertiser named exactly "ADMob" leads to the native showAd call; any
                 // other pick, or none, shows nothing.
                 if (advertiserItem != null && advertiserItem.getName ().Equals ("ADMob")){
@@ -136,7 +136,7 @@ public class GameOverMenu : BaseMenuControl {
             isNeedFacebookUpdate = true;
         }
 		
-		if (bai.getDisplayStatus()) {
+		if (bannerItem.getDisplayStatus()) {
 			GameData.CallAndroidMethodCurrentActivity("showBannerAd", "1");
 		}
 	}
