@@ -126,8 +126,7 @@ public class GameOverMenu : BaseMenuControl {
                 // Only an advertiser named exactly "ADMob" leads to the native showAd call; any
                 // other pick, or none, shows nothing.
                 if (advertiserItem != null && advertiserItem.getName ().Equals ("ADMob")){
-					int retVal = 0;
-                    retVal = GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
+                    GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
 				}
             }
         }
