@@ -163,7 +163,7 @@ public class ShopMenu:BaseMenuControl {
 		scrollPosition.y += velocity;
 		
 		if(backEvent.getIsClicked()){
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 		
 		// The close button only clears isModalWindowVisible. isShowSell stays true for
@@ -179,7 +179,7 @@ public class ShopMenu:BaseMenuControl {
 		}
 		
 		if(Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape)){
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 
 		// Eases toward zero after the menu is enabled. OnGUI draws the shop only once this drops
