@@ -204,7 +204,7 @@ public class MainMenu : BaseMenuControl {
 					clearStuffs();
 					GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_READY_TO_RUN;
 					CameraControl.playMusicFromZero = true;
-					GameObject.Find("Main Camera").GetComponent<CameraControl>().playSoundEffect(9);
+					GameObject.Find("Main Camera").GetComponent<CameraControl>().playSoundEffect(CameraControl.SOUND_EFFECT_MORUK);
 					return;
 				}
 			} else if (shopEvent.getIsClicked()) {
