@@ -198,7 +198,7 @@ public class MainMenu : BaseMenuControl {
 				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_ME_MENU;
 				GameData.trackEvent ("menu", "runners", string.Empty, 1);
 			} else if (playEvent.getIsClicked()) {
-				// Play acts only while the state is StoryMenu. The early return skips the rest of
+				// Play acts only while the state is the main menu. The early return skips the rest of
 				// this frame's work, because the scene is being left.
 				if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU) {
 					clearStuffs();
