@@ -422,12 +422,12 @@ public class MainMenu : BaseMenuControl {
 		// The scroll content height is 60 units per request, e.g. 5 requests give 300. The rows
 		// below use the same 60-unit step.
 		scrollPosition = GUI.BeginScrollView (new Rect (Gh.getX (0), Gh.getY(10), Gh.getX (410), Gh.getY (500)), scrollPosition, new Rect (Gh.getX (0), Gh.getY (0), Gh.getX (385), Gh.getY (60 * GameData.requestList.Count))); 
-		FbRequest tmpRequest;
+		FbRequest request;
 		Color prevColor = GUI.color;
 		for( int i = 0; i < GameData.requestList.Count; i++){
-			tmpRequest = GameData.requestList[i];
+			request = GameData.requestList[i];
 
-			if(tmpRequest.requestType == 0){
+			if(request.requestType == 0){
 				GUI.color = rowColor;
 				normalLabelStyle.normal.textColor = rowFontColor;
 			}else{
@@ -439,16 +439,16 @@ public class MainMenu : BaseMenuControl {
 			GUI.color = prevColor;
 
 			normalLabelStyle.fontSize = (int)Gh.getX(25);
-			GUI.Label(new Rect(Gh.getX(20), Gh.getY(15 + (60 * i)), Gh.getX(0), Gh.getY(0)), tmpRequest.fromName, normalLabelStyle);
+			GUI.Label(new Rect(Gh.getX(20), Gh.getY(15 + (60 * i)), Gh.getX(0), Gh.getY(0)), request.fromName, normalLabelStyle);
 			normalLabelStyle.fontSize = (int)Gh.getX(20);
-			if( tmpRequest.requestType == 0){
-				GUI.Label(new Rect(Gh.getX(20), Gh.getY(40 + (60 * i)),Gh.getX(0), Gh.getY(0)), tmpRequest.message, normalLabelStyle);
+			if( request.requestType == 0){
+				GUI.Label(new Rect(Gh.getX(20), Gh.getY(40 + (60 * i)),Gh.getX(0), Gh.getY(0)), request.message, normalLabelStyle);
 			}else{
-				GUI.Label(new Rect(Gh.getX(20), Gh.getY(40 + (60 * i)), Gh.getX(0), Gh.getY(0)), tmpRequest.message, normalLabelStyle);
+				GUI.Label(new Rect(Gh.getX(20), Gh.getY(40 + (60 * i)), Gh.getX(0), Gh.getY(0)), request.message, normalLabelStyle);
 				if( GUI.Button(new Rect(Gh.getX(290), Gh.getY(15 + (60 * i)), Gh.getX(90), Gh.getY(50)), string.Empty, acceptBtnStyle)){
 					// The request text carries '>'-separated fields: a 0, the character index, the
 					// sender id and the request id.
-					FacebookHelper.getInstance().sendRequest("Here is a new ticket. Have fun!>0>"+tmpRequest.characterIndex+">"+tmpRequest.fromId+">"+tmpRequest.requestId);
+					FacebookHelper.getInstance().sendRequest("Here is a new ticket. Have fun!>0>"+request.characterIndex+">"+request.fromId+">"+request.requestId);
 				}
 			}
 		}
@@ -492,20 +492,20 @@ public class MainMenu : BaseMenuControl {
 	}
 
 	private void checkForSpurise(){
-		int tmp = GameData.CallAndroidMethodCurrentActivity ("isNewGift", null);
+		int giftNumber = GameData.CallAndroidMethodCurrentActivity ("isNewGift", null);
 		// A negative result means no gift is waiting. 0 and above is passed on as the gift number.
-		if (tmp > -1) {
-			SuprizeMenu.MobileGiftNumber = tmp;
+		if (giftNumber > -1) {
+			SuprizeMenu.MobileGiftNumber = giftNumber;
 			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_SUPRIZE_MENU;
 		}
 	}
 
 	private void clearStuffs(){
-		GameObject[] tmpObjects = GameObject.FindGameObjectsWithTag ("stuffs");
-		foreach (GameObject tmpObject in tmpObjects) {
+		GameObject[] stuffObjects = GameObject.FindGameObjectsWithTag ("stuffs");
+		foreach (GameObject stuffObject in stuffObjects) {
 			// Every object tagged "stuffs" is destroyed before the level preloads, so menu-side
 			// leftovers do not carry into the run.
-			Destroy (tmpObject);
+			Destroy (stuffObject);
 		}
 	}
 }
