@@ -90,8 +90,7 @@ public class MainMenu : BaseMenuControl {
 			GameData.newSession = false;
 			if(GameData.BuyedCredit<=0){
 				Debug.Log("hereeeeeeeee");
-				int result = 0;
-				result = GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
+				GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
 		
 			}else{
 				Debug.Log("buycredit ");
