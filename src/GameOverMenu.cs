@@ -99,15 +99,15 @@ public class GameOverMenu : BaseMenuControl {
 		distanceVal = 0;
 		bonusVal = 0;
 		
-		AdvertiseItem ai = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
-        AdvertiseItem bai = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
+		AdvertiseItem interstitialItem = GameData.currentAdConfig.getAdvertiseItemByType("Interstail");
+        AdvertiseItem bannerItem = GameData.currentAdConfig.getAdvertiseItemByType("Banner");
 		
         FacebookHelper.OnFirstLogin += firstLoginCallback;
 		GooglePlusHelper.OnFirstLogin += firstLoginCallback;
         // The display pattern is a comma-separated list of counts. PatternIndex picks the current
         // entry, and int.Parse throws if that entry is not a whole number.
-        string[] patt = ai.getDisplayPattern().Split(',');
-        int showingMode = int.Parse(patt[GameData.PatternIndex]);
+        string[] displayPattern = interstitialItem.getDisplayPattern().Split(',');
+        int showingMode = int.Parse(displayPattern[GameData.PatternIndex]);
             // PatternCount goes up on every game over, including ones where the player has bought
             // credit and no ad is shown.
             GameData.PatternCount++;
@@ -119,15 +119,14 @@ public class GameOverMenu : BaseMenuControl {
 		if(GameData.PatternCount == showingMode && GameData.BuyedCredit <= 0) {
             GameData.PatternCount = 0;
             // The index stops at the last entry, so the last count repeats from then on.
-            if(GameData.PatternIndex < patt.Length - 1)
+            if(GameData.PatternIndex < displayPattern.Length - 1)
                 GameData.PatternIndex++;
-            if (ai.getDisplayStatus()) {
-                AdvertiserItem advertiserItem = AdHelper.getWeightedRandomAd (ai.getAdvertiserItems ());
+            if (interstitialItem.getDisplayStatus()) {
+                AdvertiserItem advertiserItem = AdHelper.getWeightedRandomAd (interstitialItem.getAdvertiserItems ());
                 // Only an advertiser named exactly "ADMob" leads to the native showAd call; any
                 // other pick, or none, shows nothing.
                 if (advertiserItem != null && advertiserItem.getName ().Equals ("ADMob")){
-					int retVal = 0;
-                    retVal = GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
+                    GameData.CallAndroidMethodCurrentActivity ("showAd", string.Empty);
 				}
             }
         }
@@ -136,7 +135,7 @@ public class GameOverMenu : BaseMenuControl {
             isNeedFacebookUpdate = true;
         }
 		
-		if (bai.getDisplayStatus()) {
+		if (bannerItem.getDisplayStatus()) {
 			GameData.CallAndroidMethodCurrentActivity("showBannerAd", "1");
 		}
 	}
@@ -182,7 +181,7 @@ public class GameOverMenu : BaseMenuControl {
         multiTitleText.Text = string.Format("Bonus %{0:0}", GameData.ScoreMultiplier * 100 - 100);
         totalScoreTitleText.Text = "Score";
 		
-		if(GameLogic.CURRENT_GAME_STATE != 3)
+		if(GameLogic.CURRENT_GAME_STATE != GameLogic.GAME_STATE_GAMEOVER_MENU)
 			shareBtn.SetActive(false);
 		
 		// This runs once per enable: isNeedFacebookUpdate is cleared first, so the score is not
@@ -226,10 +225,10 @@ public class GameOverMenu : BaseMenuControl {
         totalScoreText.Text = scoreVal.ToString();
         earnedText.Text = GameLogic.currentCredit.ToString();
 		if(mainEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
             resetCharacter();
         }  else if(playEvent.getIsClicked()) {
-            GameLogic.CURRENT_GAME_STATE = 0;
+            GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_RUN;
             resetCharacter();
         }  else if(shareEvent.getIsClicked()) {
 			if(GameData.isSocialEnabled && GameData.socialType == 0) {
@@ -265,7 +264,7 @@ public class GameOverMenu : BaseMenuControl {
 		// On Android the back key goes to the main menu, the same as the main button.
 		if(Application.platform == RuntimePlatform.Android) 
         if (Input.GetKey(KeyCode.Escape)){
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
             resetCharacter();
         }
 	}
@@ -278,7 +277,7 @@ public class GameOverMenu : BaseMenuControl {
 	private int incScoreValue(int val, int target) {
         if (scoreDelay > 0.05f)  {
             scoreDelay = 0f;
-            cameraScript.playSoundEffect(0);
+            cameraScript.playSoundEffect(CameraControl.SOUND_EFFECT_COLLECTCOIN);
             if ((target - val) > 1000)  {
                 return 250;
             }
@@ -311,25 +310,25 @@ public class GameOverMenu : BaseMenuControl {
 	private void showCharacter() {
 		// An index outside 0 to 3 leaves currentCharacter null, so Update tries again every frame.
 		switch (GameLogic.CURRENT_CHARACTER) {
-		case 0:
+		case GameLogic.CHARACTER_MAIN:
 			currentCharacter = UnityEngine.Object.Instantiate(guiMainCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;    
             
-		case 1:
+		case GameLogic.CHARACTER_GIRL:
 			currentCharacter = UnityEngine.Object.Instantiate(guiGirlCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;
             
-		case 2:
+		case GameLogic.CHARACTER_FOX:
 			currentCharacter = UnityEngine.Object.Instantiate(guiFoxCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
             break;    
             
-		case 3:
+		case GameLogic.CHARACTER_ZENCI:
 			currentCharacter = UnityEngine.Object.Instantiate(guiZenciCharacter, new Vector3(-0.369000599933993f, 0.05000000074505806f, 2.459175157546997f), Quaternion.identity) as GameObject;
 			currentCharacter.transform.localScale = new Vector3(0.75f,0.75f,0.75f);
             currentCharacter.transform.Rotate(new Vector3(0, 180, 0));
@@ -342,7 +341,7 @@ public class GameOverMenu : BaseMenuControl {
 	/// leaderboard buttons for Google (1), or the login buttons when not connected.
 	/// </summary>
 	void OnGUI() {
-        if (GameLogic.CURRENT_GAME_STATE == 3) {
+        if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER_MENU) {
 			if(GameData.isSocialEnabled && GameData.socialType == 0) {
 				showFriendList();
 			} else if(GameData.isSocialEnabled && GameData.socialType == 1){

@@ -156,21 +156,21 @@ public class MeMenu : BaseMenuControl {
 		FacebookHelper.OnFirstLogin += firstLoginCallback;
 		
 		//tickets
-		ticketCounts = new int[4];
-		maxTicketCounts = new int[4];
+		ticketCounts = new int[GameLogic.CHARACTER_COUNT];
+		maxTicketCounts = new int[GameLogic.CHARACTER_COUNT];
 		for(int i=0; i<ticketCounts.Length; i++) {
 			ticketCounts[i] = FacebookHelper.getInstance().getTicketCount("0>" + i);
 			// Requirement is i tickets: 1 for character 1, 2 for 2, 3 for 3.
 			maxTicketCounts[i] = i * 1;
 			if(ticketCounts[i] >= maxTicketCounts[i]) {
 				switch(i) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						GameData.isCharacterBuyed02 = true;
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						GameData.isCharacterBuyed03 = true;
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						GameData.isCharacterBuyed04 = true;
 						break;
 				}
@@ -224,10 +224,10 @@ public class MeMenu : BaseMenuControl {
 		GUI.DrawTexture(new Rect(Gh.getX(0), Gh.getY(0), Gh.getX(410), Gh.getY(600)), windowBg);
 		
 		// The style is shared by the rows, so its colour is restored after the title.
-		Color tmp = priceLabelStyle.normal.textColor;
+		Color savedTextColor = priceLabelStyle.normal.textColor;
 		priceLabelStyle.normal.textColor = new Color(0.5f, 0.1f, 0.1f, 1);
 		GUI.Label(new Rect(Gh.getX(75), Gh.getY(30), Gh.getX(160), Gh.getY(40)), "Need More Coin?", priceLabelStyle);
-		priceLabelStyle.normal.textColor = tmp;
+		priceLabelStyle.normal.textColor = savedTextColor;
 		
 		for(int i=0; i<skuList.Count; i++) {
 			GUI.DrawTexture(new Rect(Gh.getX(5), Gh.getY(85 + (i * rowHeight2)), Gh.getX(395), Gh.getY(rowHeight2)), rowBg2Texture);
@@ -266,7 +266,7 @@ public class MeMenu : BaseMenuControl {
 		
 		if(!isShowSell) {
 			if(backEvent.getIsClicked()) {
-				GameLogic.CURRENT_GAME_STATE = 4;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 			}
 			
 			if(leftEvent.getIsClicked()) {
@@ -286,7 +286,7 @@ public class MeMenu : BaseMenuControl {
 			// 20000.
 			if(buyEvent.getIsClicked()) {
 				switch(currentCharacterIndex) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						if(GameData.GetAvailCredit() >= 5000) {
 							GameData.UsedCredit += 5000;
 							GameData.isCharacterBuyed02 = true;
@@ -300,7 +300,7 @@ public class MeMenu : BaseMenuControl {
 						}
 						
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						if(GameData.GetAvailCredit() >= 10000) {
 							GameData.UsedCredit += 10000;
 							GameData.isCharacterBuyed03 = true;
@@ -314,7 +314,7 @@ public class MeMenu : BaseMenuControl {
 						}
 						
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						if(GameData.GetAvailCredit() >= 20000) {
 							GameData.UsedCredit += 20000;
 							GameData.isCharacterBuyed04 = true;
@@ -379,7 +379,7 @@ public class MeMenu : BaseMenuControl {
 
 		if(Application.platform == RuntimePlatform.Android) {
 			if(Input.GetKey(KeyCode.Escape)) {
-				GameLogic.CURRENT_GAME_STATE = 4;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 			}
 		}
 		
@@ -390,13 +390,13 @@ public class MeMenu : BaseMenuControl {
 				ticketCounts[i] = FacebookHelper.getInstance().getTicketCount("0>" + i);
 				if(ticketCounts[i] >= maxTicketCounts[i]) {
 					switch(i) {
-					case 1:
+					case GameLogic.CHARACTER_GIRL:
 						GameData.isCharacterBuyed02 = true;
 						break;
-					case 2:
+					case GameLogic.CHARACTER_FOX:
 						GameData.isCharacterBuyed03 = true;
 						break;
-					case 3:
+					case GameLogic.CHARACTER_ZENCI:
 						GameData.isCharacterBuyed04 = true;
 						break;
 					}
@@ -512,7 +512,7 @@ public class MeMenu : BaseMenuControl {
 		}
 		
 		if(GameLogic.CURRENT_GAME_STATE == MenuStateId) {
-			if(currentCharacterIndex == 0) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_MAIN) {
 				characterPrice = 0;
 				if(GameData.isCharacterBuyed01) {
 					isBuyed = true;
@@ -520,7 +520,7 @@ public class MeMenu : BaseMenuControl {
 					isBuyed = false;
 				}
 			}
-			if(currentCharacterIndex == 1) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_GIRL) {
 				characterPrice = 5000;
 				if(GameData.isCharacterBuyed02) {
 					isBuyed = true;
@@ -529,7 +529,7 @@ public class MeMenu : BaseMenuControl {
 				}
 				
 			}
-			if(currentCharacterIndex == 2) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_FOX) {
 				characterPrice = 10000;
 				if(GameData.isCharacterBuyed03) {
 					isBuyed = true;
@@ -538,7 +538,7 @@ public class MeMenu : BaseMenuControl {
 				}
 				
 			}
-			if(currentCharacterIndex == 3) {
+			if(currentCharacterIndex == GameLogic.CHARACTER_ZENCI) {
 				characterPrice = 20000;
 				if(GameData.isCharacterBuyed04) {
 					isBuyed = true;
