@@ -152,8 +152,8 @@ public class CameraControl : MonoBehaviour {
 
 		if(GameData.isMusicEnabled)
 		{
-			// State 10 silences the music; any other state restarts it if it stopped.
-			if(GameLogic.CURRENT_GAME_STATE != 10)
+			// The suprize menu silences the music; any other state restarts it if it stopped.
+			if(GameLogic.CURRENT_GAME_STATE != GameLogic.GAME_STATE_SUPRIZE_MENU)
 			{
 				if( ! audio.isPlaying)
 				{
@@ -168,9 +168,9 @@ public class CameraControl : MonoBehaviour {
 				}
 			}
 
-			// Menu-like states 0 and 1 play music louder and unfiltered; every other state muffles
-			// it through the high-pass filter at half volume.
-			if(GameLogic.CURRENT_GAME_STATE == 1 || GameLogic.CURRENT_GAME_STATE == 0)
+			// The ready-to-run and run states play music louder and unfiltered; every other state
+			// muffles it through the high-pass filter at half volume.
+			if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN || GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 			{
 				hpFilter.enabled = false;
 				audio.volume	=	0.4f;
@@ -245,16 +245,16 @@ public class CameraControl : MonoBehaviour {
 
 			switch(GameLogic.CURRENT_CHARACTER)
 			{
-			case 0 : currentCharacter = (GameObject) Instantiate(mainCharacterPrefab,transform.position,Quaternion.identity);
+			case GameLogic.CHARACTER_MAIN : currentCharacter = (GameObject) Instantiate(mainCharacterPrefab,transform.position,Quaternion.identity);
 				currentCharacterTrans	=	currentCharacter.transform;
 				break;
-			case 1 : currentCharacter = (GameObject) Instantiate(girlCharacterPrefab,transform.position,Quaternion.identity);
+			case GameLogic.CHARACTER_GIRL : currentCharacter = (GameObject) Instantiate(girlCharacterPrefab,transform.position,Quaternion.identity);
 				currentCharacterTrans	=	currentCharacter.transform;
 				break;
-			case 2 : currentCharacter = (GameObject) Instantiate(foxCharacterPrefab,transform.position,Quaternion.identity);
+			case GameLogic.CHARACTER_FOX : currentCharacter = (GameObject) Instantiate(foxCharacterPrefab,transform.position,Quaternion.identity);
 				currentCharacterTrans	=	currentCharacter.transform;
 				break;
-			case 3 : currentCharacter = (GameObject) Instantiate(zenciCharacterPrefab,transform.position,Quaternion.identity);
+			case GameLogic.CHARACTER_ZENCI : currentCharacter = (GameObject) Instantiate(zenciCharacterPrefab,transform.position,Quaternion.identity);
 				currentCharacterTrans	=	currentCharacter.transform;
 				break;	
 			}
@@ -266,7 +266,7 @@ public class CameraControl : MonoBehaviour {
 	{
 		currentPosition	=	trans.position;
 
-		if(GameLogic.CURRENT_GAME_STATE == 2 && !cameraAnim.isPlaying)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER && !cameraAnim.isPlaying)
 		{
 			// After game over the camera eases back toward -2 on z, once the camera animation has
 			// finished.
@@ -296,7 +296,7 @@ public class CameraControl : MonoBehaviour {
 		}
 		
 
-		if((GameLogic.CURRENT_GAME_STATE == 0) && !cameraAnim.isPlaying)
+		if((GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN) && !cameraAnim.isPlaying)
 		{
 			// Early in the run (marginVal under 45) the camera snaps to the raised start tilt and
 			// flags that the return to default must be slow.
@@ -363,7 +363,7 @@ public class CameraControl : MonoBehaviour {
 				eagleCoef = Mathf.Lerp(eagleCoef,0f,(1 * Time.deltaTime));;
 			}
 
-			// followTimeOut holds the camera still for 0.4 s after leaving state 4, so the camera
+			// followTimeOut holds the camera still for 0.4 s after leaving the main menu, so the camera
 			// does not jump straight from the close-up.
 			if(followTimeOut <= 0)
 			{
@@ -388,21 +388,21 @@ public class CameraControl : MonoBehaviour {
 		}
 		else 
 		{
-			if( ! cameraAnim.isPlaying && GameLogic.CURRENT_GAME_STATE == 1)
+			if( ! cameraAnim.isPlaying && GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_READY_TO_RUN)
 			{
 				cameraAnim.Play();
 			}
 
-			if(GameLogic.CURRENT_GAME_STATE == 4 && !cameraAnim.isPlaying)
+			if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_MAIN_MENU && !cameraAnim.isPlaying)
 			{
 				followTimeOut	=	0.4f;
 				
-				// State 4 is a close-up from the right, above and behind the character, aimed at
+				// The main menu is a close-up from the right, above and behind the character, aimed at
 				// it.
 				trans.position = new Vector3(currentCharacterTrans.position.x + 3.0f,currentCharacterTrans.position.y + 2f,currentCharacterTrans.position.z - 3f); 
 				trans.LookAt(currentCharacterTrans.position);
 			}
-			else if(GameLogic.CURRENT_GAME_STATE == 2)
+			else if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_GAMEOVER)
 			{
 				trans.position	=	new Vector3(trans.position.x + vibrateX * 0.25f,
 				                            trans.position.y,
@@ -413,7 +413,7 @@ public class CameraControl : MonoBehaviour {
 
 	void FixedUpdate()
 	{
-		if(GameLogic.CURRENT_GAME_STATE == 0)
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN)
 		{
 			if(currentCharacterTrans && !TombikController.isHeadStart)
 			{
