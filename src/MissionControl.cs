@@ -151,7 +151,7 @@ public class MissionControl : MonoBehaviour {
 				if (!missionList[index].isFinished) {
 					missionList[index].val = val;
 					// Target is 250 + 50 per level.
-					if (missionList[index].val >= COIN_UNUSAGE_TARGET+COIN_COLLECT_TARGET*MissionControl.COIN_UNUSAGE_LEVEL) {
+					if (missionList[index].val >= COIN_UNUSAGE_TARGET+50*MissionControl.COIN_UNUSAGE_LEVEL) {
 						missionList[index].isFinished = true;
 						isNewMissionComplete = true;
 						newMissionText = GetMissionText(missionList[index].type, missionList[index].val);
@@ -161,7 +161,7 @@ public class MissionControl : MonoBehaviour {
 			case MissionTypes.DISTANCE:
 				if (!missionList[index].isFinished) {
 					missionList[index].val = val;
-					if (missionList[index].val >= DISTANCE_TARGET+COIN_COLLECT_TARGET*MissionControl.DISTANCE_LEVEL) {
+					if (missionList[index].val >= DISTANCE_TARGET+50*MissionControl.DISTANCE_LEVEL) {
 						missionList[index].isFinished = true;
 						isNewMissionComplete = true;
 						newMissionText = GetMissionText(missionList[index].type, missionList[index].val);
@@ -171,7 +171,7 @@ public class MissionControl : MonoBehaviour {
 			case MissionTypes.DONTJUMP:
 				if (!missionList[index].isFinished) {
 					missionList[index].val = val;
-					if (missionList[index].val >= DONTJUMP_TARGET+COIN_COLLECT_TARGET*MissionControl.DONTJUMP_LEVEL) {
+					if (missionList[index].val >= DONTJUMP_TARGET+50*MissionControl.DONTJUMP_LEVEL) {
 						missionList[index].isFinished = true;
 						isNewMissionComplete = true;
 						newMissionText = GetMissionText(missionList[index].type, missionList[index].val);
@@ -330,13 +330,13 @@ public class MissionControl : MonoBehaviour {
 			targetVal = COIN_COLLECT_TARGET+10*MissionControl.COIN_COLLECT_LEVEL;
 			break;
 		case MissionTypes.COIN_UNUSAGE:
-			targetVal = COIN_UNUSAGE_TARGET+COIN_COLLECT_TARGET*MissionControl.COIN_UNUSAGE_LEVEL;
+			targetVal = COIN_UNUSAGE_TARGET+50*MissionControl.COIN_UNUSAGE_LEVEL;
 			break;
 		case MissionTypes.DISTANCE:
-			targetVal = DISTANCE_TARGET+COIN_COLLECT_TARGET*MissionControl.DISTANCE_LEVEL;
+			targetVal = DISTANCE_TARGET+50*MissionControl.DISTANCE_LEVEL;
 			break;
 		case MissionTypes.DONTJUMP:
-			targetVal = DONTJUMP_TARGET+COIN_COLLECT_TARGET*MissionControl.DONTJUMP_LEVEL;
+			targetVal = DONTJUMP_TARGET+50*MissionControl.DONTJUMP_LEVEL;
 			break;
 		case MissionTypes.PLAYCOUNT:
 			targetVal = PLAYCOUNT_TARGET+2*MissionControl.PLAYCOUNT_LEVEL;
