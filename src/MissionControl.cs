@@ -371,37 +371,37 @@ public class MissionControl : MonoBehaviour {
 	/// </summary>
 	public static string GetMissionText (MissionTypes type, int val) {
 		int targetVal = getTargetValueFromType(type);
-		string temp = string.Empty;
+		string missionText = string.Empty;
 		switch (type) {
 		case MissionTypes.COIN_COLLECT:
-			temp = "COLLECT "+targetVal+" COIN IN ONE GAME ";
+			missionText = "COLLECT "+targetVal+" COIN IN ONE GAME ";
 			break;
 		case MissionTypes.COIN_UNUSAGE:
-			temp = "REACH "+targetVal+"M WITHOUT COLLECT COIN ";
+			missionText = "REACH "+targetVal+"M WITHOUT COLLECT COIN ";
 			break;
 		case MissionTypes.DISTANCE:
-			temp = "REACH "+targetVal+"M IN ONE GAME ";
+			missionText = "REACH "+targetVal+"M IN ONE GAME ";
 			break;
 		case MissionTypes.DONTJUMP:
-			temp = "REACH "+targetVal+"M WITHOUT JUMP ";
+			missionText = "REACH "+targetVal+"M WITHOUT JUMP ";
 			break;
 		case MissionTypes.PLAYCOUNT:
-			temp = "PLAY "+targetVal+" TIMES ("+val+"/"+targetVal+")";
+			missionText = "PLAY "+targetVal+" TIMES ("+val+"/"+targetVal+")";
 			break;
 		case MissionTypes.X2_COLLECT:
-			temp = "COLLECT "+targetVal+" X2 ("+val+"/"+targetVal+")";
+			missionText = "COLLECT "+targetVal+" X2 ("+val+"/"+targetVal+")";
 			break;
 		case MissionTypes.MAGNET_COLLECT:
-			temp = "COLLECT "+targetVal+" MAGNET ("+val+"/"+targetVal+")";
+			missionText = "COLLECT "+targetVal+" MAGNET ("+val+"/"+targetVal+")";
 			break;
 		case MissionTypes.HEADSTART_COLLECT:
-			temp = "COLLECT "+targetVal+" HEADSTART ("+val+"/"+targetVal+")";
+			missionText = "COLLECT "+targetVal+" HEADSTART ("+val+"/"+targetVal+")";
 			break;
 		case MissionTypes.ZIPZIP_COLLECT:
-			temp = "COLLECT "+targetVal+" ZIPZIP ("+val+"/"+targetVal+")";
+			missionText = "COLLECT "+targetVal+" ZIPZIP ("+val+"/"+targetVal+")";
 			break;
 		}
-		return temp;
+		return missionText;
 	}
 	#endregion
 
