@@ -241,8 +241,8 @@ public class GameLogic : MonoBehaviour {
 		
 		if(meIndex > 0){
 			for(int i=0; i < meIndex; i++){
-				GameObject temp = (GameObject)Instantiate(friendBoardPrefab,new Vector3(3.3f,0.0f,int.Parse(GameData.friendList[i].score)),Quaternion.identity);
-				FriendBoard fbScript = temp.GetComponent<FriendBoard>();
+				GameObject friendBoard = (GameObject)Instantiate(friendBoardPrefab,new Vector3(3.3f,0.0f,int.Parse(GameData.friendList[i].score)),Quaternion.identity);
+				FriendBoard fbScript = friendBoard.GetComponent<FriendBoard>();
 				fbScript.friendIndex = i;
 			}
 		}
