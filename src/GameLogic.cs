@@ -335,7 +335,6 @@ public class GameLogic : MonoBehaviour {
 		
 		isNeedReset = true;
 		
-		int gPlay = currentDistance / 250;
-		GameData.trackEvent("gamePlay", "played"+gPlay, string.Empty, 1);
+		GameData.trackEvent("gamePlay", "played"+(currentDistance / 250), string.Empty, 1);
 	}
 }
