@@ -269,13 +269,13 @@ public class GameData : MonoBehaviour {
 	}
 	
 	public static void setNotifEnabled(bool isEnabled){
-		string tmp = "false";
+		string enabledText = "false";
 		
 		if(isEnabled){
-			tmp = "true";
+			enabledText = "true";
 		}
 		
-		CallAndroidMethodCurrentActivity("setNotifEnabled",tmp);
+		CallAndroidMethodCurrentActivity("setNotifEnabled",enabledText);
 	}
 	
 	public static void trackEvent(string category, string action, string label, long value){
