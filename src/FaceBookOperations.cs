@@ -13,7 +13,6 @@ public class FaceBookOperations
    public void recommendFacebook()
 	{
 		string strAppUrl="https://play.google.com/store/apps/details?id=com.lanlevo.ktm2";
-		string link = strAppUrl;
 		
 		// The 5000 credit is paid only when the feed dialog returns without error.
 		FacebookDelegate recommendCallback=new FacebookDelegate((FBResult response) =>
@@ -27,7 +26,7 @@ public class FaceBookOperations
 			}
 		});
 		
-		FB.Feed("", link, "Kids The Menace","LanleVo","Brand new runner game",
+		FB.Feed("", strAppUrl, "Kids The Menace","LanleVo","Brand new runner game",
 		        "http://203.0.113.10:81/tombik/ktm2_256.png", "", "", "", "", 
 		        new Dictionary<string,string[]>(), recommendCallback );
 	}
@@ -35,7 +34,6 @@ public class FaceBookOperations
    public void shareScore()
 	{
 		string strAppUrl="https://play.google.com/store/apps/details?id=com.lanlevo.ktm2";
-		string link = strAppUrl;
 
 
 		
@@ -46,7 +44,7 @@ public class FaceBookOperations
 			}
 		});
 		
-		FB.Feed("", link, "Kids The Menace",GameData.meName+" got new high score",
+		FB.Feed("", strAppUrl, "Kids The Menace",GameData.meName+" got new high score",
 		        "score :"+GameData.BestScore,
 		        "http://203.0.113.10:81/tombik/ktm2_256.png",
 		        "", "", "","", 
@@ -58,7 +56,6 @@ public class FaceBookOperations
 	public void shareBeatedScore(string friendName)
 	{
 		string strAppUrl="https://play.google.com/store/apps/details?id=com.lanlevo.ktm2";
-		string link = strAppUrl;
 		
 		
 		
@@ -69,7 +66,7 @@ public class FaceBookOperations
 			}
 		});
 		
-		FB.Feed("", link, "Kids The Menace",GameData.meName+" passed the high score of "+friendName,
+		FB.Feed("", strAppUrl, "Kids The Menace",GameData.meName+" passed the high score of "+friendName,
 		        "score :"+GameData.BestScore,
 		        "http://203.0.113.10:81/tombik/ktm2_256.png",
 		        "", "", "","", 
