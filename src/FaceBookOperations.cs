@@ -139,17 +139,17 @@ public class FaceBookOperations
 			else 
 			{
 				Debug.Log(result.Text); 
-				JSONNode result1 = JSON.Parse(result.Text);
+				JSONNode scoresNode = JSON.Parse(result.Text);
 				
-				int friendCount=result1["data"].Count;
+				int friendCount=scoresNode["data"].Count;
 				string idStr=string.Empty;
 				for(int i=0;i<friendCount;i++)
 				{
 					FbFriend f=new FbFriend();
 					
-					f.id=(string)result1["data"][i]["user"]["id"];
-					f.name=(string)result1["data"][i]["user"]["name"];
-					f.score=(string)result1["data"][i]["score"];
+					f.id=(string)scoresNode["data"][i]["user"]["id"];
+					f.name=(string)scoresNode["data"][i]["user"]["name"];
+					f.score=(string)scoresNode["data"][i]["score"];
 					
 					// Entries lacking an id, name or score are skipped.
 					if(f.id==null || f.id.Equals(string.Empty) || f.name==null || f.name.Equals(string.Empty) || f.score==null || f.score.Equals(string.Empty))
@@ -214,15 +214,15 @@ public class FaceBookOperations
 				var query = new Dictionary<string, string>();
 				query.Add("q", fqlQuery);
 				
-				FB.API("/fql", HttpMethod.GET, delegate(FBResult result2) {
-					if (result2.Error != null) 
+				FB.API("/fql", HttpMethod.GET, delegate(FBResult picResult) {
+					if (picResult.Error != null) 
 					{
-						Debug.Log(result2.Error);
+						Debug.Log(picResult.Error);
 					}else{
-						JSONNode rootNode = JSON.Parse(result2.Text);
-						int friendCount2=rootNode["data"].Count;
+						JSONNode rootNode = JSON.Parse(picResult.Text);
+						int picCount=rootNode["data"].Count;
 						
-						for(int i=0;i<friendCount2;i++)
+						for(int i=0;i<picCount;i++)
 						{
 							string id=(string)rootNode["data"][i]["uid"];
 							string pic=(string)rootNode["data"][i]["pic"];
@@ -395,15 +395,15 @@ public class FaceBookOperations
 	/// <summary>
 	/// Compares only against requests already in the list, so the first of any duplicates is kept.
 	/// </summary>
-	private bool isUniqueRequest(FbRequest f)
+	private bool isUniqueRequest(FbRequest request)
 	{
 		
 		for(int i=0;i<GameData.requestList.Count;i++)
 		{
 
 
-			if(  f.requestId.Equals(GameData.requestList[i].requestId)||
-			     (f.fromId.Equals(GameData.requestList[i].fromId)  && f.requestType==GameData.requestList[i].requestType &&  f.characterIndex==GameData.requestList[i].characterIndex)
+			if(  request.requestId.Equals(GameData.requestList[i].requestId)||
+			     (request.fromId.Equals(GameData.requestList[i].fromId)  && request.requestType==GameData.requestList[i].requestType &&  request.characterIndex==GameData.requestList[i].characterIndex)
 			   )
 			{
 
