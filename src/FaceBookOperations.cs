@@ -454,8 +454,7 @@ public class FaceBookOperations
 
 		// Ids are joined with '>' and fields with '#', e.g. "a>b#c#me#1200#"; the Android side
 		// must split it the same way.
-		string str = newBeatedId + "#" + oldBeatedId + "#"+GameData.meId+"#"+GameData.BestScore+"#";
-        GameData.CallAndroidMethodCurrentActivity("sendBeatedsToServer",str);
+        GameData.CallAndroidMethodCurrentActivity("sendBeatedsToServer",newBeatedId + "#" + oldBeatedId + "#"+GameData.meId+"#"+GameData.BestScore+"#");
 
 
 	}
