@@ -239,10 +239,10 @@ public class FacebookHelper
 	/// </summary>
 	public int getTicketCount(string data)
 	{
-		string[] s=data.Split(new string[]{">"},System.StringSplitOptions.None);
+		string[] parts=data.Split(new string[]{">"},System.StringSplitOptions.None);
 
-		int requestType=int.Parse(s[0]);
-		int chracaterIndex=int.Parse(s[1]);
+		int requestType=int.Parse(parts[0]);
+		int chracaterIndex=int.Parse(parts[1]);
 		return fbOps.getTicketCount (requestType, chracaterIndex);
 
 
@@ -254,18 +254,18 @@ public class FacebookHelper
 	/// </summary>
 	public void sendRequest(string data)
 	{
-		string[] s=data.Split(new string[]{">"},System.StringSplitOptions.None);
+		string[] parts=data.Split(new string[]{">"},System.StringSplitOptions.None);
 		
-		string desc=s[0];
-		int requestType=int.Parse(s[1]);
-		int chracaterIndex=int.Parse(s[2]);
+		string desc=parts[0];
+		int requestType=int.Parse(parts[1]);
+		int chracaterIndex=int.Parse(parts[2]);
 		string toId="null";
 		string requestId="null";
 
 		if(requestType==0)
 		{
-			toId=s[3];
-			requestId=s[4];
+			toId=parts[3];
+			requestId=parts[4];
 		}
 		fbOps.sendRequest(desc, requestType, chracaterIndex, toId, requestId);
 	}
