@@ -279,8 +279,7 @@ public class FacebookHelper
 
 	public int sendFacebookIdToServer(string facebookId,string facebookName,string facebookPicture)
 	{
-		string str = facebookId + ">" + facebookName + ">" + facebookPicture;
-		return GameData.CallAndroidMethodCurrentActivity ("sendFacebookIdToServer", str);
+		return GameData.CallAndroidMethodCurrentActivity ("sendFacebookIdToServer", facebookId + ">" + facebookName + ">" + facebookPicture);
 				
 	}
 	 
