@@ -241,8 +241,8 @@ public class GameLogic : MonoBehaviour {
 		
 		if(meIndex > 0){
 			for(int i=0; i < meIndex; i++){
-				GameObject temp = (GameObject)Instantiate(friendBoardPrefab,new Vector3(3.3f,0.0f,int.Parse(GameData.friendList[i].score)),Quaternion.identity);
-				FriendBoard fbScript = temp.GetComponent<FriendBoard>();
+				GameObject friendBoard = (GameObject)Instantiate(friendBoardPrefab,new Vector3(3.3f,0.0f,int.Parse(GameData.friendList[i].score)),Quaternion.identity);
+				FriendBoard fbScript = friendBoard.GetComponent<FriendBoard>();
 				fbScript.friendIndex = i;
 			}
 		}
@@ -335,7 +335,6 @@ public class GameLogic : MonoBehaviour {
 		
 		isNeedReset = true;
 		
-		int gPlay = currentDistance / 250;
-		GameData.trackEvent("gamePlay", "played"+gPlay, string.Empty, 1);
+		GameData.trackEvent("gamePlay", "played"+(currentDistance / 250), string.Empty, 1);
 	}
 }
