@@ -15,7 +15,7 @@ public class SplashMenu:BaseMenuControl {
 		// After about 0.1 s the game switches to the menu state once and asks the level generators
 		// to preload.
 		if(!isInit && closeTimeOut > 0.1f){
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 			isInit = true;
 
 			GroundGenerator.IsNeedPreload = true;
