@@ -113,7 +113,7 @@ public class SuprizeMenu : BaseMenuControl
 		}
 
 		if (backEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 	}
 }
