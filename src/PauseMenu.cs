@@ -64,7 +64,7 @@ public class PauseMenu : BaseMenuControl {
 			mainMenuDelay += Time.deltaTime;
 			if(mainMenuDelay > 0.1f) {
 				isGotoMainMenu = false;
-				GameLogic.CURRENT_GAME_STATE = 4;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 				resetCharacter();
 			}
 		}
@@ -76,7 +76,7 @@ public class PauseMenu : BaseMenuControl {
 			GameLogic.ClearAll();
 			GroundGenerator.resetGround = true;
 		} else if(resumeEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 9;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_COUNTDOWN_MENU;
 			RunMenu.isFromPause = true;
 		} else if(settingsEvent.getIsClicked()) {
 			isShowSettings = true;
