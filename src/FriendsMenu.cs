@@ -56,7 +56,7 @@ public class FriendsMenu : BaseMenuControl {
 		baseUpdate();
 
 		if(backEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 
 
@@ -75,13 +75,13 @@ public class FriendsMenu : BaseMenuControl {
 		scrollPosition.y += velocity;
 
 		if(Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape)) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 	}
 	
 	private void OnGUI() {
 		// Drawn only in state 8, so the list is not shown during the slide out.
-		if(GameLogic.CURRENT_GAME_STATE == 8) {
+		if(GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_FRIENDS_MENU) {
 			if(GameData.isSocialEnabled) {
 				Debug.Log("social_type:" + GameData.socialType);
 				if(GameData.socialType == 0) {
@@ -92,7 +92,7 @@ public class FriendsMenu : BaseMenuControl {
 						Debug.Log("local user authhhh");
 						// State is set back to 4 before opening the leaderboard so it opens only
 						// once, not every frame.
-						GameLogic.CURRENT_GAME_STATE = 4;
+						GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 						PlayGameServices.showLeaderboard("YOUR_LEADERBOARD_ID", GPGLeaderboardTimeScope.AllTime);
 					}
 				}
