@@ -34,7 +34,7 @@ public class pauseCountDownMenu : BaseMenuControl
 		
 		// The display shows 3, 2, 1, 0, and play resumes after about four seconds.
 		if(countDownVal<0){
-			GameLogic.CURRENT_GAME_STATE = 0;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_RUN;
 		}
 	}
 }
