@@ -26,10 +26,10 @@ public class UseHealthMenu : BaseMenuControl
 	{
 		baseUpdate();
 		// This menu acts only while the game state is 12.
-		if(GameLogic.CURRENT_GAME_STATE==12){
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_USEHEALTH_MENU){
 			healthText.Text=GameData.LifeCount.ToString();
 			if (useEvent.getIsClicked()) {
-				GameLogic.CURRENT_GAME_STATE = 0;
+				GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_RUN;
 				useLife();
 			}
 			
