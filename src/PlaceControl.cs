@@ -25,7 +25,7 @@ public class PlaceControl : MonoBehaviour {
 	
 	void FixedUpdate () {
 
-		if(GameLogic.CURRENT_GAME_STATE==0)
+		if(GameLogic.CURRENT_GAME_STATE==GameLogic.GAME_STATE_RUN)
 		{
 			// Pieces more than 90 units behind the player are recycled, and the generator's live
 			// count drops by one so it can spawn more.
