@@ -21,7 +21,7 @@ public class HelpControl : MonoBehaviour {
 	void Update () {
 		// Hints appear only while the game state is 0; any other state hides them and rewinds to
 		// step 0.
-		if (GameLogic.CURRENT_GAME_STATE == 0) {
+		if (GameLogic.CURRENT_GAME_STATE == GameLogic.GAME_STATE_RUN) {
 			if(GameData.isHelpFinished) {
 				left.SetActive(false);
 				right.SetActive(false);
