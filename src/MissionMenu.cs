@@ -50,7 +50,7 @@ public class MissionMenu : BaseMenuControl {
 		bonusBg.transform.RotateAroundLocal(Vector3.forward, -1f * Time.deltaTime);
 		
 		if(backEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 3;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_GAMEOVER_MENU;
 		}
 		
 		if(playSound) {
