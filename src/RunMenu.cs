@@ -54,13 +54,13 @@ public class RunMenu : BaseMenuControl {
 		stormText.Text = GameData.StormCount.ToString ();
 
 		if (pauseEvent.getIsClicked ()) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		}
 
 		// GetKey is true on every frame the back key is held, so state 7 is simply re-set while it
 		// stays down.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey (KeyCode.Escape)) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		}
 
 
@@ -90,7 +90,7 @@ public class RunMenu : BaseMenuControl {
 		// Only going to the background pauses; resuming leaves the pause in place until the player
 		// continues.
 		if (paused) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		} else {
 		}
 	}
