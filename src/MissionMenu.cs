@@ -55,7 +55,7 @@ public class MissionMenu : BaseMenuControl {
 		
 		if(playSound) {
 			playSound = false;
-			GameObject.Find("Main Camera").GetComponent<CameraControl>().playSoundEffect(8);
+			GameObject.Find("Main Camera").GetComponent<CameraControl>().playSoundEffect(CameraControl.SOUND_EFFECT_SUPRISE);
 		}
 		
 	}
