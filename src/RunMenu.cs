@@ -75,7 +75,7 @@ public class RunMenu : BaseMenuControl {
 				// killed mid-run.
 				GameData.SaveGameData();
 
-				EagleController.EAGLE_CURRENT_STATE = 0;
+				EagleController.EAGLE_CURRENT_STATE = EagleController.EAGLE_STATE_DESCENT;
 				Instantiate (eaglePrefab, new Vector3 (0.0f, 10.0f, 0.0f), Quaternion.identity);
 			}
 			headStartShowingDelay = 0.0f;
