@@ -61,10 +61,10 @@ public class EagleController :  MonoBehaviour {
 			float height = 0.95f;
 			switch(GameLogic.CURRENT_CHARACTER)
 			{
-				case 0: height = 1.1f; break;
-				case 2: height = 1.1f; break;
-				case 1: height = 1.1f; break;
-				case 3: height = 1.1f; break;
+				case GameLogic.CHARACTER_MAIN: height = 1.1f; break;
+				case GameLogic.CHARACTER_FOX: height = 1.1f; break;
+				case GameLogic.CHARACTER_GIRL: height = 1.1f; break;
+				case GameLogic.CHARACTER_ZENCI: height = 1.1f; break;
 			}
 			transform.position = new Vector3(target.x, target.y + height, target.z);	
 			if(target.y > 1.5f)
