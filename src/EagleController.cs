@@ -43,12 +43,12 @@ public class EagleController :  MonoBehaviour {
 		{
 		case EAGLE_STATE_DESCENT :
 			anim.SetFloat("verticalSpeed", -1f);
-			// newZ actually holds a height; each frame it closes 2 × deltaTime of the gap, which
+			// Each frame newY closes 2 × deltaTime of the gap, which
 			// is about 1/30 at 60 fps.
-			float newZ = Mathf.Lerp(transform.position.y, target.y, 2f*Time.deltaTime);				
-			transform.position = new Vector3(target.x, newZ, target.z);
+			float newY = Mathf.Lerp(transform.position.y, target.y, 2f*Time.deltaTime);				
+			transform.position = new Vector3(target.x, newY, target.z);
 			// Within 1 unit of the runner, the eagle catches it and starts the head start.
-			if (Mathf.Abs(newZ - target.y) < 1f)
+			if (Mathf.Abs(newY - target.y) < 1f)
 			{
 				EAGLE_CURRENT_STATE = EAGLE_STATE_CATCH;
 				TombikController.isHeadStart = true;
@@ -74,9 +74,9 @@ public class EagleController :  MonoBehaviour {
 			break;
 		case EAGLE_STATE_FINISH :
 			// Lerp only approaches 20, so the 19.9 check fires once the gap drops below 0.1.
-			newZ = Mathf.Lerp(transform.position.y, 20f, 3f*Time.deltaTime);				
-			transform.position = new Vector3(target.x, newZ, target.z);
-			if (newZ >= 19.9f)
+			newY = Mathf.Lerp(transform.position.y, 20f, 3f*Time.deltaTime);				
+			transform.position = new Vector3(target.x, newY, target.z);
+			if (newY >= 19.9f)
 			{
 				DestroyObject(gameObject);
 			}
