@@ -34,9 +34,7 @@ public class SuprizeMenu : BaseMenuControl
 		health.SetActive(false);
 		headStart.SetActive(false);
 		
-		int index=0;
-		index=MobileGiftNumber;
-		switch(index){
+		switch(MobileGiftNumber){
 			case 0:
 				credit.SetActive(true);
 				GameData.EarnedCredit+=500;
