@@ -21,61 +21,61 @@ public class ObjectPooling : MonoBehaviour
 		// name share one pool.
 		int hash = original.name.GetHashCode();
 		
-		GameObject obj=null;
+		GameObject spawned=null;
 
 		for(int i=0;i<hashList.Count;i++)
 		{
 			if(hashList[i]==hash && !objList[i].activeSelf)
 			{
-				obj= objList[i];
-				obj.transform.position=position;
-				obj.transform.rotation=rotation;
-				obj.SetActive(true);
+				spawned= objList[i];
+				spawned.transform.position=position;
+				spawned.transform.rotation=rotation;
+				spawned.SetActive(true);
 				break;
 			}
 		}
 
-		if(obj!=null)
+		if(spawned!=null)
 		{
-			return obj;
+			return spawned;
 		}
 		else
 		{
 
 			// No inactive match, so the pool grows by one; objects are never removed except by
 			// ClearAll.
-			obj=(GameObject)Instantiate(original,position,rotation);
+			spawned=(GameObject)Instantiate(original,position,rotation);
 			
 			hashList.Add(original.name.GetHashCode());
-			objList.Add(obj);
+			objList.Add(spawned);
 		}
 
-		return obj;
+		return spawned;
 	}
 
 	public static void Preload(GameObject original,int count)
 	{
 		for(int i=0;i<count;i++)
 		{
-			GameObject obj=(GameObject)Instantiate(original,Vector3.zero,Quaternion.identity);
+			GameObject copy=(GameObject)Instantiate(original,Vector3.zero,Quaternion.identity);
 			// Pieces with these components are left active so their own scripts can run, and they
 			// despawn themselves shortly after.
-			if(obj.GetComponent<PlaceControl>())
+			if(copy.GetComponent<PlaceControl>())
 			{
-				PlaceControl placeControl=obj.GetComponent<PlaceControl>();
+				PlaceControl placeControl=copy.GetComponent<PlaceControl>();
 				placeControl.isTempPlace=true;
 			}
-			else if(obj.GetComponent<DynamicObjControl>())
+			else if(copy.GetComponent<DynamicObjControl>())
 			{
-				DynamicObjControl dynamicObjControl=obj.GetComponent<DynamicObjControl>();
+				DynamicObjControl dynamicObjControl=copy.GetComponent<DynamicObjControl>();
 				dynamicObjControl.isTemp=true;
 			}
 			else
 			{
-				obj.SetActive(false);
+				copy.SetActive(false);
 			}
 			hashList.Add(original.name.GetHashCode());
-			objList.Add(obj);
+			objList.Add(copy);
 		}
 	}
 
