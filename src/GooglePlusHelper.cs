@@ -41,9 +41,9 @@ public class GooglePlusHelper : MonoBehaviour
 		
 	}
 
-	private void OnLoginSuccess(string param)
+	private void OnLoginSuccess(string user)
 	{
-		Debug.Log("GooglePlus Login success :"+param);
+		Debug.Log("GooglePlus Login success :"+user);
 
 		if(!GameData.isSocialEnabled)
 		{
@@ -63,9 +63,9 @@ public class GooglePlusHelper : MonoBehaviour
 		}
 	}
 	
-	private void OnLoginFailed(string param)
+	private void OnLoginFailed(string error)
 	{
-		Debug.Log("GooglePlus Login fail :"+param);
+		Debug.Log("GooglePlus Login fail :"+error);
 		// A failed sign-in turns social off for either network, even one that had logged in
 		// through Facebook.
 		if(GameData.isSocialEnabled)
