@@ -40,7 +40,7 @@ public class FriendsMenu : BaseMenuControl {
 		GooglePlusHelper.OnFirstLogin-=onFirstLoginCallback;
 	}
 
-	private void onFirstLoginCallback(bool isShow) {
+	private void onFirstLoginCallback(bool success) {
 		// Clears the wait label whichever way a first login ends.
 		showPleaseWait = false;
 	}
