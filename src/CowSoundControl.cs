@@ -19,8 +19,7 @@ public class CowSoundControl : MonoBehaviour {
                 // Decided once: a 1-in-3 chance to moo, no retry if not played.
                 if (!isPlayed) {
                     isPlayed = true;
-                    int randNo = Random.Range(0, 3);
-                    if (randNo == 0) {
+                    if (Random.Range(0, 3) == 0) {
                         cowSound.Play();
                     }
                 }
