@@ -47,8 +47,7 @@ public class UseHealthMenu : BaseMenuControl
 			// Without a click within 3 seconds, this runs every frame for as long as the state
 			// stays 12.
 			if(timeout>=3){
-				var gLogic=GameObject.FindGameObjectWithTag("MainCamera").GetComponent<GameLogic>();
-				gLogic.gameOverOperations();
+				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<GameLogic>().gameOverOperations();
 			}
 		}
 	}
