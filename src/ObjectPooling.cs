@@ -62,13 +62,11 @@ public class ObjectPooling : MonoBehaviour
 			// despawn themselves shortly after.
 			if(copy.GetComponent<PlaceControl>())
 			{
-				PlaceControl placeControl=copy.GetComponent<PlaceControl>();
-				placeControl.isTempPlace=true;
+				copy.GetComponent<PlaceControl>().isTempPlace=true;
 			}
 			else if(copy.GetComponent<DynamicObjControl>())
 			{
-				DynamicObjControl dynamicObjControl=copy.GetComponent<DynamicObjControl>();
-				dynamicObjControl.isTemp=true;
+				copy.GetComponent<DynamicObjControl>().isTemp=true;
 			}
 			else
 			{
