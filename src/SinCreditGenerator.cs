@@ -13,10 +13,10 @@ public class SinCreditGenerator : MonoBehaviour {
             // Spacing grows 8 % per unit of speed gain; e.g. a gain of 5 gives 1.4 × 1.5 = 2.1
             // units between coins.
             float carpan = 1 + Mathf.Max(0, (TombikController.forwardCoef - TombikController.baseForwardCoef) * 0.08f);
-            float val = 1; 
+            float angle = 1; 
             for (int i = 0; i < 4; i++) {
-                float sinVal = Mathf.Sin(val) * 2;
-                val -= 0.25f;
+                float sinVal = Mathf.Sin(angle) * 2;
+                angle -= 0.25f;
                 float plusZ = transform.position.z + i * 1.5f * carpan;
                 float minusZ = transform.position.z - i * 1.5f * carpan;
                 Instantiate(creditPrefab, new Vector3(transform.position.x, sinVal, plusZ), Quaternion.identity);
