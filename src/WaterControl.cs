@@ -9,13 +9,13 @@ public class WaterControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		val+=Time.deltaTime;
+		elapsed+=Time.deltaTime;
 		// Destroyed outright after 5 seconds instead of being returned to the pool.
-		if(val>5)
+		if(elapsed>5)
 		{
 			DestroyObject(gameObject);
 		}
 	}
 
-	private float val=0;
+	private float elapsed=0;
 }
