@@ -54,13 +54,13 @@ public class RunMenu : BaseMenuControl {
 		stormText.Text = GameData.StormCount.ToString ();
 
 		if (pauseEvent.getIsClicked ()) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		}
 
 		// GetKey is true on every frame the back key is held, so state 7 is simply re-set while it
 		// stays down.
 		if (Application.platform == RuntimePlatform.Android && Input.GetKey (KeyCode.Escape)) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		}
 
 
@@ -75,7 +75,7 @@ public class RunMenu : BaseMenuControl {
 				// killed mid-run.
 				GameData.SaveGameData();
 
-				EagleController.EAGLE_CURRENT_STATE = 0;
+				EagleController.EAGLE_CURRENT_STATE = EagleController.EAGLE_STATE_DESCENT;
 				Instantiate (eaglePrefab, new Vector3 (0.0f, 10.0f, 0.0f), Quaternion.identity);
 			}
 			headStartShowingDelay = 0.0f;
@@ -90,7 +90,7 @@ public class RunMenu : BaseMenuControl {
 		// Only going to the background pauses; resuming leaves the pause in place until the player
 		// continues.
 		if (paused) {
-			GameLogic.CURRENT_GAME_STATE = 7;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_PAUSE_MENU;
 		} else {
 		}
 	}

@@ -34,9 +34,7 @@ public class SuprizeMenu : BaseMenuControl
 		health.SetActive(false);
 		headStart.SetActive(false);
 		
-		int index=0;
-		index=MobileGiftNumber;
-		switch(index){
+		switch(MobileGiftNumber){
 			case 0:
 				credit.SetActive(true);
 				GameData.EarnedCredit+=500;
@@ -113,7 +111,7 @@ public class SuprizeMenu : BaseMenuControl
 		}
 
 		if (backEvent.getIsClicked()) {
-			GameLogic.CURRENT_GAME_STATE = 4;
+			GameLogic.CURRENT_GAME_STATE = GameLogic.GAME_STATE_MAIN_MENU;
 		}
 	}
 }
