@@ -116,7 +116,7 @@ public class BarrierGenerator : MonoBehaviour {
                 wideAreaTimeout += Time.deltaTime  ;
                 bonusTimeCount += Time.deltaTime;
 
-                // Every 20 s of play three wide rows follow; the timer only runs in START_STATE
+                // Every 20 s of play three wide rows follow; the timer only runs in GAME_STATE_RUN
                 // after the tutorial.
                 if (wideAreaTimeout >= 20) {
                     wideAreaCount = 3;

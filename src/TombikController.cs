@@ -480,7 +480,7 @@ public class TombikController : MonoBehaviour {
 		}else if(Input.GetKeyDown(KeyCode.UpArrow)){
 			morukController.commands.Enqueue(Commands.JUMP);
 				// A jump needs the runner grounded with no pending upward move. Velocity is only
-				// applied while the eagle is in its READY state.
+				// applied while the eagle is in its EAGLE_STATE_FINISH state.
 				if(!isInAir && moveVector.y<1f){
 					crouchTimeout=0f;
 					float jumpCoef=7f;
